@@ -472,7 +472,7 @@ namespace VM.PlatformSDKCS
                 }
                 else if (stImageData.Pixelformat == ImagePixelFormat.IMAGE_PIXEL_FORMAT_RGB24)
                 {
-                    nPixelFormat = (int)VMPixelFormat.VM_PIXEL_RGB_08_PACKED;
+                    nPixelFormat = (int)VMPixelFormat.VM_PIXEL_RGB24_C3;
                     stIntListValue[2].pIntValue = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Int32)) * stIntListValue[2].nValueNum);
                     //转换类型
                     bytesList = new List<byte>();
@@ -484,7 +484,7 @@ namespace VM.PlatformSDKCS
                 }
                 else if (stImageData.Pixelformat == ImagePixelFormat.IMAGE_PIXEL_FORMAT_RGB24_P3)
                 {
-                    nPixelFormat = (int)VMPixelFormat.VM_PIXEL_RGB_08_PLANAR;
+                    nPixelFormat = (int)VMPixelFormat.VM_PIXEL_RGB24_P3;
                     stIntListValue[2].pIntValue = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Int32)) * stIntListValue[2].nValueNum);
                     //转换类型
                     bytesList = new List<byte>();

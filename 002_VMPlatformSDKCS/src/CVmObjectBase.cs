@@ -50,10 +50,10 @@ namespace VM.PlatformSDKCS
         public static event ModuleDataStatusCallBack OnModuleDataStatusCallBack;
         public static event ProcessExecuteStatusCallBack OnProcessExecuteStatusCallBack;
         public static event ModuleStartRunStatusCallBack OnModuleStartRunStatusCallBack;
-        public static event ModuleStartRunStatusCallBack OnModuleStopRunStatusCallBack;
+        public static event ModuleStopRunStatusCallBack OnModuleStopRunStatusCallBack;
         public static event ModuleStopRunProcessStatusCallBack OnModuleStopRunProcessStatusCallBack;
         public static event ModuleStartContinuouslyProcessStatusCallBack OnModuleStartContinuouslyProcessStatusCallBack;
-        public static event ModuleStartRunStatusCallBack OnModuleContinousRunStatusCallBack;
+        public static event ModuleContinousRunStatusCallBack OnModuleContinousRunStatusCallBack;
         public static event ModuleXmlinfoCallBack OnModuleXMLInfoCallBack;
         public static event ModuleSolutionSaveBeginCallBack OnModuleSolutionSaveBeginCallBack;
         public static event ModuleSolutionSaveProcessCallBack OnModuleSolutionSaveProcessCallBack;
@@ -472,7 +472,7 @@ namespace VM.PlatformSDKCS
 
                         break;
 
-                    case ImvsSdkDefine.IMVS_DONGLE_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_DONGLE_INFO:
                         {
                             ImvsSdkDefine.IMVS_DONGLE_INFO info = (ImvsSdkDefine.IMVS_DONGLE_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_DONGLE_INFO));
                             OnDongleCallBack?.Invoke(info);
@@ -490,17 +490,17 @@ namespace VM.PlatformSDKCS
                         }
                         break;
                    
-                    case ImvsSdkDefine.IMVS_MODULE_RESULT_EXTRA_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_MODULE_RESULT_EXTRA_INFO:
                         ImvsSdkDefine.IMVS_MODULE_RESULT_EXTRA_INFO moduleExtraInfo = (ImvsSdkDefine.IMVS_MODULE_RESULT_EXTRA_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_MODULE_RESULT_EXTRA_INFO));
                         break;
-                    case ImvsSdkDefine.IMVS_STATUS_START_RUN_INFO:  // 开始运行
+                    case ImvsSdkDefine.InfoType.IMVS_STATUS_START_RUN_INFO:  // 开始运行
                         ImvsSdkDefine.IMVS_STATUS_START_RUN_INFO startRun = (ImvsSdkDefine.IMVS_STATUS_START_RUN_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_STATUS_START_RUN_INFO));
                         break;
                     case ImvsSdkDefine.IMVS_STATUS_STOP_RUN_INFO:  // 结束运行
                         ImvsSdkDefine.IMVS_STATUS_START_RUN_INFO endRun = (ImvsSdkDefine.IMVS_STATUS_START_RUN_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_STATUS_START_RUN_INFO));
                         break;
 
-                    case ImvsSdkDefine.IMVS_STATUS_PROCESS_STOP_INFO: // 流程停止状态，手动触发
+                    case ImvsSdkDefine.InfoType.IMVS_STATUS_PROCESS_STOP_INFO: // 流程停止状态，手动触发
                         {
                             ImvsSdkDefine.IMVS_STATUS_PROCESS_STOP_INFO endProcessInfo = (ImvsSdkDefine.IMVS_STATUS_PROCESS_STOP_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_STATUS_PROCESS_STOP_INFO));
                             if (OnModuleStopRunProcessStatusCallBack != null)
@@ -510,7 +510,7 @@ namespace VM.PlatformSDKCS
                         }
 
                         break;
-                    case ImvsSdkDefine.IMVS_STATUS_PROCESS_START_CONTINUOUSLY_INFO: // 流程开始连续执行状态
+                    case ImvsSdkDefine.InfoType.IMVS_STATUS_PROCESS_START_CONTINUOUSLY_INFO: // 流程开始连续执行状态
                         {
                             ImvsSdkDefine.IMVS_STATUS_PROCESS_START_CONTINUOUSLY_INFO startProcessInfo = (ImvsSdkDefine.IMVS_STATUS_PROCESS_START_CONTINUOUSLY_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_STATUS_PROCESS_START_CONTINUOUSLY_INFO));
                             if (OnModuleStartContinuouslyProcessStatusCallBack != null)
@@ -549,7 +549,7 @@ namespace VM.PlatformSDKCS
                             }
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_SOLUTION_SAVE_END_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_SOLUTION_SAVE_END_INFO:
                         {
                             ImvsSdkDefine.IMVS_SOLUTION_SAVE_END_INFO saveEnd = (ImvsSdkDefine.IMVS_SOLUTION_SAVE_END_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_SOLUTION_SAVE_END_INFO));
                             if (OnModuleSolutionSaveEndCallBack != null)
@@ -558,7 +558,7 @@ namespace VM.PlatformSDKCS
                             }
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_SOLUTION_SAVE_PROCESS_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_SOLUTION_SAVE_PROCESS_INFO:
                         {
                             ImvsSdkDefine.IMVS_SOLUTION_SAVE_PROCESS_INFO saveProcess = (ImvsSdkDefine.IMVS_SOLUTION_SAVE_PROCESS_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_SOLUTION_SAVE_PROCESS_INFO));
                             if (OnModuleSolutionSaveProcessCallBack != null)
@@ -576,7 +576,7 @@ namespace VM.PlatformSDKCS
                             }
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_SOLUTION_LOAD_END_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_SOLUTION_LOAD_END_INFO:
                         {
                             ImvsSdkDefine.IMVS_SOLUTION_LOAD_END_INFO loadEnd = (ImvsSdkDefine.IMVS_SOLUTION_LOAD_END_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_SOLUTION_LOAD_END_INFO));
                             if (OnModuleSolutionLoadEndCallBack != null)
@@ -585,7 +585,7 @@ namespace VM.PlatformSDKCS
                             }
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_SOLUTION_LOAD_PROCESS_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_SOLUTION_LOAD_PROCESS_INFO:
                         {
                             ImvsSdkDefine.IMVS_SOLUTION_LOAD_PROCESS_INFO loadProcess = (ImvsSdkDefine.IMVS_SOLUTION_LOAD_PROCESS_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_SOLUTION_LOAD_PROCESS_INFO));
                             if (OnModuleSolutionLoadProcessCallBack != null)
@@ -604,19 +604,19 @@ namespace VM.PlatformSDKCS
                             }
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_DETAIL_PLATFORM_BEGIN_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_DETAIL_PLATFORM_BEGIN_INFO:
                         {
                             ImvsSdkDefine.IMVS_DETAIL_PLATFORM_BEGIN_INFO begin = (ImvsSdkDefine.IMVS_DETAIL_PLATFORM_BEGIN_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_DETAIL_PLATFORM_BEGIN_INFO));
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_DETAIL_PLATFORM_END_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_DETAIL_PLATFORM_END_INFO:
                         {
                             ImvsSdkDefine.IMVS_DETAIL_PLATFORM_END_INFO end = (ImvsSdkDefine.IMVS_DETAIL_PLATFORM_END_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_DETAIL_PLATFORM_END_INFO));
                         }
                         break;
                     #endregion
                     #region 工程状态
-                    case ImvsSdkDefine.IMVS_MODULE_WORK_STAUS: // WorkStatusCallBack
+                    case ImvsSdkDefine.InfoType.IMVS_MODULE_WORK_STAUS: // WorkStatusCallBack
                         {
                             ImvsSdkDefine.IMVS_MODULE_WORK_STAUS workstatus = (ImvsSdkDefine.IMVS_MODULE_WORK_STAUS)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_MODULE_WORK_STAUS));
                             if (OnWorkStatusCallBack != null)
@@ -626,7 +626,7 @@ namespace VM.PlatformSDKCS
                         }
 
                         break;
-                    case ImvsSdkDefine.IMVS_MODULE_RESULT_INFO_LIST_EX:
+                    case ImvsSdkDefine.InfoType.IMVS_MODULE_RESULT_INFO_LIST_EX:
                         {
                             ImvsSdkDefine.IMVS_MODULE_RESULT_INFO_LIST_EX info = (ImvsSdkDefine.IMVS_MODULE_RESULT_INFO_LIST_EX)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_MODULE_RESULT_INFO_LIST_EX));
                             if (OnModuleResultExCallBack != null)
@@ -637,7 +637,7 @@ namespace VM.PlatformSDKCS
                         break;
                     #endregion
                     #region 通道状态
-                    case ImvsSdkDefine.IMVS_CAMERA_COLLECT_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_CAMERA_COLLECT_INFO:
                         {
                             ImvsSdkDefine.IMVS_CAMERA_COLLECT_INFO cameraInfo = (ImvsSdkDefine.IMVS_CAMERA_COLLECT_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_CAMERA_COLLECT_INFO));
                             if (OnCameraCollectCallBack != null)
@@ -655,7 +655,7 @@ namespace VM.PlatformSDKCS
                             }
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_CAMERA_CONNECT_STATUS_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_CAMERA_CONNECT_STATUS_INFO:
                         {
                             ImvsSdkDefine.IMVS_CAMERA_CONNECT_STATUS_INFO cameraConnectInfo = (ImvsSdkDefine.IMVS_CAMERA_CONNECT_STATUS_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_CAMERA_CONNECT_STATUS_INFO));
                             if (OnCameraConnectStatusCallBack != null)
@@ -664,7 +664,7 @@ namespace VM.PlatformSDKCS
                             }
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_COMMUNICATION_CONNECT_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_COMMUNICATION_CONNECT_INFO:
                         {
                             ImvsSdkDefine.IMVS_COMMUNICATION_CONNECT_INFO commuConnectInfo = (ImvsSdkDefine.IMVS_COMMUNICATION_CONNECT_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_COMMUNICATION_CONNECT_INFO));
                             if (OnCommuConnectCallBack != null)
@@ -693,14 +693,14 @@ namespace VM.PlatformSDKCS
                     #endregion
                     #region 其他状态
                     // 资源信息
-                    case ImvsSdkDefine.IMVS_RESOURCE_USAGE_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_RESOURCE_USAGE_INFO:
                         {
                             ImvsSdkDefine.IMVS_RESOURCE_USAGE_INFO info = (ImvsSdkDefine.IMVS_RESOURCE_USAGE_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_RESOURCE_USAGE_INFO));
                             OnResourceUsagePush?.Invoke(info);
                         }
                         break;
                     // VM上报数据
-                    case ImvsSdkDefine.IMVS_ALGORITHM_INIT_RESULT_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_ALGORITHM_INIT_RESULT_INFO:
                         {
                             ImvsSdkDefine.IMVS_ALGORITHM_INIT_RESULT_INFO reportStatus = (ImvsSdkDefine.IMVS_ALGORITHM_INIT_RESULT_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_ALGORITHM_INIT_RESULT_INFO));
                             if (OnReportDataToVM != null)
@@ -712,7 +712,7 @@ namespace VM.PlatformSDKCS
                     // 保存提醒状态
                     case ImvsSdkDefine.IMVS_SET_NEED_SHOW_SAVE_INFO:
                         break;
-                    case ImvsSdkDefine.IMVS_PROXY_CRASH_SP_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_PROXY_CRASH_SP_INFO:
                         {
                             ImvsSdkDefine.IMVS_PROXY_CRASH_SP_INFO proxyInfo = (ImvsSdkDefine.IMVS_PROXY_CRASH_SP_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_PROXY_CRASH_SP_INFO));
                             if (OnProxyCrashNotice != null)
@@ -722,12 +722,12 @@ namespace VM.PlatformSDKCS
                         }
                         break;
                     // 全局脚本异常
-                    case ImvsSdkDefine.IMVS_GLOBALSCRIPT_CRASH_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_GLOBALSCRIPT_CRASH_INFO:
                         {
                             ImvsSdkDefine.IMVS_GLOBALSCRIPT_CRASH_INFO globalscriptInfo = (ImvsSdkDefine.IMVS_GLOBALSCRIPT_CRASH_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_GLOBALSCRIPT_CRASH_INFO));
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_GLOBALSCRIPT_REPORTDATA_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_GLOBALSCRIPT_REPORTDATA_INFO:
                         {
                             ImvsSdkDefine.IMVS_GLOBALSCRIPT_REPORTDATA_INFO globalscriptInfo = (ImvsSdkDefine.IMVS_GLOBALSCRIPT_REPORTDATA_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_GLOBALSCRIPT_REPORTDATA_INFO));
                             if (OnGlobalScriptRecvDataCallBack != null)
@@ -756,7 +756,7 @@ namespace VM.PlatformSDKCS
                         break;
                     #endregion
                     #region 组件、流程导入
-                    case ImvsSdkDefine.IMVS_EXPORT_GROUP_BEGIN_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_EXPORT_GROUP_BEGIN_INFO:
                         {
                             ImvsSdkDefine.IMVS_EXPORT_GROUP_BEGIN_INFO groupInfo = (ImvsSdkDefine.IMVS_EXPORT_GROUP_BEGIN_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_EXPORT_GROUP_BEGIN_INFO));
                             if (OnGroupExportBeginCallBack != null)
@@ -765,7 +765,7 @@ namespace VM.PlatformSDKCS
                             }
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_EXPORT_GROUP_END_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_EXPORT_GROUP_END_INFO:
                         {
                             ImvsSdkDefine.IMVS_EXPORT_GROUP_END_INFO groupInfo = (ImvsSdkDefine.IMVS_EXPORT_GROUP_END_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_EXPORT_GROUP_END_INFO));
                             if (OnGroupExportEndCallBack != null)
@@ -774,7 +774,7 @@ namespace VM.PlatformSDKCS
                             }
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_EXPORT_GROUP_PROGRESS_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_EXPORT_GROUP_PROGRESS_INFO:
                         {
                             ImvsSdkDefine.IMVS_EXPORT_GROUP_PROGRESS_INFO groupInfo = (ImvsSdkDefine.IMVS_EXPORT_GROUP_PROGRESS_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_EXPORT_GROUP_PROGRESS_INFO));
                             if (OnGroupExportProcessCallBack != null)
@@ -783,7 +783,7 @@ namespace VM.PlatformSDKCS
                             }
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_IMPORT_GROUP_BEGIN_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_IMPORT_GROUP_BEGIN_INFO:
                         {
                             ImvsSdkDefine.IMVS_IMPORT_GROUP_BEGIN_INFO groupInfo = (ImvsSdkDefine.IMVS_IMPORT_GROUP_BEGIN_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_IMPORT_GROUP_BEGIN_INFO));
                             if (OnGroupImportBeginCallBack != null)
@@ -792,7 +792,7 @@ namespace VM.PlatformSDKCS
                             }
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_IMPORT_GROUP_END_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_IMPORT_GROUP_END_INFO:
                         {
                             ImvsSdkDefine.IMVS_IMPORT_GROUP_END_INFO groupInfo = (ImvsSdkDefine.IMVS_IMPORT_GROUP_END_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_IMPORT_GROUP_END_INFO));
                             if (OnGroupImportEndCallBack != null)
@@ -801,7 +801,7 @@ namespace VM.PlatformSDKCS
                             }
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_IMPORT_GROUP_PROGRESS_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_IMPORT_GROUP_PROGRESS_INFO:
                         {
                             ImvsSdkDefine.IMVS_IMPORT_GROUP_PROGRESS_INFO groupInfo = (ImvsSdkDefine.IMVS_IMPORT_GROUP_PROGRESS_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_IMPORT_GROUP_PROGRESS_INFO));
                             if (OnGroupImportProcessCallBack != null)
@@ -839,7 +839,7 @@ namespace VM.PlatformSDKCS
                         }
                         break;
                     // UIProcessForm中
-                    case ImvsSdkDefine.IMVS_IMPORT_PROCESS_GET_UIDATA_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_IMPORT_PROCESS_GET_UIDATA_INFO:
                         {
                             ImvsSdkDefine.IMVS_IMPORT_PROCESS_GET_UIDATA_INFO groupInfo = (ImvsSdkDefine.IMVS_IMPORT_PROCESS_GET_UIDATA_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_IMPORT_PROCESS_GET_UIDATA_INFO));
                             if (OnProcessImportUiDataCallBack != null)
@@ -849,7 +849,7 @@ namespace VM.PlatformSDKCS
                         }
                         break;
                     // UIGroupForm中
-                    case ImvsSdkDefine.IMVS_IMPORT_GROUP_GET_UIDATA_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_IMPORT_GROUP_GET_UIDATA_INFO:
                         {
                             ImvsSdkDefine.IMVS_IMPORT_GROUP_GET_UIDATA_INFO groupInfo = (ImvsSdkDefine.IMVS_IMPORT_GROUP_GET_UIDATA_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_IMPORT_GROUP_GET_UIDATA_INFO));
                             if (OnGroupImportUiDataCallBack != null)
@@ -858,7 +858,7 @@ namespace VM.PlatformSDKCS
                             }
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_EXPORT_PROCESS_BEGIN_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_EXPORT_PROCESS_BEGIN_INFO:
                         {
                             ImvsSdkDefine.IMVS_EXPORT_PROCESS_BEGIN_INFO processInfo = (ImvsSdkDefine.IMVS_EXPORT_PROCESS_BEGIN_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_EXPORT_PROCESS_BEGIN_INFO));
                             if (OnProcessExportBeginCallBack != null)
@@ -867,7 +867,7 @@ namespace VM.PlatformSDKCS
                             }
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_EXPORT_PROCESS_END_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_EXPORT_PROCESS_END_INFO:
                         {
                             ImvsSdkDefine.IMVS_EXPORT_PROCESS_END_INFO processInfo = (ImvsSdkDefine.IMVS_EXPORT_PROCESS_END_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_EXPORT_PROCESS_END_INFO));
                             if (OnProcessExportEndCallBack != null)
@@ -876,7 +876,7 @@ namespace VM.PlatformSDKCS
                             }
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_EXPORT_PROCESS_PROGRESS_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_EXPORT_PROCESS_PROGRESS_INFO:
                         {
                             ImvsSdkDefine.IMVS_EXPORT_PROCESS_PROGRESS_INFO processInfo = (ImvsSdkDefine.IMVS_EXPORT_PROCESS_PROGRESS_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_EXPORT_PROCESS_PROGRESS_INFO));
                             if (OnProcessExportProgressCallBack != null)
@@ -885,7 +885,7 @@ namespace VM.PlatformSDKCS
                             }
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_IMPORT_PROCESS_BEGIN_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_IMPORT_PROCESS_BEGIN_INFO:
                         {
                             ImvsSdkDefine.IMVS_IMPORT_PROCESS_BEGIN_INFO processInfo = (ImvsSdkDefine.IMVS_IMPORT_PROCESS_BEGIN_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_IMPORT_PROCESS_BEGIN_INFO));
                             if (OnProcessImportBeginCallBack != null)
@@ -894,7 +894,7 @@ namespace VM.PlatformSDKCS
                             }
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_IMPORT_PROCESS_END_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_IMPORT_PROCESS_END_INFO:
                         {
                             ImvsSdkDefine.IMVS_IMPORT_PROCESS_END_INFO processInfo = (ImvsSdkDefine.IMVS_IMPORT_PROCESS_END_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_IMPORT_PROCESS_END_INFO));
                             if (OnProcessImportEndCallBack != null)
@@ -903,7 +903,7 @@ namespace VM.PlatformSDKCS
                             }
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_IMPORT_PROCESS_PROGRESS_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_IMPORT_PROCESS_PROGRESS_INFO:
                         {
                             ImvsSdkDefine.IMVS_IMPORT_PROCESS_PROGRESS_INFO processInfo = (ImvsSdkDefine.IMVS_IMPORT_PROCESS_PROGRESS_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_IMPORT_PROCESS_PROGRESS_INFO));
                             if (OnProcessImportProgressCallBack != null)
@@ -930,7 +930,7 @@ namespace VM.PlatformSDKCS
                             }
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_IMPORT_PROCESS_IGNOREGLOBALVAR_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_IMPORT_PROCESS_IGNOREGLOBALVAR_INFO:
                         {
                             ImvsSdkDefine.IMVS_IMPORT_PROCESS_IGNOREGLOBALVAR_INFO processInfo = (ImvsSdkDefine.IMVS_IMPORT_PROCESS_IGNOREGLOBALVAR_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_IMPORT_PROCESS_IGNOREGLOBALVAR_INFO));
                             if (OnProcessImportIgnoreGlobalVarCallBack != null)
@@ -941,7 +941,7 @@ namespace VM.PlatformSDKCS
                         break;
                     #endregion
                     #region 模块状态（有模块停止）
-                    case ImvsSdkDefine.IMVS_REPORT_MODULE_STATUS_INFO_LIST_EX:
+                    case ImvsSdkDefine.InfoType.IMVS_REPORT_MODULE_STATUS_INFO_LIST_EX:
                         {
                             ImvsSdkDefine.IMVS_REPORT_MODULE_STATUS_INFO_LIST_EX warnInfo = (ImvsSdkDefine.IMVS_REPORT_MODULE_STATUS_INFO_LIST_EX)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_REPORT_MODULE_STATUS_INFO_LIST_EX));
                             if (OnReportModuleStatusCallBack != null)
@@ -951,7 +951,7 @@ namespace VM.PlatformSDKCS
                             }
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_PROCEDURE_UNREGISTER_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_PROCEDURE_UNREGISTER_INFO:
                         {
                             ImvsSdkDefine.IMVS_PROCEDURE_UNREGISTER_INFO warnInfo = (ImvsSdkDefine.IMVS_PROCEDURE_UNREGISTER_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_PROCEDURE_UNREGISTER_INFO));
                             if (OnProcedureUnRegisterCallBack != null)
@@ -1007,7 +1007,7 @@ namespace VM.PlatformSDKCS
                         }
                         break;
 
-                    case ImvsSdkDefine.IMVS_CLEAR_HISTORY_RESULT_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_CLEAR_HISTORY_RESULT_INFO:
                         {
                             ImvsSdkDefine.IMVS_CLEAR_HISTORY_RESULT_INFO clearInfo = (ImvsSdkDefine.IMVS_CLEAR_HISTORY_RESULT_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_CLEAR_HISTORY_RESULT_INFO));
                             if (OnClearHistoryResultCallBack != null)

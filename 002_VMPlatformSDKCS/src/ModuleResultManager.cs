@@ -2566,7 +2566,7 @@ namespace VM.PlatformSDKCS
 
                 for (int i = 0; i < stModuleResult.nResultNum; i++)
                 {
-                    int type = stModuleResult.pInfo[i].nParamType;
+                    int type = (int)stModuleResult.pInfo[i].nParamType;
                     if (type == (int)(EnumModuleResultType.IMVS_MODULE_RESULT_TYPE_INT))
                     {
                         if (stModuleResult.pInfo[i].strParamName == mode)

@@ -39,7 +39,7 @@ namespace VM.PlatformSDKCS
 
             CVmObjectBase.OnProcedureUnRegisterCallBack += new ProcedureUnRegisterCallBack(GetProcedureUnRegisterCallBackInfo);
             CVmObjectBase.OnCloseSolutionCallBack += new CloseSolutionCallBack(GetCloseSolutionCallBackInfo);
-            CVmObjectBase.OnModuleContinousRunStatusCallBack += new ModuleStartRunStatusCallBack(GetPlatformContinousRunStatusCallBack);
+            CVmObjectBase.OnModuleContinousRunStatusCallBack += new ModuleContinousRunStatusCallBack(GetPlatformContinousRunStatusCallBack);
 
             CVmObjectBase.OnDataQueueReportDataCallBack += new DataQueueReportDataCallBack(GetDataQueueReportDataCallBack);
 
@@ -1665,7 +1665,7 @@ namespace VM.PlatformSDKCS
             }
         }
 
-        public event ModuleStartRunStatusCallBack OnModuleContinousRunStatusCallBack;
+        public event ModuleContinousRunStatusCallBack OnModuleContinousRunStatusCallBack;
 
         public event DataQueueReportDataCallBack OnDataQueueReportDataCallBack;
         private void GetDataQueueReportDataCallBack(ImvsSdkDefine.IMVS_REPORT_DATAQUEUE_INFO dataQueueReportInfo)

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using ImvsSdkDefine;
+using static VM.PlatformSDKCS.ImvsSdkDefine;
 
 namespace VM.PlatformSDKCS
 {

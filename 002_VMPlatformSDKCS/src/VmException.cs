@@ -61,6 +61,11 @@ namespace VM.PlatformSDKCS
             errorMessage = ServerSDKAPI.IMVS_PF_GetErrorMsg_CS(errorCode);
         }
 
+        public VmException(PlatformSDKRetCode errCode)
+            : this(unchecked((int)errCode))
+        {
+        }
+
         #endregion
     }
 

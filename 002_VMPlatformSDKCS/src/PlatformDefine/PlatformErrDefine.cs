@@ -1,0 +1,7 @@
+namespace PlatformDefine
+{
+    public enum PlatformErrDefine
+    {
+        IMVS_ERR_NONE = 0,
+    }
+}
