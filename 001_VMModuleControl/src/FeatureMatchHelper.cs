@@ -1,5 +1,5 @@
 using Apps.Data;
-using HikPcUI.ImageView;
+using DorderixPcUI.ImageView;
 using ModuleControls.Controls.TransFunc;
 using System;
 using System.Collections.Generic;
@@ -67,25 +67,25 @@ namespace VM.ModuleControl
 
                     foreach (var item in orderedRoi)
                     {
-                        if (item is HikPcUI.ImageView.HikCoverRoiParameter)
+                        if (item is DorderixPcUI.ImageView.DorderixCoverRoiParameter)
                         {
                             // Within DOUBLE_EPS of zero the rectangle is axis-aligned and filled
                             // directly. Otherwise its four corners are rotated about the centre
                             // and filled as a polygon.
-                            if (Math.Abs((item as HikPcUI.ImageView.HikCoverRoiParameter).Angle) < DOUBLE_EPS)
+                            if (Math.Abs((item as DorderixPcUI.ImageView.DorderixCoverRoiParameter).Angle) < DOUBLE_EPS)
                             {
                                 // Mask encoding is 1 for include (Sign true), 0 for exclude (Sign
                                 // false) and 128 for enhanced (Sign null). GetMaskStartPos counts
                                 // both 1 and 128 as the template area.
-                                byte filledValue = (byte)(!(item as HikPcUI.ImageView.HikCoverRoiParameter).Sign.HasValue ? 128 : (item as HikPcUI.ImageView.HikCoverRoiParameter).Sign.Value ? 1 : 0);
+                                byte filledValue = (byte)(!(item as DorderixPcUI.ImageView.DorderixCoverRoiParameter).Sign.HasValue ? 128 : (item as DorderixPcUI.ImageView.DorderixCoverRoiParameter).Sign.Value ? 1 : 0);
 
                                 int imageWidth = imageData.Width;
                                 int imageHeight = imageData.Height;
-                                double roiWidth = (item as HikPcUI.ImageView.HikCoverRoiParameter).Width;
-                                double roiHeight = (item as HikPcUI.ImageView.HikCoverRoiParameter).Height;
+                                double roiWidth = (item as DorderixPcUI.ImageView.DorderixCoverRoiParameter).Width;
+                                double roiHeight = (item as DorderixPcUI.ImageView.DorderixCoverRoiParameter).Height;
                                 //确保不出界
-                                double roiX = ((item as HikPcUI.ImageView.HikCoverRoiParameter).CenterX - roiWidth / 2d);
-                                double roiY = ((item as HikPcUI.ImageView.HikCoverRoiParameter).CenterY - roiHeight / 2d);
+                                double roiX = ((item as DorderixPcUI.ImageView.DorderixCoverRoiParameter).CenterX - roiWidth / 2d);
+                                double roiY = ((item as DorderixPcUI.ImageView.DorderixCoverRoiParameter).CenterY - roiHeight / 2d);
                                 var roiRight = roiX + roiWidth;
                                 var roiBottom = roiY + roiHeight;
 
@@ -115,15 +115,15 @@ namespace VM.ModuleControl
                             }
                             else
                             {
-                                double roiLeft = ((item as HikPcUI.ImageView.HikCoverRoiParameter).OriginPoint.X);
-                                double roiTop = ((item as HikPcUI.ImageView.HikCoverRoiParameter).OriginPoint.Y);
-                                double roiWidth = (item as HikPcUI.ImageView.HikCoverRoiParameter).Width;
-                                double roiHeight = (item as HikPcUI.ImageView.HikCoverRoiParameter).Height;
+                                double roiLeft = ((item as DorderixPcUI.ImageView.DorderixCoverRoiParameter).OriginPoint.X);
+                                double roiTop = ((item as DorderixPcUI.ImageView.DorderixCoverRoiParameter).OriginPoint.Y);
+                                double roiWidth = (item as DorderixPcUI.ImageView.DorderixCoverRoiParameter).Width;
+                                double roiHeight = (item as DorderixPcUI.ImageView.DorderixCoverRoiParameter).Height;
 
                                 var transform = new RotateTransform();
                                 transform.CenterX = roiLeft + roiWidth / 2d;
                                 transform.CenterY = roiTop + roiHeight / 2d;
-                                transform.Angle = (item as HikPcUI.ImageView.HikCoverRoiParameter).Angle;
+                                transform.Angle = (item as DorderixPcUI.ImageView.DorderixCoverRoiParameter).Angle;
 
                                 // The corners are rotated about the rectangle centre, computed
                                 // from OriginPoint plus half the size. The axis-aligned branch
@@ -143,25 +143,25 @@ namespace VM.ModuleControl
                                 points.Add(point2);
                                 points.Add(point3);
 
-                                HikPolygonRoiParameter roiParameter = new HikPolygonRoiParameter();
+                                DorderixPolygonRoiParameter roiParameter = new DorderixPolygonRoiParameter();
                                 // The temporary polygon inherits the rectangle's Sign, so it fills
                                 // with the same 1, 0 or 128 value.
-                                roiParameter.Sign = (item as HikPcUI.ImageView.HikCoverRoiParameter).Sign;
+                                roiParameter.Sign = (item as DorderixPcUI.ImageView.DorderixCoverRoiParameter).Sign;
                                 (roiParameter as IPolygonROI).PolygonPoints = points;
 
                                 SetMaskDataByPolygen(imageData, roiParameter, maskData);
                             }
                             continue;
                         }
-                        else if (item is HikPcUI.ImageView.HikPolygonRoiParameter)
+                        else if (item is DorderixPcUI.ImageView.DorderixPolygonRoiParameter)
                         {
-                            HikPcUI.ImageView.HikPolygonRoiParameter polyObj = item as HikPcUI.ImageView.HikPolygonRoiParameter;
+                            DorderixPcUI.ImageView.DorderixPolygonRoiParameter polyObj = item as DorderixPcUI.ImageView.DorderixPolygonRoiParameter;
                             SetMaskDataByPolygen(imageData, polyObj, maskData);
                         }
-                        else if (item is VM.ModuleControl.Controls.FeatureMatch.FeatureMathSectorROIModel || item is HikPcUI.ImageView.HikCoverCircleRoiParameter)
+                        else if (item is VM.ModuleControl.Controls.FeatureMatch.FeatureMathSectorROIModel || item is DorderixPcUI.ImageView.DorderixCoverCircleRoiParameter)
                         {
                             VM.ModuleControl.Controls.FeatureMatch.FeatureMathSectorROIModel model = item as VM.ModuleControl.Controls.FeatureMatch.FeatureMathSectorROIModel;
-                            HikPcUI.ImageView.HikCoverCircleRoiParameter parameter = item as HikPcUI.ImageView.HikCoverCircleRoiParameter;
+                            DorderixPcUI.ImageView.DorderixCoverCircleRoiParameter parameter = item as DorderixPcUI.ImageView.DorderixCoverCircleRoiParameter;
                             bool isParameter = parameter != null;
 
 
@@ -242,14 +242,14 @@ namespace VM.ModuleControl
                                 }
                             }
                         }
-                        else if (item is HikPcUI.ImageView.HikCruciformRoiParameter)
+                        else if (item is DorderixPcUI.ImageView.DorderixCruciformRoiParameter)
                         {
-                            HikPcUI.ImageView.HikCruciformRoiParameter cruObj = item as HikPcUI.ImageView.HikCruciformRoiParameter;
+                            DorderixPcUI.ImageView.DorderixCruciformRoiParameter cruObj = item as DorderixPcUI.ImageView.DorderixCruciformRoiParameter;
                             SetMaskDataByCruciform(imageData, cruObj, maskData);
                         }
-                        else if (item is HikPcUI.ImageView.HikCoverHollowRoiParameter)
+                        else if (item is DorderixPcUI.ImageView.DorderixCoverHollowRoiParameter)
                         {
-                            HikPcUI.ImageView.HikCoverHollowRoiParameter holObj = item as HikPcUI.ImageView.HikCoverHollowRoiParameter;
+                            DorderixPcUI.ImageView.DorderixCoverHollowRoiParameter holObj = item as DorderixPcUI.ImageView.DorderixCoverHollowRoiParameter;
                             SetMaskDataByHollow(imageData, holObj, maskData);
                         }
                     }
@@ -312,41 +312,41 @@ namespace VM.ModuleControl
             bool isEnhanced = false;
             foreach (var item in featurepatMatchData.ItemsData)
             {
-                if (item is HikCoverRoiParameter)
+                if (item is DorderixCoverRoiParameter)
                 {
-                    if (!(item as HikCoverRoiParameter).Sign.HasValue)
+                    if (!(item as DorderixCoverRoiParameter).Sign.HasValue)
                     {
                         isEnhanced = true;
                         break;
                     }
                 }
-                else if (item is HikPolygonRoiParameter)
+                else if (item is DorderixPolygonRoiParameter)
                 {
-                    if (!(item as HikPolygonRoiParameter).Sign.HasValue)
+                    if (!(item as DorderixPolygonRoiParameter).Sign.HasValue)
                     {
                         isEnhanced = true;
                         break;
                     }
                 }
-                else if (item is HikCoverCircleRoiParameter)
+                else if (item is DorderixCoverCircleRoiParameter)
                 {
-                    if (!(item as HikCoverCircleRoiParameter).Sign.HasValue)
+                    if (!(item as DorderixCoverCircleRoiParameter).Sign.HasValue)
                     {
                         isEnhanced = true;
                         break;
                     }
                 }
-                else if (item is HikDoubleCoverRoiParameter )
+                else if (item is DorderixDoubleCoverRoiParameter )
                 {
-                    if (!(item as HikDoubleCoverRoiParameter).Sign.HasValue)
+                    if (!(item as DorderixDoubleCoverRoiParameter).Sign.HasValue)
                     {
                         isEnhanced = true;
                         break;
                     }
                 }
-                else if (item is HikQuadraCoverRoiParameter)
+                else if (item is DorderixQuadraCoverRoiParameter)
                 {
-                    if (!(item as HikQuadraCoverRoiParameter).Sign.HasValue)
+                    if (!(item as DorderixQuadraCoverRoiParameter).Sign.HasValue)
                     {
                         isEnhanced = true;
                         break;
@@ -391,9 +391,9 @@ namespace VM.ModuleControl
             {
                 foreach (var item in model.ItemsData)
                 {
-                    if (item is HikCoverRoiParameter)
+                    if (item is DorderixCoverRoiParameter)
                     {
-                        var cover = (item as HikCoverRoiParameter);
+                        var cover = (item as DorderixCoverRoiParameter);
                         var rect = GetMiniumBoundsRect(cover);
 
                         // Only include and enhanced ROIs widen the preview crop. Mask-out ROIs are
@@ -404,9 +404,9 @@ namespace VM.ModuleControl
                             GetWiderPoint(rect.X + rect.Width, rect.Y + rect.Height, ref minX, ref minY, ref maxX, ref maxY);
                         }
                     }
-                    else if (item is HikCoverCircleRoiParameter)
+                    else if (item is DorderixCoverCircleRoiParameter)
                     {
-                        var circle = (item as HikCoverCircleRoiParameter);
+                        var circle = (item as DorderixCoverCircleRoiParameter);
                         if (!circle.Sign.HasValue || circle.Sign.Value)
                         {
                             GetWiderPoint(circle.CenterX - circle.Radius, circle.CenterY - circle.Radius, ref minX, ref minY, ref maxX, ref maxY);
@@ -422,9 +422,9 @@ namespace VM.ModuleControl
                             GetWiderPoint(circle.CenterX + circle.Radius, circle.CenterY + circle.Radius, ref minX, ref minY, ref maxX, ref maxY);
                         }
                     }
-                    else if (item is HikPolygonRoiParameter)
+                    else if (item is DorderixPolygonRoiParameter)
                     {
-                        var polygon = (item as HikPolygonRoiParameter);
+                        var polygon = (item as DorderixPolygonRoiParameter);
                         if (!polygon.Sign.HasValue || polygon.Sign.Value)
                         {
                             foreach (var point in (polygon as IPolygonROI).PolygonPoints)
@@ -435,9 +435,9 @@ namespace VM.ModuleControl
                             }
                         }
                     }
-                    else if (item is HikCruciformRoiParameter)
+                    else if (item is DorderixCruciformRoiParameter)
                     {
-                        var objP = item as HikCruciformRoiParameter;
+                        var objP = item as DorderixCruciformRoiParameter;
                         // The cruciform rotates about the midpoint of points 0 and 6.
                         // SetMaskDataByCruciform uses the same centre, so the preview and the mask
                         // agree.
@@ -448,9 +448,9 @@ namespace VM.ModuleControl
                             GetWiderPoint((int)rpoint.X, (int)rpoint.Y, ref minX, ref minY, ref maxX, ref maxY);
                         }
                     }
-                    else if (item is HikCoverHollowRoiParameter)
+                    else if (item is DorderixCoverHollowRoiParameter)
                     {
-                        var objP = item as HikCoverHollowRoiParameter;
+                        var objP = item as DorderixCoverHollowRoiParameter;
                         var transform = new RotateTransform(objP.Angle, ((objP.PolygonPoints[0].X + objP.PolygonPoints[2].X) / 2), ((objP.PolygonPoints[0].Y + objP.PolygonPoints[2].Y) / 2));
                         foreach (var point in objP.PolygonPoints)
                         {
@@ -622,9 +622,9 @@ namespace VM.ModuleControl
             {
                 foreach (var item in model.ItemsData)
                 {
-                    if (item is HikCoverRoiParameter)
+                    if (item is DorderixCoverRoiParameter)
                     {
-                        var cover = (item as HikCoverRoiParameter);
+                        var cover = (item as DorderixCoverRoiParameter);
                         var rect = GetMiniumBoundsRect(cover);
 
                         if (!cover.Sign.HasValue || cover.Sign.Value)
@@ -634,9 +634,9 @@ namespace VM.ModuleControl
                         }
 
                     }
-                    else if (item is HikCoverCircleRoiParameter)
+                    else if (item is DorderixCoverCircleRoiParameter)
                     {
-                        var circle = (item as HikCoverCircleRoiParameter);
+                        var circle = (item as DorderixCoverCircleRoiParameter);
                         if (!circle.Sign.HasValue || circle.Sign.Value)
                         {
                             GetWiderPoint(circle.CenterX - circle.Radius, circle.CenterY - circle.Radius, ref minX, ref minY, ref maxX, ref maxY);
@@ -654,9 +654,9 @@ namespace VM.ModuleControl
                         }
 
                     }
-                    else if (item is HikPolygonRoiParameter)
+                    else if (item is DorderixPolygonRoiParameter)
                     {
-                        var polygon = (item as HikPolygonRoiParameter);
+                        var polygon = (item as DorderixPolygonRoiParameter);
                         if (!polygon.Sign.HasValue || polygon.Sign.Value)
                         {
                             foreach (var point in (polygon as IPolygonROI).PolygonPoints)
@@ -666,9 +666,9 @@ namespace VM.ModuleControl
                         }
 
                     }
-                    else if (item is HikCruciformRoiParameter)
+                    else if (item is DorderixCruciformRoiParameter)
                     {
-                        var objP = item as HikCruciformRoiParameter;
+                        var objP = item as DorderixCruciformRoiParameter;
                         var transform = new RotateTransform(objP.Angle, ((objP.PolygonPoints[0].X + objP.PolygonPoints[6].X) / 2), ((objP.PolygonPoints[0].Y + objP.PolygonPoints[6].Y) / 2));
                         foreach (var point in objP.PolygonPoints)
                         {
@@ -676,9 +676,9 @@ namespace VM.ModuleControl
                             GetWiderPoint((int)rpoint.X, (int)rpoint.Y, ref minX, ref minY, ref maxX, ref maxY);
                         }
                     }
-                    else if (item is HikCoverHollowRoiParameter)
+                    else if (item is DorderixCoverHollowRoiParameter)
                     {
-                        var objP = item as HikCoverHollowRoiParameter;
+                        var objP = item as DorderixCoverHollowRoiParameter;
                         var transform = new RotateTransform(objP.Angle, ((objP.PolygonPoints[0].X + objP.PolygonPoints[2].X) / 2), ((objP.PolygonPoints[0].Y + objP.PolygonPoints[2].Y) / 2));
                         foreach (var point in objP.PolygonPoints)
                         {
@@ -797,7 +797,7 @@ namespace VM.ModuleControl
         /// </summary>
         /// <param name="cover"></param>
         /// <returns></returns>
-        private static Rect GetMiniumBoundsRect(HikCoverRoiParameter cover)
+        private static Rect GetMiniumBoundsRect(DorderixCoverRoiParameter cover)
         {
             // Returns the axis-aligned bounds of the rectangle after rotating it by Angle about
             // its centre.
@@ -934,7 +934,7 @@ namespace VM.ModuleControl
             #endregion
         }
         #region 十字架遮罩转换
-        private static void SetMaskDataByCruciform(ImageData imageData, HikCruciformRoiParameter cruObj, byte[] maskData)
+        private static void SetMaskDataByCruciform(ImageData imageData, DorderixCruciformRoiParameter cruObj, byte[] maskData)
         {
             var transform = new RotateTransform()
             {
@@ -953,7 +953,7 @@ namespace VM.ModuleControl
                 point0 = transform.Transform(point0);
                 poly1.Add(point0);
             }
-            var roiParameter1 = new HikPolygonRoiParameter();
+            var roiParameter1 = new DorderixPolygonRoiParameter();
             roiParameter1.Sign = true;
             (roiParameter1 as IPolygonROI).PolygonPoints = poly1;
             SetMaskDataByPolygen(imageData, roiParameter1, maskData);
@@ -966,14 +966,14 @@ namespace VM.ModuleControl
                 poly2.Add(point0);
             }
 
-            var roiParameter2 = new HikPolygonRoiParameter();
+            var roiParameter2 = new DorderixPolygonRoiParameter();
             roiParameter2.Sign = false;
             (roiParameter2 as IPolygonROI).PolygonPoints = poly2;
             SetMaskDataByPolygen(imageData, roiParameter2, maskData);
         }
         #endregion
         #region 环形遮罩转换
-        private static void SetMaskDataByHollow(ImageData imageData, HikCoverHollowRoiParameter holObj, byte[] maskData)
+        private static void SetMaskDataByHollow(ImageData imageData, DorderixCoverHollowRoiParameter holObj, byte[] maskData)
         {
             var transform = new RotateTransform()
             {
@@ -992,7 +992,7 @@ namespace VM.ModuleControl
                 point0 = transform.Transform(point0);
                 poly1.Add(point0);
             }
-            var roiParameter1 = new HikPolygonRoiParameter();
+            var roiParameter1 = new DorderixPolygonRoiParameter();
             roiParameter1.Sign = true;
             (roiParameter1 as IPolygonROI).PolygonPoints = poly1;
             SetMaskDataByPolygen(imageData, roiParameter1, maskData);
@@ -1005,7 +1005,7 @@ namespace VM.ModuleControl
                 poly2.Add(point0);
             }
 
-            var roiParameter2 = new HikPolygonRoiParameter();
+            var roiParameter2 = new DorderixPolygonRoiParameter();
             roiParameter2.Sign = false;
             (roiParameter2 as IPolygonROI).PolygonPoints = poly2;
             SetMaskDataByPolygen(imageData, roiParameter2, maskData);
@@ -1080,7 +1080,7 @@ namespace VM.ModuleControl
         /// <param name="imageData"></param>
         /// <param name="polyObj"></param>
         /// <param name="maskData"></param>
-        private static void SetMaskDataByPolygen(ImageData imageData, HikPolygonRoiParameter polyObj, byte[] maskData)
+        private static void SetMaskDataByPolygen(ImageData imageData, DorderixPolygonRoiParameter polyObj, byte[] maskData)
         {
             int width = imageData.Width;
             int height = imageData.Height;
@@ -1175,19 +1175,19 @@ namespace VM.ModuleControl
             {
                 if (featurepatMatchDialogData.ItemsData != null)
                 {
-                    var xRate = HikImageView.ImageDesignWidth / (float)featurepatMatchDialogData.CurImageDataA.Width;
+                    var xRate = DorderixImageView.ImageDesignWidth / (float)featurepatMatchDialogData.CurImageDataA.Width;
                     foreach (var itemData in featurepatMatchDialogData.ItemsData)
                     {
-                        if (itemData is HikCoverRoiParameter)
+                        if (itemData is DorderixCoverRoiParameter)
                         {
-                            var r = itemData as HikCoverRoiParameter;
+                            var r = itemData as DorderixCoverRoiParameter;
                             r.OriginPoint = new System.Windows.Point(r.OriginPoint.X / xRate, r.OriginPoint.Y / xRate);
                             r._height = r._height / xRate;
                             r._width = r._width / xRate;
                         }
-                        else if (itemData is HikCoverCircleRoiParameter)
+                        else if (itemData is DorderixCoverCircleRoiParameter)
                         {
-                            var r = itemData as HikCoverCircleRoiParameter;
+                            var r = itemData as DorderixCoverCircleRoiParameter;
                             r._MinRadius = r._MinRadius / xRate;
                             r._Radius = r._Radius / xRate;
                             r.CenterPoint = new System.Windows.Point(r.CenterPoint.X / xRate, r.CenterPoint.Y / xRate);
@@ -1220,21 +1220,21 @@ namespace VM.ModuleControl
             // Dictionary.Add.
             foreach (IROI i in rois)
             {
-                if (i is HikCoverRoiParameter)
+                if (i is DorderixCoverRoiParameter)
                 {
-                    HikCoverRoiParameter cover = i as HikCoverRoiParameter;
+                    DorderixCoverRoiParameter cover = i as DorderixCoverRoiParameter;
                     int code = cover.Sign.HasValue ? (cover.Sign.Value ? 1 : 3) : 2;
                     tmp.Add(cover, code);
                 }
-                else if (i is HikPolygonRoiParameter)
+                else if (i is DorderixPolygonRoiParameter)
                 {
-                    HikPolygonRoiParameter polygon = i as HikPolygonRoiParameter;
+                    DorderixPolygonRoiParameter polygon = i as DorderixPolygonRoiParameter;
                     int code = polygon.Sign.HasValue ? (polygon.Sign.Value ? 1 : 3) : 2;
                     tmp.Add(polygon, code);
                 }
-                else if (i is HikCoverCircleRoiParameter)
+                else if (i is DorderixCoverCircleRoiParameter)
                 {
-                    HikCoverCircleRoiParameter circle = i as HikCoverCircleRoiParameter;
+                    DorderixCoverCircleRoiParameter circle = i as DorderixCoverCircleRoiParameter;
                     int code = circle.Sign.HasValue ? (circle.Sign.Value ? 1 : 3) : 2;
                     tmp.Add(circle, code);
                 }
@@ -1244,16 +1244,16 @@ namespace VM.ModuleControl
                     int code = sector.Sign.HasValue ? (sector.Sign.Value ? 1 : 3) : 2;
                     tmp.Add(sector, code);
                 }
-                else if (i is HikCruciformRoiParameter)
+                else if (i is DorderixCruciformRoiParameter)
                 {
-                    var cruciform = i as HikCruciformRoiParameter;
+                    var cruciform = i as DorderixCruciformRoiParameter;
                     // Cruciform and hollow shapes carry their own include and exclude parts, so
                     // they go first and anything drawn after them can overwrite them.
                     tmp.Add(cruciform, 0);
                 }
-                else if (i is HikCoverHollowRoiParameter)
+                else if (i is DorderixCoverHollowRoiParameter)
                 {
-                    var hollow = i as HikCoverHollowRoiParameter;
+                    var hollow = i as DorderixCoverHollowRoiParameter;
                     tmp.Add(hollow, 0);
                 }
             }

@@ -537,7 +537,7 @@ namespace VM.ModuleControl
                     var currentImageData = OwnerModule.UserData["CurrentImage3D"];
                     if (currentImageData != null && currentImageData.Count() > 0)
                     {
-                        CurrentImage3D = currentImageData.BytesToImage3D(this);
+                        CurrentImage3D = this.BytesToImage3D(currentImageData);
                     }
 
                     var thumbnailImageDataByte = OwnerModule.UserData["ThumbnailImage"];
@@ -623,7 +623,7 @@ namespace VM.ModuleControl
                     ThumbnailImage = null;
                     if (sdk.CurrentImage3D?.Count() > 0)
                     {
-                        CurrentImage3D = sdk.CurrentImage3D.BytesToImage3D(this);
+                        CurrentImage3D = this.BytesToImage3D(sdk.CurrentImage3D);
                     }
                     // Pattern points arrive in one of two forms: already serialized XML, which is
                     // kept as it is, or the "x,y;" text written by ExportModelData, which is

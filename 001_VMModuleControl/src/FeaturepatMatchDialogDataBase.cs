@@ -382,7 +382,7 @@ namespace VM.ModuleControl
                     }
                     catch (Exception ex)
                     {
-                        LogHelper.Error(String.Format("Get assembly error:{0},assembly path={1}", ex, filePath));
+                        LogHelper.Error(string.Format("Get assembly error:{0},assembly path={1}", ex, filePath));
                     }
                 }
                 return assembly;

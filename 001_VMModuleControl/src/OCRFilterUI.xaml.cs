@@ -561,7 +561,7 @@ namespace VM.ModuleControl
             {
                 // Any failure, including the thrown set errors, is shown as a warning and the
                 // dialog stays open.
-                VM.Controls.DorderixMessageBox.Show(AppLocalizationService.GetLang("OcR"), ex.Message, Controls.MessageIcons.Warn);
+                VM.Controls.DorderixMessageBox.Show(AppLocalizationService.GetLang("OcR"), ex.Message, VM.Controls.MessageIcons.Warn);
             }
         }
 

@@ -23,6 +23,7 @@ using VMControls.BaseInterface;
 using Apps.Localization;
 using VM.ModuleControl;
 using VM.ExternalCall;
+using VM.PlatformSDKCS;
 
 namespace Apps.XmlParser.ParamTab
 {
@@ -789,7 +790,7 @@ namespace Apps.XmlParser.ParamTab
                 {
                     // A non-zero return is shown as hexadecimal with its text. For example, 255
                     // appears as "FF".
-                    throw new Exception($"{AppLocalizationService.GetLang("errCode:")}{String.Format("{0:X}", retValue)}{Environment.NewLine}{AppLocalizationService.GetLang("errInfo:")}{ErrorCodeInfo.GetErrorInfo(retValue)}");
+                    throw new Exception($"{AppLocalizationService.GetLang("errCode:")}{string.Format("{0:X}", retValue)}{Environment.NewLine}{AppLocalizationService.GetLang("errInfo:")}{ErrorCodeInfo.GetErrorInfo(retValue)}");
                 }
             }
         }
@@ -814,7 +815,7 @@ namespace Apps.XmlParser.ParamTab
                 FeatureMatchHelper.RefreshModelImageData(this, false);
                 if (retValue != 0)
                 {
-                    throw new Exception($"{AppLocalizationService.GetLang("errCode:")}{String.Format("{0:X}", retValue)}{Environment.NewLine}{AppLocalizationService.GetLang("errInfo:")}{ErrorCodeInfo.GetErrorInfo(retValue)}");
+                    throw new Exception($"{AppLocalizationService.GetLang("errCode:")}{string.Format("{0:X}", retValue)}{Environment.NewLine}{AppLocalizationService.GetLang("errInfo:")}{ErrorCodeInfo.GetErrorInfo(retValue)}");
                 }
             }
         }

@@ -1,0 +1,10 @@
+namespace Apps.Interface
+{
+    /// <summary>
+    /// A parameter editor told which window hosts it.
+    /// </summary>
+    public interface IOwner
+    {
+        object Owner { get; set; }
+    }
+}

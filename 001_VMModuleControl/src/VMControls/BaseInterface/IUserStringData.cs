@@ -1,0 +1,7 @@
+namespace VMControls.BaseInterface
+{
+    public interface IUserStringData
+    {
+        string this[string name] { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace VMControls.Interface
+{
+    public interface IVMRun
+    {
+        bool IsRunning { get; }
+    }
+}

@@ -1,0 +1,11 @@
+// Part of the replacement for the maker's VM.Controls assembly, which can't be had here.
+namespace VM.Controls
+{
+    /// <summary>
+    /// Values match System.Windows.MessageBoxResult.
+    /// </summary>
+    public enum DialogResult
+    {
+        Yes = 6,
+    }
+}

@@ -1,0 +1,10 @@
+// Part of the replacement for the maker's VM.Controls assembly, which can't be had here.
+using System.Windows;
+
+namespace VMControls.RenderInterface
+{
+    public interface ICrossROI
+    {
+        Point CenterPoint { get; }
+    }
+}

@@ -1,0 +1,7 @@
+// Part of the replacement for the maker's VM.PcUI assembly, which can't be had here.
+namespace DorderixPcUI.ImageView
+{
+    public class DorderixDoubleCoverRoiParameter : RoiParameter
+    {
+    }
+}
