@@ -267,7 +267,7 @@ namespace VM.ModuleControl
             {
                 try
                 {
-                    dorderixImageView = GetImageView();
+                    dorderixImageView = Dispatcher.Invoke(() => GetImageView());
                     uint time = 0;
                     while (dorderixImageView == null)
                     {
@@ -276,11 +276,13 @@ namespace VM.ModuleControl
                             break;
                         }
                         Thread.Sleep(100);
-                        dorderixImageView = GetImageView();
+                        dorderixImageView = Dispatcher.Invoke(() => GetImageView());
                         time++;
                     }
                     if (dorderixImageView != null)
                     {
+                        Dispatcher.Invoke(() =>
+                        {
                         // Reading RoiType here covers values set before the view was found.
                         dorderixImageView.ROITypeUI = RoiType;
                         dorderixImageView.OnRoiCountChanged += imageView_OnRoiCountChanged;
@@ -289,6 +291,7 @@ namespace VM.ModuleControl
                         dorderixImageView.OnPixelChange += imageView_OnPixelChange;
                         dorderixImageView.OnRoi_Click += imageView_ROIClick;
                         dorderixImageView.MouseLeftButtonUp += imageView_MouseLeftButtonUp;
+                        });
                     }
                     else
                     {

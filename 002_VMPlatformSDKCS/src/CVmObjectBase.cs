@@ -137,21 +137,31 @@ namespace VM.PlatformSDKCS
 
         private static uint ConnectServer(string address, ref int waitingTime)
         {
+            int nRet = 0;
             if (address != null)
             {
-                int nRet = 0;
-                if (nRet != 0)
+                string[] ip = address.Split(':');
+                if (ip.Length != 2)
                 {
-                    return 0;
+                    throw new System.Exception("SDK: Address is invalid.");
                 }
+                ImvsSdkDefine.IMVS_PLATFORM_BASIC_INFO info = new ImvsSdkDefine.IMVS_PLATFORM_BASIC_INFO();
+                info.nIp = IPAddrConvert.StringToInt(ip[0]);
+                info.nPort = Convert.ToUInt16(ip[1]);
+                nRet = ServerSDKAPI.IMVS_CreateHandle(ref mhandle, ref info);
             }
             else
             {
                 string serverPath = ConfigurationHelper.GetConfig("ServerPath");
-
+                nRet = ServerSDKAPI.IMVS_PF_CreateHandle(ref mhandle, serverPath ?? "");
             }
 
-            return 0;
+            if (nRet == 0)
+            {
+                nRet = ServerSDKAPI.IMVS_RegisterOutputPlatformInfoCallBack(mhandle, PlatformInfoCallBack, IntPtr.Zero);
+            }
+
+            return (uint)nRet;
         }
 
         /// <summary>
@@ -462,14 +472,17 @@ namespace VM.PlatformSDKCS
                         break;
                     case ImvsSdkDefine.IMVS_SDK_EXCEPTION_HB_INFO:
                         ImvsSdkDefine.IMVS_EXCEPTION_HB_MODULE_INFO hbModule = (ImvsSdkDefine.IMVS_EXCEPTION_HB_MODULE_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_EXCEPTION_HB_MODULE_INFO));
+                        OnModuleUnRegisterCallBack?.Invoke(hbModule);
                         break;
                     case ImvsSdkDefine.IMVS_2DCODEREADER_MODULE_INFO:
                         break;
                     case ImvsSdkDefine.IMVS_UPDATE_MODULE_INFO:
                         ImvsSdkDefine.IMVS_MODULE_INFO info66 = (ImvsSdkDefine.IMVS_MODULE_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_MODULE_INFO));
+                        OnModuleUpDateCallBack?.Invoke(info66);
                         break;
                     case ImvsSdkDefine.IMVS_UNREGISTER_MODULE_INFO:  // ModuleUnRegisterCallBack
-
+                        ImvsSdkDefine.IMVS_EXCEPTION_HB_MODULE_INFO unRegModule = (ImvsSdkDefine.IMVS_EXCEPTION_HB_MODULE_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_EXCEPTION_HB_MODULE_INFO));
+                        OnModuleUnRegisterCallBack?.Invoke(unRegModule);
                         break;
 
                     case ImvsSdkDefine.InfoType.IMVS_DONGLE_INFO:
@@ -492,12 +505,15 @@ namespace VM.PlatformSDKCS
                    
                     case ImvsSdkDefine.InfoType.IMVS_MODULE_RESULT_EXTRA_INFO:
                         ImvsSdkDefine.IMVS_MODULE_RESULT_EXTRA_INFO moduleExtraInfo = (ImvsSdkDefine.IMVS_MODULE_RESULT_EXTRA_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_MODULE_RESULT_EXTRA_INFO));
+                        OnModuleExtraInfoCallBack?.Invoke(moduleExtraInfo);
                         break;
                     case ImvsSdkDefine.InfoType.IMVS_STATUS_START_RUN_INFO:  // 开始运行
                         ImvsSdkDefine.IMVS_STATUS_START_RUN_INFO startRun = (ImvsSdkDefine.IMVS_STATUS_START_RUN_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_STATUS_START_RUN_INFO));
+                        OnModuleStartRunStatusCallBack?.Invoke(startRun);
                         break;
                     case ImvsSdkDefine.IMVS_STATUS_STOP_RUN_INFO:  // 结束运行
                         ImvsSdkDefine.IMVS_STATUS_START_RUN_INFO endRun = (ImvsSdkDefine.IMVS_STATUS_START_RUN_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_STATUS_START_RUN_INFO));
+                        OnModuleStopRunStatusCallBack?.Invoke(endRun);
                         break;
 
                     case ImvsSdkDefine.InfoType.IMVS_STATUS_PROCESS_STOP_INFO: // 流程停止状态，手动触发
@@ -526,17 +542,18 @@ namespace VM.PlatformSDKCS
                             OnModuleContinousRunStatusCallBack(continusRun);
                         }
                         break;
-                    case ImvsSdkDefine.IMVS_PROC_CONTIEXECUTE_INFO_LIST_EX:
+                    case ImvsSdkDefine.InfoType.IMVS_PROC_CONTIEXECUTE_INFO_LIST_EX:
                         {
-                            ImvsSdkDefine.IMVS_PROC_CONTIEXECUTE_INFO_LIST executeStatus = (ImvsSdkDefine.IMVS_PROC_CONTIEXECUTE_INFO_LIST)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_PROC_CONTIEXECUTE_INFO_LIST));
+                            ImvsSdkDefine.IMVS_PROC_CONTIEXECUTE_INFO_LIST_EX executeStatus = (ImvsSdkDefine.IMVS_PROC_CONTIEXECUTE_INFO_LIST_EX)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_PROC_CONTIEXECUTE_INFO_LIST_EX));
                             if (OnProcessExecuteStatusCallBack != null)
                             {
-                                OnProcessExecuteStatusCallBack(executeStatus);
+                                OnProcessExecuteStatusCallBack(new ImvsSdkDefine.IMVS_PROC_CONTIEXECUTE_INFO_LIST(executeStatus));
                             }
                         }
                         break;
                     case ImvsSdkDefine.IMVS_MODULE_XML_INFO:
                         ImvsSdkDefine.IMVS_XML_INFO xmlInfo = (ImvsSdkDefine.IMVS_XML_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_XML_INFO));
+                        OnModuleXMLInfoCallBack?.Invoke(xmlInfo);
                         break;
                     #endregion
                     #region 工程保存加载
@@ -623,6 +640,7 @@ namespace VM.PlatformSDKCS
                             {
                                 OnWorkStatusCallBack(workstatus);
                             }
+                            OnModuleWorkStatusCallBack?.Invoke(workstatus);
                         }
 
                         break;
@@ -686,8 +704,10 @@ namespace VM.PlatformSDKCS
                         break;
                     #endregion
                     #region 空包信息
-                    case ImvsSdkDefine.IMVS_SOLUTION_INFO:
+                    case ImvsSdkDefine.InfoType.IMVS_SOLUTION_INFO:
                         {
+                            ImvsSdkDefine.IMVS_SOLUTION_INFO solutionInfo = (ImvsSdkDefine.IMVS_SOLUTION_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_SOLUTION_INFO));
+                            OnSolutionInfoCallBack?.Invoke(solutionInfo.strSolutionPath, solutionInfo.strSolutionPassword);
                             break;
                         }
                     #endregion
@@ -711,6 +731,7 @@ namespace VM.PlatformSDKCS
                         break;
                     // 保存提醒状态
                     case ImvsSdkDefine.IMVS_SET_NEED_SHOW_SAVE_INFO:
+                        OnSetNeedShowSaveNotice?.Invoke();
                         break;
                     case ImvsSdkDefine.InfoType.IMVS_PROXY_CRASH_SP_INFO:
                         {
@@ -725,6 +746,7 @@ namespace VM.PlatformSDKCS
                     case ImvsSdkDefine.InfoType.IMVS_GLOBALSCRIPT_CRASH_INFO:
                         {
                             ImvsSdkDefine.IMVS_GLOBALSCRIPT_CRASH_INFO globalscriptInfo = (ImvsSdkDefine.IMVS_GLOBALSCRIPT_CRASH_INFO)Marshal.PtrToStructure(outputPlatformInfo.pData, typeof(ImvsSdkDefine.IMVS_GLOBALSCRIPT_CRASH_INFO));
+                            OnGlobalScriptCrashNotice?.Invoke(globalscriptInfo);
                         }
                         break;
                     case ImvsSdkDefine.InfoType.IMVS_GLOBALSCRIPT_REPORTDATA_INFO:

@@ -72,11 +72,11 @@ namespace VM.PlatformSDKCS
             Width = imageData.Width;
             Height = imageData.Height;
             Pixelformat = ImagePixelFormat.IMAGE_PIXEL_FORMAT_MONO8;
-            if ((int)ImagePixelFormat.IMAGE_PIXEL_FORMAT_RGB24 == imageData.Pixelformat)
+            if ((int)VMPixelFormat.VM_PIXEL_RGB24_C3 == imageData.Pixelformat)
             {
                 Pixelformat = ImagePixelFormat.IMAGE_PIXEL_FORMAT_RGB24;
             }
-            else if ((int)ImagePixelFormat.IMAGE_PIXEL_FORMAT_RGB24_P3 == imageData.Pixelformat)
+            else if ((int)VMPixelFormat.VM_PIXEL_RGB24_P3 == imageData.Pixelformat)
             {
                 Pixelformat = ImagePixelFormat.IMAGE_PIXEL_FORMAT_RGB24_P3;
             }
@@ -208,8 +208,8 @@ namespace VM.PlatformSDKCS
 
         private static string GetObjectName<T>(System.Linq.Expressions.Expression<Func<T>> expression)
         {
-            var me = (System.Linq.Expressions.MemberExpression)expression.Body;
-            return me.Member.Name;
+            var me = expression.Body as System.Linq.Expressions.MemberExpression;
+            return me?.Member.Name ?? expression.Body.Type.Name;
         }
 
         public ParamItem()
@@ -310,8 +310,8 @@ namespace VM.PlatformSDKCS
         
         private static string GetObjectName<T>(System.Linq.Expressions.Expression<Func<T>> expression)
         {
-            var me = (System.Linq.Expressions.MemberExpression)expression.Body;
-            return me.Member.Name;
+            var me = expression.Body as System.Linq.Expressions.MemberExpression;
+            return me?.Member.Name ?? expression.Body.Type.Name;
         }
 
         public InputItem()
@@ -618,9 +618,9 @@ namespace VM.PlatformSDKCS
         private void SetInputImageValue(ImageBaseData_Base inputValue, int pixelformat, System.IntPtr imageData)
         {
             if (inputValue == null
-                || ((int)ImagePixelFormat.IMAGE_PIXEL_FORMAT_MONO8 == pixelformat && inputValue.DataLen < inputValue.Width * inputValue.Height)
-                || (((int)ImagePixelFormat.IMAGE_PIXEL_FORMAT_RGB24 == pixelformat
-                || (int)ImagePixelFormat.IMAGE_PIXEL_FORMAT_RGB24_P3 == pixelformat)
+                || ((int)VMPixelFormat.VM_PIXEL_MONO_08 == pixelformat && inputValue.DataLen < inputValue.Width * inputValue.Height)
+                || (((int)VMPixelFormat.VM_PIXEL_RGB24_C3 == pixelformat
+                || (int)VMPixelFormat.VM_PIXEL_RGB24_P3 == pixelformat)
                 && inputValue.DataLen < inputValue.Width * inputValue.Height * 3))
             {
                 throw (new VmException(PlatformSDKRetCode.SDK_SYSTEM_ERROR_INPUT_INVALID));
@@ -643,11 +643,11 @@ namespace VM.PlatformSDKCS
             img.Height = inputValue.Height;
             img.Names.HeightName = this.Names[2];
             img.Pixelformat = ImagePixelFormat.IMAGE_PIXEL_FORMAT_MONO8;
-            if ((int)ImagePixelFormat.IMAGE_PIXEL_FORMAT_RGB24 == pixelformat)
+            if ((int)VMPixelFormat.VM_PIXEL_RGB24_C3 == pixelformat)
             {
                 img.Pixelformat = ImagePixelFormat.IMAGE_PIXEL_FORMAT_RGB24;
             }
-            else if ((int)ImagePixelFormat.IMAGE_PIXEL_FORMAT_RGB24_P3 == pixelformat)
+            else if ((int)VMPixelFormat.VM_PIXEL_RGB24_P3 == pixelformat)
             {
                 img.Pixelformat = ImagePixelFormat.IMAGE_PIXEL_FORMAT_RGB24_P3;
             }

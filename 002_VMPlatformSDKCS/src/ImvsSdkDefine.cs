@@ -26,14 +26,12 @@ namespace VM.PlatformSDKCS
         public const int IMVS_SERVER_STATUS_INFO = 10;
         public const int IMVS_STATUS_STOP_RUN_INFO = 13;
         public const int IMVS_STATUS_STOP_CONTINUOUSLY_INFO = 16;
-        public const int IMVS_PROC_CONTIEXECUTE_INFO_LIST_EX = 17;
         public const int IMVS_MODULE_XML_INFO = 18;
         public const int IMVS_SOLUTION_SAVE_BEGIN_INFO = 19;
         public const int IMVS_SOLUTION_LOAD_BEGIN_INFO = 22;
         public const int IMVS_LOAD_INTERFACE_FILE_INFO = 25;
         public const int IMVS_CAMERA_COLLECT_START_INFO = 31;
         public const int IMVS_VAR_STATUS_INFO = 34;
-        public const int IMVS_SOLUTION_INFO = 35;
         public const int IMVS_SET_NEED_SHOW_SAVE_INFO = 38;
         public const int IMVS_MODULE_LOAD_WARN_INFO_LIST = 42;
         public const int IMVS_EXECUTESTATE_AFTERLOAD_INFO = 43;
@@ -58,6 +56,7 @@ namespace VM.PlatformSDKCS
             public const int IMVS_STATUS_START_RUN_INFO = 12;
             public const int IMVS_STATUS_PROCESS_STOP_INFO = 14;
             public const int IMVS_STATUS_PROCESS_START_CONTINUOUSLY_INFO = 15;
+            public const int IMVS_PROC_CONTIEXECUTE_INFO_LIST_EX = 17;
             public const int IMVS_SOLUTION_SAVE_END_INFO = 20;
             public const int IMVS_SOLUTION_SAVE_PROCESS_INFO = 21;
             public const int IMVS_SOLUTION_LOAD_END_INFO = 23;
@@ -69,6 +68,7 @@ namespace VM.PlatformSDKCS
             public const int IMVS_CAMERA_COLLECT_INFO = 30;
             public const int IMVS_CAMERA_CONNECT_STATUS_INFO = 32;
             public const int IMVS_COMMUNICATION_CONNECT_INFO = 33;
+            public const int IMVS_SOLUTION_INFO = 35;
             public const int IMVS_RESOURCE_USAGE_INFO = 36;
             public const int IMVS_ALGORITHM_INIT_RESULT_INFO = 37;
             public const int IMVS_PROXY_CRASH_SP_INFO = 39;
@@ -202,6 +202,9 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_AUTO_LOAD_SOLUTION_INFO
         {
+            public uint nIsAutoLoad;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = IMVS_STRING_LENGTH_256_BYTE)]
+            public string strSolutionPath;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
@@ -225,6 +228,12 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_BIND_MODULE_PARAM_INFO
         {
+            public uint nModuleId;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = IMVS_STRING_LENGTH_256_BYTE)]
+            public string strParamName;
+            public uint nBindModuleId;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = IMVS_STRING_LENGTH_256_BYTE)]
+            public string strBindParamName;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
@@ -264,6 +273,7 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_CLEAR_HISTORY_RESULT_INFO
         {
+            public uint nModuleID;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
@@ -289,6 +299,10 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_CUSTOM_SUBSCRIBE_INFO
         {
+            public uint nProcessID;
+            public uint nModuleID;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = IMVS_STRING_LENGTH_256_BYTE)]
+            public string strParamName;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
@@ -309,11 +323,26 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_DYNAMIC_PARAM_RELATION_LIST
         {
+            public int nNum;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 64)]
+            public IMVS_DYNAMIC_PARAM_RELATION_INFO[] astRelationInfo;
+        }
+
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
+        public struct IMVS_DYNAMIC_PARAM_RELATION_INFO
+        {
+            public uint nDestinID;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = IMVS_STRING_LENGTH_256_BYTE)]
+            public string strDestinName;
+            public uint nSourceID;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = IMVS_STRING_LENGTH_256_BYTE)]
+            public string strSourceName;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_EXCEPTION_HB_MODULE_INFO
         {
+            public uint nModuleID;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
@@ -425,11 +454,19 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_GET_BIND_MODULE_PARAM_INFO_LIST
         {
+            public int nTotalNum;
+            public int nNum;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = IMVS_BIND_PARAM_MAX_NUM)]
+            public IMVS_BIND_MODULE_PARAM_INFO[] astBindModuVarList;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_GET_CUSTOM_SUBSCRIBE_INFO_LIST
         {
+            public int nTotalNum;
+            public int nNum;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
+            public IMVS_CUSTOM_SUBSCRIBE_INFO[] astCustomSubInfo;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]

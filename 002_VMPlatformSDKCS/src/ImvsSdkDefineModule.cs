@@ -36,16 +36,19 @@ namespace VM.PlatformSDKCS
         public struct IMVS_MODULE_BASIC_INFO_LIST_EX
         {
             public int nNum;
+            public IntPtr pstModuleInfo;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_MODULE_BASIC_INFO_LIST
         {
             public int nNum;
+            public IMVS_MODULE_INFO[] astModuleInfo;
 
             public IMVS_MODULE_BASIC_INFO_LIST(IMVS_MODULE_BASIC_INFO_LIST_EX stListEx)
             {
-                nNum = stListEx.nNum;
+                astModuleInfo = ExternalCallHelper.PtrToStructurs<IMVS_MODULE_INFO>(stListEx.pstModuleInfo, stListEx.nNum);
+                nNum = astModuleInfo.Length;
             }
         }
 
@@ -53,17 +56,30 @@ namespace VM.PlatformSDKCS
         public struct IMVS_MODULE_CONNECT_INFO_LIST_EX
         {
             public int nNum;
+            public IntPtr pstConnectInfo;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_MODULE_CONNECT_INFO_LIST
         {
             public int nNum;
+            public IMVS_MODULE_CONNECT_INFO[] astConnectInfo;
 
             public IMVS_MODULE_CONNECT_INFO_LIST(IMVS_MODULE_CONNECT_INFO_LIST_EX stListEx)
             {
-                nNum = stListEx.nNum;
+                astConnectInfo = ExternalCallHelper.PtrToStructurs<IMVS_MODULE_CONNECT_INFO>(stListEx.pstConnectInfo, stListEx.nNum);
+                nNum = astConnectInfo.Length;
             }
+        }
+
+        /// <summary>
+        /// 模块连线：前一个模块与后一个模块
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
+        public struct IMVS_MODULE_CONNECT_INFO
+        {
+            public uint nPreModuleID;
+            public uint nNextModuleID;
         }
 
         /// <summary>
@@ -87,22 +103,31 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_MODULE_INFO
         {
+            public uint nModuleID;
+            public uint nProcessID;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = IMVS_STRING_LENGTH_256_BYTE)]
+            public string strModuleName;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = IMVS_STRING_LENGTH_256_BYTE)]
+            public string strDisplayName;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_MODULE_INFO_LIST_EX
         {
             public int nNum;
+            public IntPtr pstModuleInfo;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_MODULE_INFO_LIST
         {
             public int nNum;
+            public IMVS_MODULE_INFO[] astModuleInfo;
 
             public IMVS_MODULE_INFO_LIST(IMVS_MODULE_INFO_LIST_EX stListEx)
             {
-                nNum = stListEx.nNum;
+                astModuleInfo = ExternalCallHelper.PtrToStructurs<IMVS_MODULE_INFO>(stListEx.pstModuleInfo, stListEx.nNum);
+                nNum = astModuleInfo.Length;
             }
         }
 
@@ -121,16 +146,46 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public class IMVS_MODULE_IO_INFO_LIST
         {
+            public int nNum;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 64)]
+            public IMVS_MODULE_IO_INFO[] astIOInfo;
+        }
+
+        /// <summary>
+        /// 模块IO：名称与值类型（IMVS_MODULE_VALUE_TYPE）
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
+        public struct IMVS_MODULE_IO_INFO
+        {
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = IMVS_STRING_LENGTH_256_BYTE)]
+            public string strName;
+            public uint nValueType;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_MODULE_PARAM_LIST
         {
+            public int nNum;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 128)]
+            public IMVS_MODULE_PARAM_INFO[] astParamInfo;
+        }
+
+        /// <summary>
+        /// 模块参数：名称与文本值
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
+        public struct IMVS_MODULE_PARAM_INFO
+        {
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = IMVS_STRING_LENGTH_256_BYTE)]
+            public string strParamName;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = IMVS_STRING_LENGTH_256_BYTE)]
+            public string strParamValue;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_MODULE_RUN_ERROR_INFO_LIST
         {
+            public int nNum;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
@@ -380,6 +435,7 @@ namespace VM.PlatformSDKCS
         public struct IMVS_MODULE_RESULT_INFO_LIST_EX_Data
         {
             public uint nModuleID;
+            public uint nProcessID;
             public uint nCycleID;
             public uint nStatus;
             public uint nErrorCode;

@@ -10,6 +10,8 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_NODE_TREE_INFO_EX
         {
+            public int nNum;
+            public IntPtr pstNodeInfo;
         }
 
         /// <summary>
@@ -18,8 +20,11 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_NODE_TREE_INFO
         {
+            public IMVS_MODULE_INFO[] astNodeInfo;
+
             public IMVS_NODE_TREE_INFO(IMVS_NODE_TREE_INFO_EX stNodeTreeInfoEx)
             {
+                astNodeInfo = ExternalCallHelper.PtrToStructurs<IMVS_MODULE_INFO>(stNodeTreeInfoEx.pstNodeInfo, stNodeTreeInfoEx.nNum);
             }
         }
 
@@ -46,6 +51,14 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_PF_INPUT_IMAGE_INFO
         {
+            public uint nModuleID;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = IMVS_STRING_LENGTH_256_BYTE)]
+            public string strParamName;
+            public int nWidth;
+            public int nHeight;
+            public int nPixelFormat;
+            public uint nDataLen;
+            public IntPtr pData;
         }
 
         /// <summary>
@@ -63,6 +76,10 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_PLATFORM_DETAILED_INFO
         {
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = IMVS_STRING_LENGTH_256_BYTE)]
+            public string strVersion;
+            public uint nProcessNum;
+            public uint nModuleNum;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
@@ -74,6 +91,7 @@ namespace VM.PlatformSDKCS
         public struct IMVS_PROCEDURE_RUN_POLICY
         {
             public int nCustomIndex;
+            public uint nRunPolicy;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
@@ -84,6 +102,7 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_PROCESSOR_INFO
         {
+            public uint nProcessorNum;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
@@ -94,16 +113,49 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_PROCESS_INFO
         {
+            public uint nProcessID;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = IMVS_STRING_LENGTH_256_BYTE)]
+            public string strProcessName;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_PROCESS_INFO_LIST
         {
+            public int nNum;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 1024)]
+            public IMVS_PROCESS_INFO[] astProcessInfo;
+        }
+
+        /// <summary>
+        /// 流程连续执行状态：nExecuteStatus 0-停止 1-连续执行
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
+        public struct IMVS_PROC_CONTIEXECUTE_INFO
+        {
+            public uint nProcessID;
+            public uint nExecuteStatus;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
+        public struct IMVS_PROC_CONTIEXECUTE_INFO_LIST_EX
+        {
+            public int nNum;
+            public IntPtr pstProcExecuteInfo;
+        }
+
+        /// <summary>
+        /// 流程连续执行状态列表（托管形式）
+        /// </summary>
         public struct IMVS_PROC_CONTIEXECUTE_INFO_LIST
         {
+            public int nNum;
+            public IMVS_PROC_CONTIEXECUTE_INFO[] astProcExecuteInfo;
+
+            public IMVS_PROC_CONTIEXECUTE_INFO_LIST(IMVS_PROC_CONTIEXECUTE_INFO_LIST_EX stListEx)
+            {
+                astProcExecuteInfo = ExternalCallHelper.PtrToStructurs<IMVS_PROC_CONTIEXECUTE_INFO>(stListEx.pstProcExecuteInfo, stListEx.nNum);
+                nNum = astProcExecuteInfo.Length;
+            }
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
@@ -244,6 +296,18 @@ namespace VM.PlatformSDKCS
             public uint nBinaryLenth;
         }
 
+        /// <summary>
+        /// 当前方案的路径与密码
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
+        public struct IMVS_SOLUTION_INFO
+        {
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = IMVS_STRING_LENGTH_256_BYTE)]
+            public string strSolutionPath;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = IMVS_STRING_LENGTH_256_BYTE)]
+            public string strSolutionPassword;
+        }
+
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_SOLUTION_LOAD_BEGEIN_INFO
         {
@@ -258,6 +322,7 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_SOLUTION_LOAD_PROCESS_INFO
         {
+            public uint nProgress;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
@@ -279,6 +344,7 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_SOLUTION_SAVE_PROCESS_INFO
         {
+            public uint nProgress;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
@@ -301,6 +367,7 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_STATUS_START_RUN_INFO
         {
+            public uint nProcessID;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
@@ -345,6 +412,11 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_SYNC_ADD_ONE_MODULE_INFO
         {
+            public uint nProcessID;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = IMVS_STRING_LENGTH_256_BYTE)]
+            public string strModuleName;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = IMVS_STRING_LENGTH_256_BYTE)]
+            public string strDisplayName;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
@@ -371,14 +443,32 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_UIPARAM_INFO_LIST_EX
         {
+            public int nNum;
+            public IntPtr pstUIParamInfo;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_UIPARAM_INFO_LIST
         {
+            public int nNum;
+            public IMVS_UIPARAM_INFO[] astUIParamInfo;
+
             public IMVS_UIPARAM_INFO_LIST(IMVS_UIPARAM_INFO_LIST_EX stListEx)
             {
+                astUIParamInfo = ExternalCallHelper.PtrToStructurs<IMVS_UIPARAM_INFO>(stListEx.pstUIParamInfo, stListEx.nNum);
+                nNum = astUIParamInfo.Length;
             }
+        }
+
+        /// <summary>
+        /// 对象（模块、流程，0为方案）的一个界面参数名
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
+        public struct IMVS_UIPARAM_INFO
+        {
+            public uint nModuleID;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = IMVS_STRING_LENGTH_256_BYTE)]
+            public string strParamName;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
@@ -389,17 +479,19 @@ namespace VM.PlatformSDKCS
         }
 
         /// <summary>
-        /// 对象界面参数；ResetPtr在非托管内存释放前清除指针
+        /// 对象界面参数（参数名读入astParamInfo）；ResetPtr在非托管内存释放前清除指针
         /// </summary>
         public class IMVS_UI_OBJECT_PARAM_INFO_LIST : ICloneable
         {
             public int nNum;
             public IntPtr pstParamInfo;
+            public IMVS_UIPARAM_INFO[] astParamInfo;
 
             public IMVS_UI_OBJECT_PARAM_INFO_LIST(IMVS_UI_OBJECT_PARAM_INFO_LIST_Ex stListEx)
             {
                 nNum = stListEx.nNum;
                 pstParamInfo = stListEx.pstParamInfo;
+                astParamInfo = ExternalCallHelper.PtrToStructurs<IMVS_UIPARAM_INFO>(stListEx.pstParamInfo, stListEx.nNum);
             }
 
             public object Clone()
@@ -434,6 +526,9 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_UNBIND_MODULE_PARAM_INFO_LIST
         {
+            public uint nNum;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = IMVS_BIND_PARAM_MAX_NUM)]
+            public IMVS_BIND_MODULE_PARAM_INFO[] astUnbindModuVarList;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]

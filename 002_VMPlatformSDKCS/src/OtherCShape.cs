@@ -547,6 +547,33 @@ namespace VM.PlatformSDKCS
         /// <returns>指定输出类型的值</returns>
         public T GetOutputValue()
         {
+            if (!isValueAssigned && RefModuResults != null && Names != null && Names.Length > 0)
+            {
+                object output = null;
+                System.Reflection.PropertyInfo property = RefModuResults.GetType().GetProperty(Names[0]);
+                COriginalModuleResult original = RefModuResults as COriginalModuleResult;
+                if (property != null)
+                {
+                    output = property.GetValue(RefModuResults, null);
+                }
+                else if (original != null)
+                {
+                    foreach (ImvsSdkDefine.IMVS_MODULE_RESULT_INFO_EX_Data info in original.astModuleResultInfo)
+                    {
+                        Array values = ModuleManager.GetValueFromServer(info);
+                        if (info.strParamName == Names[0] && values != null && values.Length > 0)
+                        {
+                            output = values.GetValue(0);
+                            break;
+                        }
+                    }
+                }
+                if (output is T)
+                {
+                    value = (T)output;
+                    isValueAssigned = true;
+                }
+            }
             if (this.value is ImageBaseData)
             {
             }
@@ -583,7 +610,7 @@ namespace VM.PlatformSDKCS
         {
             this.nStatus = stModuleResult.nStatus;
             this.nErrorCode = stModuleResult.nErrorCode;
-            this.nProcessID = stModuleResult.nCycleID;
+            this.nProcessID = stModuleResult.nProcessID;
             this.nModuleID = stModuleResult.nModuleID;
             this.fModuleTime = stModuleResult.fModuleTime;
             this.fAlgorithmTime = stModuleResult.fAlgorithmTime;
@@ -771,7 +798,7 @@ namespace VM.PlatformSDKCS
                     }
                     else
                     {
-
+                        targeData.pDoubleValue = ExternalCallHelper.IntPtr2Ts<double>(nativedata.pDoubleValue, nativedata.nValueNum);
                     }
                     break;
                 default:

@@ -69,7 +69,7 @@ namespace VM.PlatformSDKCS
                     throw new VmException((int)ErrorCode.ERR_MEMORY_ALLOC);
                 }
                 Marshal.StructureToPtr(roiValue, valuePtr, true);
-                int ret = RefModuParams.SetBinaryData(RoiName, valuePtr, 2u);
+                int ret = RefModuParams.SetBinaryData(RoiName, valuePtr, (uint)(Marshal.SizeOf(roiValue)));
                 if (IntPtr.Zero != valuePtr)
                 {
                     Marshal.FreeHGlobal(valuePtr);

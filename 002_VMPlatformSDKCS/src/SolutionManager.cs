@@ -159,7 +159,7 @@ namespace VM.PlatformSDKCS
                 isReportSilent = false;
             }
 
-            nRetValue = ServerSDKAPI.IMVS_LoadSolution(CVmObjectBase.mhandle, strPath, strPassword, isReportSilent, true);
+            nRetValue = ServerSDKAPI.IMVS_LoadSolution(CVmObjectBase.mhandle, strPath, strPassword, true, isReportSilent);
 
             if (nRetValue != (int)PlatformErrDefine.IMVS_ERR_NONE)
             {
@@ -327,7 +327,7 @@ namespace VM.PlatformSDKCS
         ///  检查解决方案
         /// </summary>
         /// <param name="strPath">解决方案全路径</param>
-        /// <param name="nHasPwd">1表示此解决方案有密码,0表示此解决方案没有密码</param>
+        /// <param name="nHasPwd">0表示此解决方案有密码,1表示此解决方案没有密码,2表示文件打开失败</param>
         /// <param name="nValidFormat">1表示此解决方案为有效解决方案,0表示不同的解决方案格式</param>
         public void CheckSolution(string strPath, ref UInt32 nHasPwd, ref UInt32 nValidFormat)
         {

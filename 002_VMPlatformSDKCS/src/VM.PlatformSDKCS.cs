@@ -761,6 +761,7 @@ namespace VM.PlatformSDKCS
                 nErrorCode = resultInfo.nErrorCode,
                 nCycleID = resultInfo.nCycleID,
                 nModuleID = resultInfo.nModuleID,
+                nProcessID = resultInfo.nProcessID,
                 strPubAddress = resultInfo.strPubAddress,
                 fModuleTime = resultInfo.fModuleTime,
                 fAlgorithmTime = resultInfo.fAlgorithmTime,
@@ -942,6 +943,10 @@ namespace VM.PlatformSDKCS
                     {
                         double[] temp = new double[1];
                         targeData.pDoubleValue = temp;
+                    }
+                    else
+                    {
+                        targeData.pDoubleValue = DorderixExternalCall.Common.ExternalCallHelper.IntPtr2Ts<double>(nativedata.pDoubleValue, nativedata.nValueNum);
                     }
                     break;
 

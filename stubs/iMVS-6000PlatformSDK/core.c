@@ -1,6 +1,6 @@
 /*
  * Part of the stand-in for the platform's server SDK library: handles, the output callback, error texts,
- * the global script process and the advanced parameters read at connection.
+ * the global script process, the advanced parameters read at connection, and the release of handed-out lists.
  */
 #include <stdlib.h>
 #include <string.h>
@@ -104,6 +104,7 @@ API const char *IMVS_PF_GetErrorMsg(unsigned code)
     case IMVS_EC_NO_DONGLE: return "No dongle found.";
     case IMVS_EC_NO_SOLUTION: return "No solution is open.";
     case IMVS_EC_STARTED: return "Already started.";
+    case IMVS_EC_BUFFER_SMALL: return "Buffer too small.";
     default: return "Unknown error.";
     }
 }
@@ -125,8 +126,23 @@ API int IMVS_GetAdvancedParam(void *handle, unsigned *maxProcessNum, unsigned *m
     if (!find_handle(handle))
         return IMVS_EC_HANDLE;
     *maxProcessNum = 1024;
-    *maxModuleNum = 4096;
-    *silenceRunEnable = 0;
-    *silenceMode = 0;
+    *maxModuleNum = setting_get("MaxModuleNum", 4096);
+    *silenceRunEnable = setting_get("SilenceRunEnable", 0);
+    *silenceMode = setting_get("SilenceMode", 0);
     return IMVS_EC_OK;
+}
+
+/* Every list handed out by the stand-in is one malloc'ed block, whatever its memory type. */
+API int IMVS_ReleaseDynamicMemory(void *handle, int memType, void *data)
+{
+    if (!find_handle(handle))
+        return IMVS_EC_HANDLE;
+    free(data);
+    return IMVS_EC_OK;
+}
+
+/* No FTP here: there is nothing to release. */
+API int IMVS_FtpDeInit(void *handle)
+{
+    return find_handle(handle) != NULL;
 }

@@ -98,6 +98,8 @@ static void free_module(Module *m)
     value_free_all(&m->inputs);
     value_free_all(&m->uiParams);
     value_free_all(&m->binary);
+    value_free_all(&m->links);
+    free_results(m);
     free(m);
 }
 
@@ -208,6 +210,26 @@ void value_free_all(Value **list)
         value_remove(list, (*list)->name);
 }
 
+unsigned setting_get(const char *name, unsigned def)
+{
+    Value *v = value_find(g.settings, name);
+    return v && v->len == sizeof(unsigned) ? *(unsigned *)v->data : def;
+}
+
+void setting_set(const char *name, unsigned value)
+{
+    value_set(&g.settings, name, V_INT, &value, sizeof value, 1);
+}
+
+void set_modified(void)
+{
+    if (!g.modified)
+    {
+        g.modified = 1;
+        emit(38, NULL); /* IMVS_SET_NEED_SHOW_SAVE_INFO */
+    }
+}
+
 void emit(int infoType, void *data)
 {
     OUTPUT_PLATFORM_INFO info = { infoType, data };
@@ -216,6 +238,14 @@ void emit(int infoType, void *data)
         if (h->callback)
             h->callback(&info, h->user);
     unlock();
+}
+
+ModuleInfo module_info(Module *m)
+{
+    ModuleInfo i = { m->id, m->procId };
+    copy_str(i.strModuleName, m->type, STR_LEN);
+    copy_str(i.strDisplayName, m->displayName, STR_LEN);
+    return i;
 }
 
 void write_values(FILE *f, const char *list, Value *v)
@@ -254,7 +284,7 @@ void write_process(FILE *f, Process *p)
 
 static void read_value(char *line, Value **list)
 {
-    char kind[8], hex[1], *p;
+    char kind[8], hex[2], *p;
     int type, num, w, h, fmt, n = 0;
     if (!list || sscanf(line, "value %7s %d %d %d %d %d %n%1s", kind, &type, &num, &w, &h, &fmt, &n, hex) < 7)
         return;

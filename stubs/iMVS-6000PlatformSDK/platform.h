@@ -12,7 +12,16 @@
 #include <stdio.h>
 
 #define API __attribute__((visibility("default")))
+/* The shared helpers below stay inside the library: a like-named function of the host process (such as glibc's
+   delete_module) must not be called in their place. */
+#pragma GCC visibility push(hidden)
 #define STR_LEN 256
+/* The platform's version, given with its details and written into exported processes and groups. */
+#define PLATFORM_VERSION "4.3.0"
+/* Default bounds of the result history, normal and group (start/end) results; settings HistoryNormalMax and
+   HistoryGroupMax replace them. */
+#define HISTORY_NORMAL_MAX 100
+#define HISTORY_GROUP_MAX 100
 
 /* Error codes; the SDK reads their text through IMVS_PF_GetErrorMsg. */
 #define IMVS_EC_OK 0
@@ -26,6 +35,7 @@
 #define IMVS_EC_NO_DONGLE ((int)0xE000000A)
 #define IMVS_EC_NO_SOLUTION ((int)0xE000000B)
 #define IMVS_EC_STARTED ((int)0xE000000D)
+#define IMVS_EC_BUFFER_SMALL ((int)0xE0000012)
 #define IMVS_EC_UNKNOWN ((int)0xE00000FF)
 
 /* Value types, as IMVS_MODULE_VALUE_TYPE. */
@@ -50,6 +60,8 @@ typedef struct Module
     int enabled;
     unsigned runCount;
     Value *params, *inputs, *uiParams, *binary;
+    Value *links;           /* connections, subscriptions, dynamic params, relations, IO info, bindings (modules.c) */
+    struct Results *results; /* recent results and report flags (results.c) */
     struct Module *next;
 } Module;
 
@@ -107,15 +119,32 @@ Value *value_find(Value *list, const char *name);
 Value *value_set(Value **list, const char *name, int type, const void *data, int len, int num);
 void value_remove(Value **list, const char *name);
 void value_free_all(Value **list);
+/* A platform setting (g.settings) as a number; def when it was never set. */
+unsigned setting_get(const char *name, unsigned def);
+void setting_set(const char *name, unsigned value);
 
 /* Reports the results of a module that has just run, through the callback (results.c); the run code calls it
    for each enabled module of a process after raising the module's run count. */
 void report_module_result(Process *p, Module *m);
+void free_results(Module *m);
+/* Notifications (results.c): the continuous run state of every process, and the open solution's path and
+   password; the run and solution code send them when these change. */
+void emit_continuous_states(void);
+void emit_solution_info(void);
+/* Marks the solution modified; its first change after a load or save sends the save notice. */
+void set_modified(void);
 
 /* Copies a C string into a fixed buffer, always terminated. */
 void copy_str(char *dst, const char *src, size_t size);
 /* Sends {infoType, data} to every handle's registered callback. */
 void emit(int infoType, void *data);
+/* IMVS_MODULE_INFO: a module as the SDK lists and registers it (strModuleName is its type). */
+typedef struct
+{
+    unsigned nModuleID, nProcessID;
+    char strModuleName[STR_LEN], strDisplayName[STR_LEN];
+} ModuleInfo;
+ModuleInfo module_info(Module *m);
 
 /* The plain text format: one line per process, module and value (see platform.c).
    write_process writes the process and its modules; write_module a module and its group members. */
@@ -125,5 +154,7 @@ void write_values(FILE *f, const char *list, Value *v);
 /* Reads lines until EOF. Process and module ids are kept when keepIds is set, else new ones are given
    (the old-to-new map lets members follow their group). Returns the first process or module read. */
 int read_objects(FILE *f, int keepIds, unsigned intoProcId, Process **firstProc, Module **firstModule);
+
+#pragma GCC visibility pop
 
 #endif

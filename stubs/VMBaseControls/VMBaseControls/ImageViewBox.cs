@@ -1,7 +1,7 @@
 // Stands in for the maker's image view box (an image view with ROI tools). It draws
 // ImageDataSource fitted to the control and the point data it is given, tracks the image point
-// under the mouse, adds a ROI of the prepared kind on each left-button release and reports ROIs
-// added to or removed from ROIList; it neither draws nor picks ROIs.
+// under the mouse, adds a ROI of the prepared kind on each left-button release and reports it as
+// drawn, and reports ROIs removed from ROIList; it neither draws nor picks ROIs.
 using System;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
@@ -155,7 +155,9 @@ namespace VMBaseControls
                 {
                     ROIList.RemoveAt(0);
                 }
-                ROIList.Add((IROI)Activator.CreateInstance(rawRoiType));
+                IROI roi = (IROI)Activator.CreateInstance(rawRoiType);
+                ROIList.Add(roi);
+                RoiAddEvent?.Invoke(this, new RoiEventArgs(roi));
             }
         }
 
@@ -186,13 +188,6 @@ namespace VMBaseControls
                 foreach (IROI roi in e.OldItems)
                 {
                     RoiDeleteEvent?.Invoke(this, new RoiEventArgs(roi));
-                }
-            }
-            if (e.NewItems != null)
-            {
-                foreach (IROI roi in e.NewItems)
-                {
-                    RoiAddEvent?.Invoke(this, new RoiEventArgs(roi));
                 }
             }
         }

@@ -297,8 +297,8 @@ namespace VM.ModuleControl.Controls.FeatureMatch
         private void AddMask()
         {
             progressMask = new ProgressMask();
-            progressMask.SetBinding(ProgressMask.MessageProperty, new Binding("MaskMessage") { Source = this });
-            progressMask.SetBinding(ProgressMask.ValueProperty, new Binding("Progress") { Source = this });
+            progressMask.SetBinding(ProgressMask.MessageProperty, new Binding("MaskMessage") { Source = Window.GetWindow(this) });
+            progressMask.SetBinding(ProgressMask.ValueProperty, new Binding("Progress") { Source = Window.GetWindow(this) });
             // Spanning both rows and both columns of mainGrid lays the mask over the button bar
             // and the thumbnail while the import runs.
             progressMask.SetValue(Grid.ColumnSpanProperty, 2);

@@ -136,6 +136,7 @@ namespace VM.ModuleControl.Controls.FeatureMatch
                     double[] xPointData = DialogData.ProfilePointsData.Select(p => p.x).ToArray();
                     double[] yPointData = DialogData.ProfilePointsData.Select(p => p.y).ToArray();
                     Color pointColor = Color.FromRgb(247, 105, 0);
+                    imageViewBox.DrawPointData(xPointData, yPointData, pointColor);
                 }
             }
         }
@@ -154,6 +155,9 @@ namespace VM.ModuleControl.Controls.FeatureMatch
         private void OnAddRoiChanged(object sender, RoiEventArgs e)
         {
             IROI addRoi = e.Roi;
+            IROI realRoi = UpdateRealRoi(addRoi);
+            DialogData.SaveRealRoiList.Add(realRoi);
+            DialogData.AddRoiSignView(addRoi, realRoi);
             // After one ROI is drawn, the selection returns to Arrow, which unchecks the tool
             // button and so stops further drawing.
             Arrow.IsChecked = true;
@@ -162,6 +166,7 @@ namespace VM.ModuleControl.Controls.FeatureMatch
         private void OnDeleteRoiChanged(object sender, RoiEventArgs e)
         {
             IROI deltRoi = e.Roi;
+            DialogData.DeleteSignCommand.Execute(DialogData.CreteModelRois.FirstOrDefault(c => c.DispalyRoi == deltRoi));
         }
 
         /// <summary>

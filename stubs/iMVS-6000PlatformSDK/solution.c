@@ -1,0 +1,571 @@
+/*
+ * Part of the stand-in for the platform's server SDK library: the solution (load, save, close, check, password,
+ * version, path, modified flag), the processes and their module lists, and the runs: once, continuous (one
+ * thread per process, repeating at its interval until stopped) and a module's self run.
+ * A solution file starts with "solution <version> <password>", then the solution values and the processes in
+ * the plain text format of platform.c.
+ */
+#include <stdint.h>
+#include <stdlib.h>
+#include <string.h>
+#include <unistd.h>
+#include "platform.h"
+
+#define CHECK_HANDLE(h) if (!find_handle(h)) return IMVS_EC_HANDLE
+#define MAX_PROCESS 1024
+#define MAX_INTERVAL 3600000
+
+/* Info types of the callback (ImvsSdkDefine). */
+enum
+{
+    REGISTER_PROCESS = 1, REGISTER_MODULE = 4, START_RUN = 12, STOP_RUN = 13, SAVE_BEGIN = 19, SAVE_END = 20,
+    SAVE_PROGRESS = 21, LOAD_BEGIN = 22, LOAD_END = 23, LOAD_PROGRESS = 24, WORK_STATUS = 28, MODULE_STATUS = 64,
+    SOLUTION_RUN_END = 70
+};
+
+typedef struct { unsigned nProcessID; char strProcessName[STR_LEN]; } ProcessInfo;
+typedef struct { int nNum; ProcessInfo astProcessInfo[MAX_PROCESS]; } ProcessInfoList;
+typedef struct { int nNum; ModuleInfo *pstModuleInfo; } ModuleInfoList;   /* also IMVS_NODE_TREE_INFO_EX */
+typedef struct { unsigned nProcessID, nWorkStatus, nIsExecuteNormal; char strReCommand[STR_LEN]; } WorkStatus;
+typedef struct { unsigned nModuleID; int bIsSelfRun; } ModuleStatus;
+typedef struct { int nNum; ModuleStatus *pstModuleStatuInfo; } ModuleStatusList;
+
+API int IMVS_StopExecute(void *handle, unsigned waitTime);
+API int IMVS_StopExecute_V30(void *handle, unsigned id, unsigned waitTime);
+
+/* Opens a solution file; valid tells whether it starts with the solution line, whose version and password
+   are returned. NULL when it can't be opened. */
+static FILE *open_solution(const char *path, int *valid, char *version, char *password)
+{
+    char line[1024];
+    int n = 0;
+    FILE *f = fopen(path ? path : "", "r");
+    *valid = 0;
+    version[0] = password[0] = 0;
+    if (f && fgets(line, sizeof line, f))
+    {
+        line[strcspn(line, "\r\n")] = 0;
+        if (sscanf(line, "solution %255s %n", version, &n) == 1 && n > 0)
+        {
+            *valid = 1;
+            copy_str(password, line + n, STR_LEN);
+        }
+    }
+    return f;
+}
+
+/* A solution without password opens with any. */
+static int password_ok(const char *password, const char *given)
+{
+    return !*password || strcmp(password, given ? given : "") == 0;
+}
+
+static ProcessInfo process_info(Process *p)
+{
+    ProcessInfo i = { p->id };
+    copy_str(i.strProcessName, p->name, STR_LEN);
+    return i;
+}
+
+/* mode 0: all modules; 1: those of process id; 2: the first layer of process id; 3: the members of group id. */
+static int picks(int mode, unsigned id, Module *m)
+{
+    return mode == 0 || (mode == 1 && m->procId == id) || (mode == 2 && m->procId == id && !m->groupId) || (mode == 3 && m->groupId == id);
+}
+
+static ModuleInfoList *list_modules(int mode, unsigned id)
+{
+    int n = 0;
+    for (Module *m = g.modules; m; m = m->next)
+        n += picks(mode, id, m);
+    ModuleInfoList *l = malloc(sizeof *l + n * sizeof(ModuleInfo));
+    l->nNum = 0;
+    l->pstModuleInfo = (ModuleInfo *)(l + 1);
+    for (Module *m = g.modules; m; m = m->next)
+        if (picks(mode, id, m))
+            l->pstModuleInfo[l->nNum++] = module_info(m);
+    return l;
+}
+
+API int IMVS_LoadSolution(void *handle, const char *path, const char *password, int checkSolution, int reportSilenceRun)
+{
+    char version[STR_LEN], filePassword[STR_LEN];
+    unsigned progress = 100, status = IMVS_EC_OK;
+    int valid;
+    CHECK_HANDLE(handle);
+    FILE *f = open_solution(path, &valid, version, filePassword);
+    if (!f)
+        return IMVS_EC_FILE;
+    if ((checkSolution && !valid) || !password_ok(filePassword, password))
+    {
+        fclose(f);
+        return valid ? IMVS_EC_PASSWORD : IMVS_EC_FILE;
+    }
+    if (!valid)
+        rewind(f);
+    IMVS_StopExecute(handle, 0);
+    lock();
+    emit(LOAD_BEGIN, &status);
+    clear_platform();
+    read_objects(f, 1, 0, NULL, NULL);
+    fclose(f);
+    copy_str(g.solutionPath, path, sizeof g.solutionPath);
+    copy_str(g.password, filePassword, STR_LEN);
+    g.solutionOpen = 1;
+    g.modified = 0;
+    for (Process *p = g.processes; p; p = p->next)
+    {
+        ProcessInfo i = process_info(p);
+        emit(REGISTER_PROCESS, &i);
+    }
+    for (Module *m = g.modules; m; m = m->next)
+    {
+        ModuleInfo i = module_info(m);
+        emit(REGISTER_MODULE, &i);
+    }
+    emit(LOAD_PROGRESS, &progress);
+    emit(LOAD_END, &status);
+    emit_solution_info();
+    unlock();
+    return IMVS_EC_OK;
+}
+
+API int IMVS_SaveSolution(void *handle, const char *path, const char *password, void *data, unsigned dataLen)
+{
+    unsigned progress = 100, status = IMVS_EC_OK;
+    CHECK_HANDLE(handle);
+    FILE *f = fopen(path ? path : "", "w");
+    if (!f)
+        return IMVS_EC_FILE;
+    lock();
+    emit(SAVE_BEGIN, &status);
+    fprintf(f, "solution %s %s\n", PLATFORM_VERSION, password ? password : "");
+    write_values(f, "U", g.uiParams);
+    write_values(f, "G", g.settings);
+    for (Process *p = g.processes; p; p = p->next)
+        write_process(f, p);
+    fclose(f);
+    copy_str(g.solutionPath, path, sizeof g.solutionPath);
+    copy_str(g.password, password, STR_LEN);
+    g.solutionOpen = 1;
+    g.modified = 0;
+    emit(SAVE_PROGRESS, &progress);
+    emit(SAVE_END, &status);
+    emit_solution_info();
+    unlock();
+    return IMVS_EC_OK;
+}
+
+API int IMVS_CloseSolution(void *handle)
+{
+    CHECK_HANDLE(handle);
+    IMVS_StopExecute(handle, 0);
+    lock();
+    clear_platform();
+    g.solutionOpen = g.modified = 0;
+    g.solutionPath[0] = g.password[0] = 0;
+    unlock();
+    return IMVS_EC_OK;
+}
+
+/* hasPassword: 0 has one, 1 has none, 2 the file can't be opened. */
+API int IMVS_CheckSolution(const char *path, unsigned *hasPassword, unsigned *validFormat)
+{
+    char version[STR_LEN], password[STR_LEN];
+    int valid;
+    FILE *f = open_solution(path, &valid, version, password);
+    *hasPassword = !f ? 2 : *password ? 0 : 1;
+    *validFormat = valid;
+    if (!f)
+        return IMVS_EC_FILE;
+    fclose(f);
+    return IMVS_EC_OK;
+}
+
+/* isCorrect: 0 wrong, 1 right, 2 the file can't be opened. */
+API int IMVS_CheckPassword(const char *path, const char *password, int *isCorrect)
+{
+    char version[STR_LEN], filePassword[STR_LEN];
+    int valid;
+    FILE *f = open_solution(path, &valid, version, filePassword);
+    *isCorrect = !f ? 2 : password_ok(filePassword, password);
+    if (!f)
+        return IMVS_EC_FILE;
+    fclose(f);
+    return IMVS_EC_OK;
+}
+
+API int IMVS_GetSolutionVersion(void *handle, const char *path, const char *password, char *versionInfo)
+{
+    char version[STR_LEN], filePassword[STR_LEN];
+    int valid;
+    CHECK_HANDLE(handle);
+    FILE *f = open_solution(path, &valid, version, filePassword);
+    if (!f || !valid)
+    {
+        if (f)
+            fclose(f);
+        return IMVS_EC_FILE;
+    }
+    fclose(f);
+    if (!password_ok(filePassword, password))
+        return IMVS_EC_PASSWORD;
+    copy_str(versionInfo, version, STR_LEN);
+    return IMVS_EC_OK;
+}
+
+API int IMVS_GetSolutionPath(void *handle, unsigned pathSize, char *path, unsigned *realPathSize,
+                             unsigned passwordSize, char *password, unsigned *realPasswordSize)
+{
+    int ret = IMVS_EC_OK;
+    CHECK_HANDLE(handle);
+    lock();
+    if (!g.solutionPath[0])
+        ret = IMVS_EC_NO_SOLUTION;
+    else if (strlen(g.solutionPath) >= pathSize || strlen(g.password) >= passwordSize)
+        ret = IMVS_EC_BUFFER_SMALL;
+    else
+    {
+        copy_str(path, g.solutionPath, pathSize);
+        copy_str(password, g.password, passwordSize);
+        *realPathSize = strlen(path);
+        *realPasswordSize = strlen(password);
+    }
+    unlock();
+    return ret;
+}
+
+API int IMVS_GetSolModifyInfo(void *handle, unsigned *modified)
+{
+    CHECK_HANDLE(handle);
+    *modified = g.modified;
+    return IMVS_EC_OK;
+}
+
+API int IMVS_SetSolModifyFlag(void *handle, unsigned modified)
+{
+    CHECK_HANDLE(handle);
+    g.modified = modified != 0;
+    return IMVS_EC_OK;
+}
+
+API int IMVS_AddOneProcess(void *handle, const char *name, ProcessInfo *info)
+{
+    int ret = IMVS_EC_OUT_RANGE;
+    CHECK_HANDLE(handle);
+    lock();
+    if (g.nextProcId <= 10999)
+    {
+        *info = process_info(add_process(0, name));
+        set_modified();
+        emit(REGISTER_PROCESS, info);
+        ret = IMVS_EC_OK;
+    }
+    unlock();
+    return ret;
+}
+
+API int IMVS_DeleteOneProcess(void *handle, unsigned id)
+{
+    int ret = IMVS_StopExecute_V30(handle, id, 0);
+    if (ret == IMVS_EC_OK)
+    {
+        lock();
+        delete_process(id);
+        set_modified();
+        unlock();
+    }
+    return ret;
+}
+
+API int IMVS_SetProcName(void *handle, unsigned id, const char *name)
+{
+    int ret = IMVS_EC_NOT_FOUND;
+    CHECK_HANDLE(handle);
+    lock();
+    Process *p = find_process(id);
+    if (p)
+    {
+        copy_str(p->name, name, STR_LEN);
+        set_modified();
+        ret = IMVS_EC_OK;
+    }
+    unlock();
+    return ret;
+}
+
+API int IMVS_GetAllProcessList(void *handle, ProcessInfoList *list)
+{
+    CHECK_HANDLE(handle);
+    lock();
+    memset(list, 0, sizeof *list);
+    for (Process *p = g.processes; p && list->nNum < MAX_PROCESS; p = p->next)
+        list->astProcessInfo[list->nNum++] = process_info(p);
+    unlock();
+    return IMVS_EC_OK;
+}
+
+API int IMVS_GetAllModuleList(void *handle, ModuleInfoList **list)
+{
+    CHECK_HANDLE(handle);
+    lock();
+    *list = list_modules(0, 0);
+    unlock();
+    return IMVS_EC_OK;
+}
+
+API int IMVS_GetModuleListInProcess(void *handle, unsigned id, ModuleInfoList **list)
+{
+    int ret = IMVS_EC_NOT_FOUND;
+    CHECK_HANDLE(handle);
+    lock();
+    if (find_process(id))
+    {
+        *list = list_modules(1, id);
+        ret = IMVS_EC_OK;
+    }
+    unlock();
+    return ret;
+}
+
+/* The modules right inside a process or a group module, whatever the object type given. */
+API int IMVS_GetFirstLayerModuleTree(void *handle, unsigned id, unsigned objectType, ModuleInfoList **tree)
+{
+    int ret = IMVS_EC_OK;
+    CHECK_HANDLE(handle);
+    lock();
+    if (find_process(id))
+        *tree = list_modules(2, id);
+    else if (find_module(id))
+        *tree = list_modules(3, id);
+    else
+        ret = IMVS_EC_NOT_FOUND;
+    unlock();
+    return ret;
+}
+
+/* One run of a process: start run, the results of its enabled modules, its work status, stop run. */
+static void run_process(Process *p, unsigned workStatus, const char *command)
+{
+    unsigned run = p->id;
+    WorkStatus ws = { p->id, workStatus, 1 };
+    copy_str(ws.strReCommand, command, STR_LEN);
+    emit(START_RUN, &run);
+    p->runCount++;
+    for (Module *m = g.modules; m; m = m->next)
+        if (m->procId == p->id && m->enabled)
+        {
+            m->runCount++;
+            report_module_result(p, m);
+        }
+    emit(WORK_STATUS, &ws);
+    emit(STOP_RUN, &run);
+}
+
+/* The process when the calling thread still runs it continuously (under the lock). */
+static Process *own_process(unsigned id)
+{
+    Process *p = find_process(id);
+    return p && p->running && pthread_equal(p->thread, pthread_self()) ? p : NULL;
+}
+
+static void *run_loop(void *arg)
+{
+    unsigned id = (unsigned)(uintptr_t)arg;
+    for (;;)
+    {
+        unsigned interval = 0;
+        lock();
+        Process *p = own_process(id);
+        if (p)
+        {
+            run_process(p, 1, NULL);
+            interval = p->interval ? p->interval : 1;
+        }
+        unlock();
+        for (unsigned t = 0; p && t < interval; t += 5)
+        {
+            usleep(1000 * (interval - t < 5 ? interval - t : 5));
+            lock();
+            p = own_process(id);
+            unlock();
+        }
+        if (!p)
+            return NULL;
+    }
+}
+
+static int start_process(Process *p)
+{
+    if (p->running)
+        return IMVS_EC_STARTED;
+    p->running = 1;
+    if (pthread_create(&p->thread, NULL, run_loop, (void *)(uintptr_t)p->id) == 0)
+    {
+        emit_continuous_states();
+        return IMVS_EC_OK;
+    }
+    p->running = 0;
+    p->thread = 0;
+    return IMVS_EC_UNKNOWN;
+}
+
+API int IMVS_ExecuteOnce_V30(void *handle, unsigned id, const char *command, int isP2P)
+{
+    int ret = IMVS_EC_NOT_FOUND;
+    CHECK_HANDLE(handle);
+    lock();
+    Process *p = find_process(id);
+    if (p)
+    {
+        run_process(p, 0, command);
+        ret = IMVS_EC_OK;
+    }
+    unlock();
+    return ret;
+}
+
+API int IMVS_ContinousRunStart_V30(void *handle, unsigned id)
+{
+    int ret = IMVS_EC_NOT_FOUND;
+    CHECK_HANDLE(handle);
+    lock();
+    Process *p = find_process(id);
+    if (p)
+        ret = start_process(p);
+    unlock();
+    return ret;
+}
+
+/* Waits for the run thread to end, unless the stop comes from the run itself (a callback). */
+API int IMVS_StopExecute_V30(void *handle, unsigned id, unsigned waitTime)
+{
+    pthread_t t = 0;
+    CHECK_HANDLE(handle);
+    lock();
+    Process *p = find_process(id);
+    if (p && p->running)
+    {
+        t = p->thread;
+        p->running = 0;
+        p->thread = 0;
+    }
+    unlock();
+    if (t && pthread_equal(t, pthread_self()))
+        pthread_detach(t);
+    else if (t)
+        pthread_join(t, NULL);
+    if (t)
+        emit_continuous_states();
+    return p ? IMVS_EC_OK : IMVS_EC_NOT_FOUND;
+}
+
+/* 0 leaves the interval as it is. */
+API int IMVS_SetContinousRunInterval_V30(void *handle, unsigned id, unsigned ms)
+{
+    int ret = ms > MAX_INTERVAL ? IMVS_EC_OUT_RANGE : IMVS_EC_NOT_FOUND;
+    CHECK_HANDLE(handle);
+    lock();
+    Process *p = find_process(id);
+    if (p && ret != IMVS_EC_OUT_RANGE)
+    {
+        if (ms)
+            p->interval = ms;
+        set_modified();
+        ret = IMVS_EC_OK;
+    }
+    unlock();
+    return ret;
+}
+
+API int IMVS_GetProcContinousRunInterval(void *handle, unsigned id, unsigned *ms)
+{
+    int ret = IMVS_EC_NOT_FOUND;
+    CHECK_HANDLE(handle);
+    lock();
+    Process *p = find_process(id);
+    if (p)
+    {
+        *ms = p->interval;
+        ret = IMVS_EC_OK;
+    }
+    unlock();
+    return ret;
+}
+
+/* The whole solution: each process once, then the solution's run end. */
+API int IMVS_ExecuteOnce(void *handle, void *data)
+{
+    CHECK_HANDLE(handle);
+    lock();
+    for (Process *p = g.processes; p; p = p->next)
+        run_process(p, 0, NULL);
+    emit(SOLUTION_RUN_END, NULL);
+    unlock();
+    return IMVS_EC_OK;
+}
+
+API int IMVS_ContinousRunStart(void *handle)
+{
+    CHECK_HANDLE(handle);
+    lock();
+    for (Process *p = g.processes; p; p = p->next)
+        if (!p->running)
+            start_process(p);
+    unlock();
+    return IMVS_EC_OK;
+}
+
+API int IMVS_StopExecute(void *handle, unsigned waitTime)
+{
+    unsigned ids[MAX_PROCESS];
+    int n = 0;
+    CHECK_HANDLE(handle);
+    lock();
+    for (Process *p = g.processes; p && n < MAX_PROCESS; p = p->next)
+        if (p->running)
+            ids[n++] = p->id;
+    unlock();
+    while (n > 0)
+        IMVS_StopExecute_V30(handle, ids[--n], waitTime);
+    return IMVS_EC_OK;
+}
+
+API int IMVS_SetContinousRunInterval(void *handle, unsigned ms)
+{
+    CHECK_HANDLE(handle);
+    if (ms > MAX_INTERVAL)
+        return IMVS_EC_OUT_RANGE;
+    lock();
+    for (Process *p = g.processes; p && ms; p = p->next)
+        p->interval = ms;
+    set_modified();
+    unlock();
+    return IMVS_EC_OK;
+}
+
+/* A module's self run reports its results and then its status with bIsSelfRun set; a process id runs the
+   process once. A disabled module doesn't run (the SDK then reads its state). */
+API int IMVS_SelfExecuteOneModule(void *handle, unsigned id)
+{
+    ModuleStatus st = { id, 1 };
+    ModuleStatusList list = { 1, &st };
+    int ret = IMVS_EC_OK;
+    CHECK_HANDLE(handle);
+    lock();
+    Module *m = find_module(id);
+    Process *p = find_process(m ? m->procId : id);
+    if (m && m->enabled)
+    {
+        m->runCount++;
+        report_module_result(p, m);
+    }
+    else if (!m && p)
+        run_process(p, 0, NULL);
+    else if (!m)
+        ret = IMVS_EC_NOT_FOUND;
+    if (ret == IMVS_EC_OK && (!m || m->enabled))
+        emit(MODULE_STATUS, &list);
+    unlock();
+    return ret;
+}

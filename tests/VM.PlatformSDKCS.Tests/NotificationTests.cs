@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xunit;
+using static VM.PlatformSDKCS.Tests.SolutionTests;
+
+namespace VM.PlatformSDKCS.Tests
+{
+    /// <summary>
+    /// Server notifications of the stand-in reach the events of the managers (or of CVmObjectBase, where no
+    /// manager passes them on).
+    /// </summary>
+    public class NotificationTests
+    {
+        private static readonly ServerSDKManager Sdk = ServerSDKManager.serverSDKManager;
+
+        [Fact]
+        public void EachNotificationReachesItsEvent()
+        {
+            var seen = new List<string>();
+            SolutionInfoCallBack onInfo = (path, password) => seen.Add("solution " + Path.GetExtension(path) + " " + password);
+            SetNeedShowSaveNotice onSaveNotice = () => seen.Add("save notice");
+            ProcessExecuteStatusCallBack onContinuous = list => seen.Add("continuous " + string.Join(",", list.astProcExecuteInfo.Select(i => i.nProcessID + ":" + i.nExecuteStatus)));
+            ClearHistoryResultCallBack onCleared = info => seen.Add("cleared " + info.nModuleID);
+            ModuleRegisterCallBack onUpdate = info => seen.Add("update " + info.nModuleID + " " + info.strDisplayName);
+            ModuleUnRegisterCallBack onUnregister = info => seen.Add("unregister " + info.nModuleID);
+            CVmObjectBase.OnSolutionInfoCallBack += onInfo;
+            CVmObjectBase.OnSetNeedShowSaveNotice += onSaveNotice;
+            Sdk.mProcessManager.OnProcessExecuteStatusCallBack += onContinuous;
+            Sdk.mSolutionManager.OnClearHistoryResultCallBack += onCleared;
+            CVmObjectBase.OnModuleUpDateCallBack += onUpdate;
+            CVmObjectBase.OnModuleUnRegisterCallBack += onUnregister;
+
+            Sdk.mSolutionManager.SyncLoadSolution(WriteSolution("pw"), "pw");
+            Sdk.mProcessManager.SyncAddOneProcess("Added");
+            Sdk.mProcessManager.SyncAddOneProcess("Again");
+            Sdk.mModuleManager.SetModuDisplayName(1, "Renamed");
+            Sdk.mModuleManager.CloseOneModule(2);
+            Sdk.mProcessManager.ContinousRunStart(10002);
+            Sdk.mProcessManager.StopExecute(10002);
+            Sdk.mModuleManager.ClearModuleHistoryResult(1, true);
+            Sdk.mModuleManager.ClearModuleHistoryResult(1);
+            Sdk.mSolutionManager.SyncSaveSolution(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".sol"), "new", IntPtr.Zero, 0);
+
+            CVmObjectBase.OnSolutionInfoCallBack -= onInfo;
+            CVmObjectBase.OnSetNeedShowSaveNotice -= onSaveNotice;
+            Sdk.mProcessManager.OnProcessExecuteStatusCallBack -= onContinuous;
+            Sdk.mSolutionManager.OnClearHistoryResultCallBack -= onCleared;
+            CVmObjectBase.OnModuleUpDateCallBack -= onUpdate;
+            CVmObjectBase.OnModuleUnRegisterCallBack -= onUnregister;
+            Assert.Equal(new[] { "solution .sol pw", "save notice", "update 1 Renamed", "unregister 2", "continuous 10001:0,10002:1,10003:0,10004:0",
+                "continuous 10001:0,10002:0,10003:0,10004:0", "cleared 1", "solution .sol new" }, seen);
+        }
+    }
+}
