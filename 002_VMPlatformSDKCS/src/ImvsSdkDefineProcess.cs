@@ -357,11 +357,13 @@ namespace VM.PlatformSDKCS
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_STATUS_PROCESS_START_CONTINUOUSLY_INFO
         {
+            public uint nProcessID;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct IMVS_STATUS_PROCESS_STOP_INFO
         {
+            public uint nProcessID;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]

@@ -18,7 +18,8 @@
 /* Info types of the callback (ImvsSdkDefine). */
 enum
 {
-    REGISTER_PROCESS = 1, REGISTER_MODULE = 4, START_RUN = 12, STOP_RUN = 13, SAVE_BEGIN = 19, SAVE_END = 20,
+    REGISTER_PROCESS = 1, REGISTER_MODULE = 4, START_RUN = 12, STOP_RUN = 13, PROCESS_STOP = 14,
+    PROCESS_START_CONTINUOUSLY = 15, STOP_CONTINUOUSLY = 16, SAVE_BEGIN = 19, SAVE_END = 20,
     SAVE_PROGRESS = 21, LOAD_BEGIN = 22, LOAD_END = 23, LOAD_PROGRESS = 24, WORK_STATUS = 28, MODULE_STATUS = 64,
     SOLUTION_RUN_END = 70
 };
@@ -402,6 +403,7 @@ static int start_process(Process *p)
     p->running = 1;
     if (pthread_create(&p->thread, NULL, run_loop, (void *)(uintptr_t)p->id) == 0)
     {
+        emit(PROCESS_START_CONTINUOUSLY, &p->id);
         emit_continuous_states();
         return IMVS_EC_OK;
     }
@@ -456,7 +458,11 @@ API int IMVS_StopExecute_V30(void *handle, unsigned id, unsigned waitTime)
     else if (t)
         pthread_join(t, NULL);
     if (t)
+    {
+        emit(PROCESS_STOP, &id);
+        emit(STOP_CONTINUOUSLY, &id);
         emit_continuous_states();
+    }
     return p ? IMVS_EC_OK : IMVS_EC_NOT_FOUND;
 }
 

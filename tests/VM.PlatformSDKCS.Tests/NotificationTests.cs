@@ -25,12 +25,18 @@ namespace VM.PlatformSDKCS.Tests
             ClearHistoryResultCallBack onCleared = info => seen.Add("cleared " + info.nModuleID);
             ModuleRegisterCallBack onUpdate = info => seen.Add("update " + info.nModuleID + " " + info.strDisplayName);
             ModuleUnRegisterCallBack onUnregister = info => seen.Add("unregister " + info.nModuleID);
+            ModuleStartContinuouslyProcessStatusCallBack onStart = info => seen.Add("start " + info.nProcessID);
+            ModuleStopRunProcessStatusCallBack onStop = info => seen.Add("stop " + info.nProcessID);
+            ModuleContinousRunStatusCallBack onStopped = info => seen.Add("stopped " + info.nProcessID);
             CVmObjectBase.OnSolutionInfoCallBack += onInfo;
             CVmObjectBase.OnSetNeedShowSaveNotice += onSaveNotice;
             Sdk.mProcessManager.OnProcessExecuteStatusCallBack += onContinuous;
             Sdk.mSolutionManager.OnClearHistoryResultCallBack += onCleared;
             CVmObjectBase.OnModuleUpDateCallBack += onUpdate;
             CVmObjectBase.OnModuleUnRegisterCallBack += onUnregister;
+            Sdk.mProcessManager.OnModuleStartContinuouslyProcessStatusCallBack += onStart;
+            Sdk.mProcessManager.OnModuleStopRunProcessStatusCallBack += onStop;
+            Sdk.mSolutionManager.OnModuleContinousRunStatusCallBack += onStopped;
 
             Sdk.mSolutionManager.SyncLoadSolution(WriteSolution("pw"), "pw");
             Sdk.mProcessManager.SyncAddOneProcess("Added");
@@ -49,8 +55,11 @@ namespace VM.PlatformSDKCS.Tests
             Sdk.mSolutionManager.OnClearHistoryResultCallBack -= onCleared;
             CVmObjectBase.OnModuleUpDateCallBack -= onUpdate;
             CVmObjectBase.OnModuleUnRegisterCallBack -= onUnregister;
-            Assert.Equal(new[] { "solution .sol pw", "save notice", "update 1 Renamed", "unregister 2", "continuous 10001:0,10002:1,10003:0,10004:0",
-                "continuous 10001:0,10002:0,10003:0,10004:0", "cleared 1", "solution .sol new" }, seen);
+            Sdk.mProcessManager.OnModuleStartContinuouslyProcessStatusCallBack -= onStart;
+            Sdk.mProcessManager.OnModuleStopRunProcessStatusCallBack -= onStop;
+            Sdk.mSolutionManager.OnModuleContinousRunStatusCallBack -= onStopped;
+            Assert.Equal(new[] { "solution .sol pw", "save notice", "update 1 Renamed", "unregister 2", "start 10002", "continuous 10001:0,10002:1,10003:0,10004:0",
+                "stop 10002", "stopped 10002", "continuous 10001:0,10002:0,10003:0,10004:0", "cleared 1", "solution .sol new" }, seen);
         }
     }
 }
