@@ -308,12 +308,13 @@ static void read_value(char *line, Value **list)
 
 int read_objects(FILE *f, int keepIds, unsigned intoProcId, Process **firstProc, Module **firstModule)
 {
-    char line[1 << 16];
+    char *line = NULL; /* whole lines: a value's hex may be long */
+    size_t cap = 0;
     unsigned map[2][4096], mapped = 0;
     Process *proc = NULL;
     Module *mod = NULL;
     int count = 0;
-    while (fgets(line, sizeof line, f))
+    while (getline(&line, &cap, f) > 0)
     {
         unsigned id, procId, groupId, interval;
         int enabled, n = 0;
@@ -364,5 +365,6 @@ int read_objects(FILE *f, int keepIds, unsigned intoProcId, Process **firstProc,
                 read_value(line, list == 'G' ? &g.settings : &g.uiParams);
         }
     }
+    free(line);
     return count;
 }

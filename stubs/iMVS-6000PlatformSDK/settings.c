@@ -188,11 +188,13 @@ API int IMVS_SetVarReportState(void *h, unsigned moduleId, int state)
 {
     char name[64];
     CHECK_HANDLE(h);
-    if (!find_module(moduleId))
-        return IMVS_EC_NOT_FOUND;
+    lock();
+    int found = find_module(moduleId) != NULL;
     snprintf(name, sizeof name, "VarReportState.%u", moduleId);
-    setting_set(name, (unsigned)state);
-    return IMVS_EC_OK;
+    if (found)
+        setting_set(name, (unsigned)state);
+    unlock();
+    return found ? IMVS_EC_OK : IMVS_EC_NOT_FOUND;
 }
 
 /* ---- the global script ---- */

@@ -345,19 +345,25 @@ API int IMVS_GetFirstLayerModuleTree(void *handle, unsigned id, unsigned objectT
     return ret;
 }
 
-/* One run of a process: start run, the results of its enabled modules, its work status, stop run. */
+/* One run of a process: start run, the results of its enabled modules, its work status, stop run.
+   A handler may close the process or a module: both are found again after each callback. */
 static void run_process(Process *p, unsigned workStatus, const char *command)
 {
     unsigned run = p->id;
     WorkStatus ws = { p->id, workStatus, 1 };
     copy_str(ws.strReCommand, command, STR_LEN);
     emit(START_RUN, &run);
-    p->runCount++;
-    for (Module *m = g.modules; m; m = m->next)
-        if (m->procId == p->id && m->enabled)
+    if ((p = find_process(run)))
+        p->runCount++;
+    for (Module *m = g.modules; m && p; m = m->next)
+        if (m->procId == run && m->enabled)
         {
+            unsigned id = m->id;
             m->runCount++;
             report_module_result(p, m);
+            p = find_process(run);
+            if (!(m = find_module(id)))
+                break;
         }
     emit(WORK_STATUS, &ws);
     emit(STOP_RUN, &run);
@@ -381,7 +387,8 @@ static void *run_loop(void *arg)
         if (p)
         {
             run_process(p, 1, NULL);
-            interval = p->interval ? p->interval : 1;
+            p = own_process(id);
+            interval = p && p->interval ? p->interval : 1;
         }
         unlock();
         for (unsigned t = 0; p && t < interval; t += 5)
@@ -439,7 +446,8 @@ API int IMVS_ContinousRunStart_V30(void *handle, unsigned id)
     return ret;
 }
 
-/* Waits for the run thread to end, unless the stop comes from the run itself (a callback). */
+/* The run thread ends by itself: it runs under the lock and checks its flag first. It is not joined, since the
+   stop may come from a callback that holds the lock the thread waits for. */
 API int IMVS_StopExecute_V30(void *handle, unsigned id, unsigned waitTime)
 {
     pthread_t t = 0;
@@ -453,12 +461,9 @@ API int IMVS_StopExecute_V30(void *handle, unsigned id, unsigned waitTime)
         p->thread = 0;
     }
     unlock();
-    if (t && pthread_equal(t, pthread_self()))
-        pthread_detach(t);
-    else if (t)
-        pthread_join(t, NULL);
     if (t)
     {
+        pthread_detach(t);
         emit(PROCESS_STOP, &id);
         emit(STOP_CONTINUOUSLY, &id);
         emit_continuous_states();
@@ -505,7 +510,12 @@ API int IMVS_ExecuteOnce(void *handle, void *data)
     CHECK_HANDLE(handle);
     lock();
     for (Process *p = g.processes; p; p = p->next)
+    {
+        unsigned id = p->id;
         run_process(p, 0, NULL);
+        if (!(p = find_process(id)))
+            break;
+    }
     emit(SOLUTION_RUN_END, NULL);
     unlock();
     return IMVS_EC_OK;
@@ -561,6 +571,7 @@ API int IMVS_SelfExecuteOneModule(void *handle, unsigned id)
     lock();
     Module *m = find_module(id);
     Process *p = find_process(m ? m->procId : id);
+    int runs = !m || m->enabled;
     if (m && m->enabled)
     {
         m->runCount++;
@@ -570,7 +581,7 @@ API int IMVS_SelfExecuteOneModule(void *handle, unsigned id)
         run_process(p, 0, NULL);
     else if (!m)
         ret = IMVS_EC_NOT_FOUND;
-    if (ret == IMVS_EC_OK && (!m || m->enabled))
+    if (ret == IMVS_EC_OK && runs)
         emit(MODULE_STATUS, &list);
     unlock();
     return ret;
