@@ -248,6 +248,20 @@ ModuleInfo module_info(Module *m)
     return i;
 }
 
+ModuleInfoList *list_modules(int (*pick)(Module *m, unsigned a, unsigned b), unsigned a, unsigned b)
+{
+    int n = 0;
+    for (Module *m = g.modules; m; m = m->next)
+        n += pick(m, a, b) != 0;
+    ModuleInfoList *l = malloc(sizeof *l + n * sizeof(ModuleInfo));
+    l->nNum = 0;
+    l->pstModuleInfo = (ModuleInfo *)(l + 1);
+    for (Module *m = g.modules; m; m = m->next)
+        if (pick(m, a, b))
+            l->pstModuleInfo[l->nNum++] = module_info(m);
+    return l;
+}
+
 void write_values(FILE *f, const char *list, Value *v)
 {
     for (; v; v = v->next)

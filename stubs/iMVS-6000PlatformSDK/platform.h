@@ -145,6 +145,14 @@ typedef struct
     char strModuleName[STR_LEN], strDisplayName[STR_LEN];
 } ModuleInfo;
 ModuleInfo module_info(Module *m);
+/* IMVS_MODULE_INFO_LIST_EX, also IMVS_NODE_TREE_INFO_EX. */
+typedef struct
+{
+    int nNum;
+    ModuleInfo *pstModuleInfo;
+} ModuleInfoList;
+/* The modules for which pick(m, a, b) holds, in one block that IMVS_ReleaseDynamicMemory frees. */
+ModuleInfoList *list_modules(int (*pick)(Module *m, unsigned a, unsigned b), unsigned a, unsigned b);
 
 /* The plain text format: one line per process, module and value (see platform.c).
    write_process writes the process and its modules; write_module a module and its group members. */

@@ -63,11 +63,6 @@ static int bindCount;
 static int scriptRunning;
 static Value *scriptParams;
 
-typedef struct
-{
-    int nNum;
-    ModuleInfo *pstModuleInfo;
-} MODULE_INFO_LIST;
 
 API int IMVS_SaveSolution(void *h, const char *path, const char *password, void *data, unsigned dataLen);
 
@@ -80,38 +75,28 @@ static unsigned module_kind(Module *m)
     return strstr(m->type, "Camera") ? 1 : strstr(m->type, "ImageSource") ? 2 : strstr(m->type, "File") ? 4 : 3;
 }
 
-/* One block, freed by IMVS_ReleaseDynamicMemory: the modules of kind (0: all), only global ones (in no process)
-   when globalOnly is set. */
-static MODULE_INFO_LIST *module_list(unsigned kind, int globalOnly)
+/* The modules of kind (0: all), only global ones (in no process) when globalOnly is set. */
+static int picks_kind(Module *m, unsigned kind, unsigned globalOnly)
 {
-    int n = 0;
-    for (Module *m = g.modules; m; m = m->next)
-        n++;
-    MODULE_INFO_LIST *l = malloc(sizeof *l + n * sizeof(ModuleInfo));
-    l->nNum = 0;
-    l->pstModuleInfo = (ModuleInfo *)(l + 1);
-    for (Module *m = g.modules; m; m = m->next)
-        if ((!kind || module_kind(m) == kind) && (!globalOnly || !m->procId))
-            l->pstModuleInfo[l->nNum++] = module_info(m);
-    return l;
+    return (!kind || module_kind(m) == kind) && (!globalOnly || !m->procId);
 }
 
-API int IMVS_GetModuleListByType(void *h, unsigned kind, MODULE_INFO_LIST **list)
+API int IMVS_GetModuleListByType(void *h, unsigned kind, ModuleInfoList **list)
 {
     CHECK_HANDLE(h);
     if (kind > 4)
         return IMVS_EC_PARAM;
     lock();
-    *list = module_list(kind, 0);
+    *list = list_modules(picks_kind, kind, 0);
     unlock();
     return IMVS_EC_OK;
 }
 
-API int IMVS_GetAllGlobalModule(void *h, MODULE_INFO_LIST **list)
+API int IMVS_GetAllGlobalModule(void *h, ModuleInfoList **list)
 {
     CHECK_HANDLE(h);
     lock();
-    *list = module_list(0, 1);
+    *list = list_modules(picks_kind, 0, 1);
     unlock();
     return IMVS_EC_OK;
 }

@@ -26,7 +26,6 @@ enum
 
 typedef struct { unsigned nProcessID; char strProcessName[STR_LEN]; } ProcessInfo;
 typedef struct { int nNum; ProcessInfo astProcessInfo[MAX_PROCESS]; } ProcessInfoList;
-typedef struct { int nNum; ModuleInfo *pstModuleInfo; } ModuleInfoList;   /* also IMVS_NODE_TREE_INFO_EX */
 typedef struct { unsigned nProcessID, nWorkStatus, nIsExecuteNormal; char strReCommand[STR_LEN]; } WorkStatus;
 typedef struct { unsigned nModuleID; int bIsSelfRun; } ModuleStatus;
 typedef struct { int nNum; ModuleStatus *pstModuleStatuInfo; } ModuleStatusList;
@@ -69,23 +68,9 @@ static ProcessInfo process_info(Process *p)
 }
 
 /* mode 0: all modules; 1: those of process id; 2: the first layer of process id; 3: the members of group id. */
-static int picks(int mode, unsigned id, Module *m)
+static int picks(Module *m, unsigned mode, unsigned id)
 {
     return mode == 0 || (mode == 1 && m->procId == id) || (mode == 2 && m->procId == id && !m->groupId) || (mode == 3 && m->groupId == id);
-}
-
-static ModuleInfoList *list_modules(int mode, unsigned id)
-{
-    int n = 0;
-    for (Module *m = g.modules; m; m = m->next)
-        n += picks(mode, id, m);
-    ModuleInfoList *l = malloc(sizeof *l + n * sizeof(ModuleInfo));
-    l->nNum = 0;
-    l->pstModuleInfo = (ModuleInfo *)(l + 1);
-    for (Module *m = g.modules; m; m = m->next)
-        if (picks(mode, id, m))
-            l->pstModuleInfo[l->nNum++] = module_info(m);
-    return l;
 }
 
 API int IMVS_LoadSolution(void *handle, const char *path, const char *password, int checkSolution, int reportSilenceRun)
@@ -310,7 +295,7 @@ API int IMVS_GetAllModuleList(void *handle, ModuleInfoList **list)
 {
     CHECK_HANDLE(handle);
     lock();
-    *list = list_modules(0, 0);
+    *list = list_modules(picks, 0, 0);
     unlock();
     return IMVS_EC_OK;
 }
@@ -322,7 +307,7 @@ API int IMVS_GetModuleListInProcess(void *handle, unsigned id, ModuleInfoList **
     lock();
     if (find_process(id))
     {
-        *list = list_modules(1, id);
+        *list = list_modules(picks, 1, id);
         ret = IMVS_EC_OK;
     }
     unlock();
@@ -336,9 +321,9 @@ API int IMVS_GetFirstLayerModuleTree(void *handle, unsigned id, unsigned objectT
     CHECK_HANDLE(handle);
     lock();
     if (find_process(id))
-        *tree = list_modules(2, id);
+        *tree = list_modules(picks, 2, id);
     else if (find_module(id))
-        *tree = list_modules(3, id);
+        *tree = list_modules(picks, 3, id);
     else
         ret = IMVS_EC_NOT_FOUND;
     unlock();
