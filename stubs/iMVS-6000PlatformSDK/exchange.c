@@ -28,12 +28,6 @@ typedef struct
     char strCurrentVesionInfo[256];
 } FILE_VERSION_INFO;
 
-typedef struct
-{
-    unsigned nProcessID;
-    char strProcessName[256];
-} PROCESS_INFO;
-
 static int none;
 
 static int export_to(const char *path, const char *kind, const char *password, Process *p, Module *m, int infoBegin)
@@ -185,7 +179,7 @@ API int IMVS_ImportProcess(void *h, const char *path, const char *password, unsi
     return import_process(h, path, password, way, &p);
 }
 
-API int IMVS_SyncImportProcess(void *h, const char *path, const char *password, unsigned ignoreGlobal, unsigned way, PROCESS_INFO *info)
+API int IMVS_SyncImportProcess(void *h, const char *path, const char *password, unsigned ignoreGlobal, unsigned way, ProcessInfo *info)
 {
     Process *p;
     int ret = import_process(h, path, password, way, &p);

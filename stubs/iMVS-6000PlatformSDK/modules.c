@@ -23,7 +23,6 @@ enum { IO_MAX = 64, PARAM_MAX = 128, RELATION_MAX = 64, BIND_MAX = 128, GROUP_MA
 /* IMVS_SYNC_ADD_ONE_MODULE_INFO, IMVS_MODULE_ID_LIST_EX, a {count, pointer} list (IMVS_*_LIST_EX),
    IMVS_MODULE_CONNECT_INFO, IMVS_SUBSCRIBE_INFO, IMVS_GROUP_MODULE_INFO */
 typedef struct { unsigned nProcessID; char strModuleName[STR_LEN], strDisplayName[STR_LEN]; } AddModule;
-typedef struct { int nNum; unsigned *pnModuleId; unsigned nReserved[4]; } IdList;
 typedef struct { int nNum; void *p; } PtrList;
 typedef struct { unsigned nPreModuleID, nNextModuleID; } Connect;
 typedef struct

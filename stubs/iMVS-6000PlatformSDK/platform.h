@@ -145,6 +145,19 @@ typedef struct
     char strModuleName[STR_LEN], strDisplayName[STR_LEN];
 } ModuleInfo;
 ModuleInfo module_info(Module *m);
+/* IMVS_PROCESS_INFO. */
+typedef struct
+{
+    unsigned nProcessID;
+    char strProcessName[STR_LEN];
+} ProcessInfo;
+/* IMVS_MODULE_ID_LIST_EX. */
+typedef struct
+{
+    int nNum;
+    unsigned *pnModuleId;
+    unsigned nReserved[4];
+} IdList;
 /* IMVS_MODULE_INFO_LIST_EX, also IMVS_NODE_TREE_INFO_EX. */
 typedef struct
 {

@@ -46,7 +46,6 @@ typedef struct { unsigned nLen; void *pData; } ByteValue;
 /* IMVS_QUERY_MODULE_RES_INFO_LIST, IMVS_MODULE_ID_LIST_EX, IMVS_REPORT_MODULE_RES_INFO_LIST_EX,
    IMVS_MODULE_STATE_LIST_EX, IMVS_REPORT_MODULE_STATUS_INFO_LIST_EX, IMVS_EXPORT_MODULE_DATA_INFO_EX */
 typedef struct { int nNum, nTotalNum; ResultList *pPbResultList; } QueryList;
-typedef struct { int nNum; unsigned *pnModuleId; unsigned nReserved[4]; } IdList;
 typedef struct { int nNum; int *pnReportModuIds; } ReportList;
 typedef struct { int nNum; unsigned *pstModuState; } StateList;
 typedef struct { unsigned nModuleID; int bIsSelfRun; } RunState;

@@ -24,7 +24,6 @@ enum
     SOLUTION_RUN_END = 70
 };
 
-typedef struct { unsigned nProcessID; char strProcessName[STR_LEN]; } ProcessInfo;
 typedef struct { int nNum; ProcessInfo astProcessInfo[MAX_PROCESS]; } ProcessInfoList;
 typedef struct { unsigned nProcessID, nWorkStatus, nIsExecuteNormal; char strReCommand[STR_LEN]; } WorkStatus;
 typedef struct { unsigned nModuleID; int bIsSelfRun; } ModuleStatus;
