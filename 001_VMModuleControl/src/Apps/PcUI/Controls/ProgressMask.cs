@@ -20,7 +20,7 @@ namespace Apps.PcUI.Controls
             TextBlock text = new TextBlock { Foreground = Brushes.White, HorizontalAlignment = HorizontalAlignment.Center };
             text.SetBinding(TextBlock.TextProperty, new Binding("Message") { Source = this });
             ProgressBar bar = new ProgressBar { Width = 200, Height = 6, Margin = new Thickness(0, 8, 0, 0) };
-            bar.SetBinding(RangeBase.ValueProperty, new Binding("Value") { Source = this });
+            bar.SetBinding(RangeBase.ValueProperty, new Binding { Path = new PropertyPath(ValueProperty), Source = this });
             StackPanel panel = new StackPanel { HorizontalAlignment = HorizontalAlignment.Center, VerticalAlignment = VerticalAlignment.Center };
             panel.Children.Add(text);
             panel.Children.Add(bar);
