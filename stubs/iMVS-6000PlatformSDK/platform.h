@@ -158,6 +158,17 @@ typedef struct
     unsigned *pnModuleId;
     unsigned nReserved[4];
 } IdList;
+/* IMVS_REPORT_MODULE_STATUS_INFO and its list (_LIST_EX). */
+typedef struct
+{
+    unsigned nModuleID;
+    int bIsSelfRun;
+} ModuleStatus;
+typedef struct
+{
+    int nNum;
+    ModuleStatus *pstModuleStatuInfo;
+} ModuleStatusList;
 /* IMVS_MODULE_INFO_LIST_EX, also IMVS_NODE_TREE_INFO_EX. */
 typedef struct
 {

@@ -44,12 +44,10 @@ typedef struct { unsigned nUseRealData; char strValue[STR_LEN]; void *pData; uns
 typedef struct { unsigned nLen; void *pData; } ByteValue;
 
 /* IMVS_QUERY_MODULE_RES_INFO_LIST, IMVS_MODULE_ID_LIST_EX, IMVS_REPORT_MODULE_RES_INFO_LIST_EX,
-   IMVS_MODULE_STATE_LIST_EX, IMVS_REPORT_MODULE_STATUS_INFO_LIST_EX, IMVS_EXPORT_MODULE_DATA_INFO_EX */
+   IMVS_MODULE_STATE_LIST_EX, IMVS_EXPORT_MODULE_DATA_INFO_EX */
 typedef struct { int nNum, nTotalNum; ResultList *pPbResultList; } QueryList;
 typedef struct { int nNum; int *pnReportModuIds; } ReportList;
 typedef struct { int nNum; unsigned *pstModuState; } StateList;
-typedef struct { unsigned nModuleID; int bIsSelfRun; } RunState;
-typedef struct { int nNum; RunState *pstModuleStatuInfo; } RunStateList;
 typedef struct { unsigned nDataLen; void *pData; } ExportData;
 /* IMVS_PROC_CONTIEXECUTE_INFO (nExecuteStatus 1: runs continuously), its list, and IMVS_SOLUTION_INFO */
 typedef struct { unsigned nProcessID, nExecuteStatus; } ContiExecute;
@@ -400,20 +398,20 @@ API int IMVS_GetModuErrorInfoList(void *h, unsigned id, int *list)
 }
 
 /* A module runs while its process runs continuously. */
-API int IMVS_QueryModuleRunningState(void *h, IdList *ids, RunStateList **out)
+API int IMVS_QueryModuleRunningState(void *h, IdList *ids, ModuleStatusList **out)
 {
     int ret = IMVS_EC_OK;
     CHECK_HANDLE(h);
     if (!ids || !out || (ids->nNum > 0 && !ids->pnModuleId))
         return IMVS_EC_PARAM;
     lock();
-    RunStateList *l = malloc(sizeof *l + ids->nNum * sizeof(RunState));
-    *l = (RunStateList){ ids->nNum, (RunState *)(l + 1) };
+    ModuleStatusList *l = malloc(sizeof *l + ids->nNum * sizeof(ModuleStatus));
+    *l = (ModuleStatusList){ ids->nNum, (ModuleStatus *)(l + 1) };
     for (int i = 0; i < ids->nNum; i++)
     {
         Module *m = find_module(ids->pnModuleId[i]);
         Process *p = m ? find_process(m->procId) : NULL;
-        l->pstModuleStatuInfo[i] = (RunState){ ids->pnModuleId[i], p && p->running };
+        l->pstModuleStatuInfo[i] = (ModuleStatus){ ids->pnModuleId[i], p && p->running };
         if (!m)
             ret = IMVS_EC_NOT_FOUND;
     }

@@ -26,8 +26,6 @@ enum
 
 typedef struct { int nNum; ProcessInfo astProcessInfo[MAX_PROCESS]; } ProcessInfoList;
 typedef struct { unsigned nProcessID, nWorkStatus, nIsExecuteNormal; char strReCommand[STR_LEN]; } WorkStatus;
-typedef struct { unsigned nModuleID; int bIsSelfRun; } ModuleStatus;
-typedef struct { int nNum; ModuleStatus *pstModuleStatuInfo; } ModuleStatusList;
 
 API int IMVS_StopExecute(void *handle, unsigned waitTime);
 API int IMVS_StopExecute_V30(void *handle, unsigned id, unsigned waitTime);
