@@ -43,7 +43,7 @@ typedef struct
 typedef struct { unsigned nUseRealData; char strValue[STR_LEN]; void *pData; unsigned nLen; } ChunkValue;
 typedef struct { unsigned nLen; void *pData; } ByteValue;
 
-/* IMVS_QUERY_MODULE_RES_INFO_LIST, IMVS_MODULE_ID_LIST_EX, IMVS_REPORT_MODULE_RES_INFO_LIST_EX,
+/* IMVS_QUERY_MODULE_RES_INFO_LIST, IMVS_REPORT_MODULE_RES_INFO_LIST_EX,
    IMVS_MODULE_STATE_LIST_EX, IMVS_EXPORT_MODULE_DATA_INFO_EX */
 typedef struct { int nNum, nTotalNum; ResultList *pPbResultList; } QueryList;
 typedef struct { int nNum; int *pnReportModuIds; } ReportList;
