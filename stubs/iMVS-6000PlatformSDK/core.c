@@ -1,6 +1,7 @@
 /*
  * Part of the stand-in for the platform's server SDK library: handles, the output callback, error texts,
- * the global script process, the advanced parameters read at connection, and the release of handed-out lists.
+ * the global script process, the advanced parameters read at connection, the server's state (ready event,
+ * takeover, third-party software), and the release of handed-out lists.
  */
 #include <stdlib.h>
 #include <string.h>
@@ -61,6 +62,11 @@ API int IMVS_DestroyHandle(void *handle, unsigned takeoverType)
         }
     unlock();
     return ret;
+}
+
+API int IMVS_PF_DestroyHandle(void *handle)
+{
+    return IMVS_DestroyHandle(handle, 0);
 }
 
 static int register_callback(void *handle, OutputCallBack callback, void *user)
@@ -129,6 +135,28 @@ API int IMVS_GetAdvancedParam(void *handle, unsigned *maxProcessNum, unsigned *m
     *maxModuleNum = setting_get("MaxModuleNum", 4096);
     *silenceRunEnable = setting_get("SilenceRunEnable", 0);
     *silenceMode = setting_get("SilenceMode", 0);
+    return IMVS_EC_OK;
+}
+
+/* Nothing waits for the server here: it is always ready. */
+API int IMVS_SetServerReadyEvent(void *handle)
+{
+    return find_handle(handle) ? IMVS_EC_OK : IMVS_EC_HANDLE;
+}
+
+/* IMVS_STATUS_TAKEOVER_INFO is empty in the SDK: there is nothing to give. */
+API int IMVS_GetTakeoverStatus(void *handle, void *info)
+{
+    return find_handle(handle) ? IMVS_EC_OK : IMVS_EC_HANDLE;
+}
+
+/* No third-party software runs here: the count of the list (nNum, first of IMVS_THIRD_SOFTWARE_INFO_LIST, whose
+   entries are empty in the SDK) is 0. */
+API int IMVS_GetThirdSoftwareInfo(void *handle, unsigned *count)
+{
+    if (!find_handle(handle))
+        return IMVS_EC_HANDLE;
+    *count = 0;
     return IMVS_EC_OK;
 }
 

@@ -1,6 +1,7 @@
 /*
  * Part of the stand-in for the platform's server SDK library: modules (add, close, enable, display name,
- * groups, connections, subscriptions, IO info, dynamic parameters and their relations, parameter bindings),
+ * groups, connections, subscriptions, IO info, dynamic parameters and their relations, container relations,
+ * parameter bindings),
  * their parameters, inputs and binary data, and the UI parameters of the solution (object id 0), processes
  * and modules. A module's links are named Values: "C:<next id>" connection, "S:<input>" subscription,
  * "D:<name>" dynamic parameter, "DR:", "DB:", "DU:<name>|<optional>" dynamic run, binary and UI values,
@@ -719,6 +720,30 @@ API int IMVS_DeleteDynamicParamRelation(void *h, unsigned dest, const char *dest
     int ret = link_remove(&m->links, key);
     unlock();
     return ret;
+}
+
+/* ---- container relations: IMVS_CONTAINER_RELATE_MODULE_INFO is empty in the SDK, so none is recorded ---- */
+
+API int IMVS_AddContainerRelateModule(void *h, void *info)
+{
+    CHECK_HANDLE(h);
+    return IMVS_EC_OK;
+}
+
+API int IMVS_GetContainerRelateModuleInfo(void *h, void *info)
+{
+    CHECK_HANDLE(h);
+    return IMVS_EC_OK;
+}
+
+/* A module is related to no container: id and type 0. */
+API int IMVS_GetContainerModuInfoByRelateModuID(void *h, int id, unsigned *containerId, int *containerType)
+{
+    MODULE(h, (unsigned)id);
+    *containerId = 0;
+    *containerType = 0;
+    unlock();
+    return IMVS_EC_OK;
 }
 
 /* ---- parameter bindings: kept by the module whose parameter is bound ---- */

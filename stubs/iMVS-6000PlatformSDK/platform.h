@@ -73,6 +73,8 @@ typedef struct Process
     int running;            /* a continuous run is on */
     pthread_t thread;
     unsigned runCount;
+    unsigned stopNGAction, waitTime; /* kept for their getters: modules here never fail, runs end before returning */
+    int shielded;           /* it does not run (solution.c) */
     Value *uiParams;
     struct Process *next;
 } Process;

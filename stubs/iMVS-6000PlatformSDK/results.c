@@ -2,8 +2,9 @@
  * Part of the stand-in for the platform's server SDK library: module results reported after a run, and the
  * history of recent results. A module's result holds one entry per input and parameter it has, typed as it
  * was given; images and chunks come as real data. Which results reach the callback follows the report mode
- * (all by default, none, or chosen modules) and each module's callback switch. Also the queries of module
- * states answered from the platform's state, and the notifications of run and solution states.
+ * (all by default, none, or chosen modules), each module's callback switch and the shield of all module results.
+ * Also the queries of module states answered from the platform's state, and the notifications of run and
+ * solution states.
  */
 #include <stdlib.h>
 #include <string.h>
@@ -72,7 +73,7 @@ struct Results
     int report;             /* -1 as the report mode says, 0 never, 1 always */
 };
 
-static int reportAll = 1;
+static int reportAll = 1, shielded;
 
 static struct Results *results_of(Module *m)
 {
@@ -217,7 +218,7 @@ void report_module_result(Process *p, Module *m)
     r->time = (float)((t1.tv_sec - t0.tv_sec) * 1e3 + (t1.tv_nsec - t0.tv_nsec) / 1e6);
     r->next = res->history;
     res->history = r;
-    if (!res->stopped && (res->report == 1 || (res->report < 0 && reportAll)))
+    if (!shielded && !res->stopped && (res->report == 1 || (res->report < 0 && reportAll)))
     {
         ResultList l;
         char *body = calloc(1, layout(m->id, r, NULL, NULL) + 1);
@@ -250,6 +251,16 @@ static int ctrl_callback(void *h, unsigned id, unsigned status)
 
 API int IMVS_CtrlCallBackModuResult(void *h, unsigned id, unsigned status) { return ctrl_callback(h, id, status); }
 API int IMVS_PF_CtrlCallBackModuResult(void *h, unsigned id, unsigned status) { return ctrl_callback(h, id, status); }
+
+/* flag 1: no module's result reaches the callback until flag 0. */
+API int IMVS_ShieldModuleCbResult(void *h, unsigned flag)
+{
+    CHECK_HANDLE(h);
+    lock();
+    shielded = flag != 0;
+    unlock();
+    return IMVS_EC_OK;
+}
 
 /* Sets the report mode; every module goes back to following it. */
 static void report_mode(int all)

@@ -444,6 +444,11 @@ API int IMVS_LightSaveSolution(void *h, unsigned recvWaitTime)
     return open ? IMVS_SaveSolution(h, path, password, NULL, 0) : IMVS_EC_NO_SOLUTION;
 }
 
+API int IMVS_LightSaveSolutionEx(void *h)
+{
+    return IMVS_LightSaveSolution(h, 0);
+}
+
 /* ---- solution settings ---- */
 
 static int set_one(void *h, const char *name, unsigned n)

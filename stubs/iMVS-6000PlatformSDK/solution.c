@@ -1,7 +1,8 @@
 /*
  * Part of the stand-in for the platform's server SDK library: the solution (load, save, close, check, password,
- * version, path, modified flag), the processes and their module lists, and the runs: once, continuous (one
- * thread per process, repeating at its interval until stopped) and a module's self run.
+ * version, path, modified flag), the processes, their module lists and run settings, and the runs: once, continuous
+ * (one thread per process, repeating at its interval until stopped) and a module's self run. A shielded process
+ * does not run: the solution's runs leave it out and a run of it alone is refused.
  * A solution file starts with "solution <version> <password>", then the solution values and the processes in
  * the plain text format of platform.c.
  */
@@ -277,16 +278,21 @@ API int IMVS_SetProcName(void *handle, unsigned id, const char *name)
     return ret;
 }
 
-API int IMVS_GetAllProcessList(void *handle, ProcessInfoList *list)
+/* executable: only the processes that are not shielded. */
+static int list_processes(void *handle, ProcessInfoList *list, int executable)
 {
     CHECK_HANDLE(handle);
     lock();
     memset(list, 0, sizeof *list);
     for (Process *p = g.processes; p && list->nNum < MAX_PROCESS; p = p->next)
-        list->astProcessInfo[list->nNum++] = process_info(p);
+        if (!executable || !p->shielded)
+            list->astProcessInfo[list->nNum++] = process_info(p);
     unlock();
     return IMVS_EC_OK;
 }
+
+API int IMVS_GetAllProcessList(void *handle, ProcessInfoList *list) { return list_processes(handle, list, 0); }
+API int IMVS_GetAllExecutableProcedure(void *handle, ProcessInfoList *list) { return list_processes(handle, list, 1); }
 
 API int IMVS_GetAllModuleList(void *handle, ModuleInfoList **list)
 {
@@ -387,6 +393,8 @@ static void *run_loop(void *arg)
 
 static int start_process(Process *p)
 {
+    if (p->shielded)
+        return IMVS_EC_NOT_SUPPORT;
     if (p->running)
         return IMVS_EC_STARTED;
     p->running = 1;
@@ -407,12 +415,23 @@ API int IMVS_ExecuteOnce_V30(void *handle, unsigned id, const char *command, int
     CHECK_HANDLE(handle);
     lock();
     Process *p = find_process(id);
-    if (p)
+    if (p && p->shielded)
+        ret = IMVS_EC_NOT_SUPPORT;
+    else if (p)
     {
         run_process(p, 0, command);
         ret = IMVS_EC_OK;
     }
     unlock();
+    return ret;
+}
+
+/* Like IMVS_ExecuteOnce_V30; a run here never times out. */
+API int IMVS_PF_ExecuteOnceEX_V30(void *handle, unsigned id, const char *command, unsigned *timeouts)
+{
+    int ret = IMVS_ExecuteOnce_V30(handle, id, command, 0);
+    if (ret == IMVS_EC_OK)
+        *timeouts = 0;
     return ret;
 }
 
@@ -486,6 +505,78 @@ API int IMVS_GetProcContinousRunInterval(void *handle, unsigned id, unsigned *ms
     return ret;
 }
 
+/* Sets (set) or reads one of process id's run settings: its wait time (wait) or its action after an NG module. */
+static int process_setting(void *handle, unsigned id, int wait, unsigned *value, int set)
+{
+    CHECK_HANDLE(handle);
+    lock();
+    Process *p = find_process(id);
+    if (p)
+    {
+        unsigned *field = wait ? &p->waitTime : &p->stopNGAction;
+        if (set)
+            *field = *value;
+        else
+            *value = *field;
+    }
+    unlock();
+    return p ? IMVS_EC_OK : IMVS_EC_NOT_FOUND;
+}
+
+API int IMVS_SetProcRunParam(void *handle, unsigned id, unsigned action) { return process_setting(handle, id, 0, &action, 1); }
+API int IMVS_GetProcRunParam(void *handle, unsigned id, unsigned *action) { return process_setting(handle, id, 0, action, 0); }
+API int IMVS_SetProcedureWaitTime(void *handle, unsigned id, unsigned us) { return process_setting(handle, id, 1, &us, 1); }
+API int IMVS_GetProcedureWaitTime(void *handle, unsigned id, unsigned *us) { return process_setting(handle, id, 1, us, 0); }
+
+/* IMVS_PROCEDURE_IO_INFO_LIST is empty in the SDK: there is nothing to record. */
+API int IMVS_SetProcedureIO(void *handle, void *list)
+{
+    CHECK_HANDLE(handle);
+    return IMVS_EC_OK;
+}
+
+/* Id 0: every process. A process shielded while it runs continuously stops. */
+API int IMVS_ShieldProcess(void *handle, unsigned id, unsigned flag)
+{
+    int ret = id ? IMVS_EC_NOT_FOUND : IMVS_EC_OK;
+    CHECK_HANDLE(handle);
+    lock();
+    for (Process *p = g.processes; p; p = p->next)
+        if (!id || p->id == id)
+        {
+            p->shielded = flag != 0;
+            ret = IMVS_EC_OK;
+        }
+    unlock();
+    if (ret == IMVS_EC_OK && flag)
+        id ? IMVS_StopExecute_V30(handle, id, 0) : IMVS_StopExecute(handle, 0);
+    return ret;
+}
+
+API int IMVS_GetProcedureShieldGlobalCtrl(void *handle, unsigned id, unsigned *flag)
+{
+    CHECK_HANDLE(handle);
+    lock();
+    Process *p = find_process(id);
+    if (p)
+        *flag = p->shielded;
+    unlock();
+    return p ? IMVS_EC_OK : IMVS_EC_NOT_FOUND;
+}
+
+/* 1 when there are processes and all of them are shielded. */
+API int IMVS_GetAllProcedureShieldState(void *handle, unsigned *flag)
+{
+    CHECK_HANDLE(handle);
+    lock();
+    *flag = g.processes != NULL;
+    for (Process *p = g.processes; p; p = p->next)
+        if (!p->shielded)
+            *flag = 0;
+    unlock();
+    return IMVS_EC_OK;
+}
+
 /* The whole solution: each process once, then the solution's run end. */
 API int IMVS_ExecuteOnce(void *handle, void *data)
 {
@@ -494,13 +585,25 @@ API int IMVS_ExecuteOnce(void *handle, void *data)
     for (Process *p = g.processes; p; p = p->next)
     {
         unsigned id = p->id;
-        run_process(p, 0, NULL);
+        if (!p->shielded)
+            run_process(p, 0, NULL);
         if (!(p = find_process(id)))
             break;
     }
     emit(SOLUTION_RUN_END, NULL);
     unlock();
     return IMVS_EC_OK;
+}
+
+/* IMVS_CAMERA_PIC_INFO_LIST's leading members; the pictures that follow (IMVS_CAMERA_PIC_INFO) are empty in the
+   SDK. nIsAllModuRun 0 runs the whole solution as IMVS_ExecuteOnce does; otherwise only the modules matching the
+   pictures would run, and empty pictures match none. */
+typedef struct { int nNum, nIsAllModuRun; } CameraPicList;
+
+API int IMVS_MakeModulesPreparedBySelfRun(void *handle, CameraPicList *list)
+{
+    CHECK_HANDLE(handle);
+    return list->nIsAllModuRun ? IMVS_EC_OK : IMVS_ExecuteOnce(handle, NULL);
 }
 
 API int IMVS_ContinousRunStart(void *handle)
