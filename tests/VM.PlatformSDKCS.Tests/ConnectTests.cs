@@ -60,5 +60,17 @@ namespace VM.PlatformSDKCS.Tests
             sdk.mSolutionManager.OnSolutionLoadEndCallBack -= onLoaded;
             Assert.Equal(2, loaded);
         }
+    
+
+        [Fact]
+        public void DestroyedThirdHandleFailsUntilReconnected()
+        {
+            ServerSDKManager sdk = ServerSDKManager.serverSDKManager;
+            sdk.mVmInterfaceManager.DestoryThirdHandle();
+            Assert.Equal(unchecked((int)0xE0000006), ErrorOf(() => sdk.mSolutionManager.CloseSolution()));
+            int waitingTime = 0;
+            Assert.Equal(0u, CVmObjectBase.ReconnectServer(null, ref waitingTime));
+            sdk.mSolutionManager.CloseSolution();
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using Xunit;
 using static VM.PlatformSDKCS.Tests.SolutionTests;
 
@@ -52,6 +53,49 @@ namespace VM.PlatformSDKCS.Tests
             int notFound = unchecked((int)0xE0000007);
             Assert.Equal(notFound, ErrorOf(() => processes.GetModuleListInProcess(10998)));
             Assert.Equal(notFound, ErrorOf(() => processes.GetFirstLayerModuleTree(10998, 1)));
+        }
+    
+
+        [Fact]
+        public void RunSettingsShieldAndRunsWithACommand()
+        {
+            ProcessManager processes = Sdk.mProcessManager;
+            Sdk.mSolutionManager.SyncLoadSolution(WriteSolution(), "");
+            uint action = 9, shield = 9, all = 9, count = 9;
+            processes.SetProcRunParam(10001, 1);
+            processes.GetProcRunParam(10001, ref action);
+            processes.SetProcedureWaitTime(10002, 500);
+            Assert.Equal(new uint[] { 1, 500 }, new[] { action, processes.GetProcedureWaitTime(10002) });
+            processes.SetGroupIO(new ImvsSdkDefine.IMVS_PROCEDURE_IO_INFO_LIST());
+
+            var commands = new List<string>();
+            WorkStatusCallBack onWork = info => commands.Add(info.nProcessID + " " + Encoding.UTF8.GetString(info.strReCommand).TrimEnd('\0'));
+            processes.OnWorkStatusCallBack += onWork;
+            processes.ShieldProcess(10001, 1);
+            processes.GetProcedureShieldGlobalCtrl(10001, ref shield);
+            processes.GetAllProcedureShieldState(ref all);
+            Assert.Equal(new uint[] { 1, 0 }, new[] { shield, all });
+            var executable = new ImvsSdkDefine.IMVS_PROCESS_INFO_LIST();
+            Sdk.mSolutionManager.GetAllExecutableProcedure(ref executable);
+            Assert.Equal(new uint[] { 10002 }, executable.astProcessInfo.Take(executable.nNum).Select(p => p.nProcessID));
+            Assert.Equal(unchecked((int)0xE0000004), ErrorOf(() => processes.ExecuteOnceEX(10001, "first", ref count)));
+            processes.SyncExecuteOnceEX(10002, "second", ref count);
+            processes.ShieldProcess(0, 1);
+            processes.GetAllProcedureShieldState(ref all);
+            processes.ShieldProcess(0, 0);
+            processes.ExecuteOnceEX(10001, "third", ref count);
+            processes.OnWorkStatusCallBack -= onWork;
+            Assert.Equal(new[] { "10002 second", "10001 third" }, commands);
+            Assert.Equal(new uint[] { 1, 0 }, new[] { all, count });
+
+            var relation = new ImvsSdkDefine.IMVS_CONTAINER_RELATE_MODULE_INFO();
+            uint container = 9;
+            int type = 9;
+            Assert.Equal(0, processes.AddContainerRelateModule(ref relation));
+            Assert.Equal(0, processes.GetContainerRelateModule(ref relation));
+            Assert.Equal(0, processes.GetContainerModuInfoByRelateModuID(1, ref container, ref type));
+            Assert.Equal(new object[] { 0u, 0 }, new object[] { container, type });
+            Assert.Equal(unchecked((int)0xE0000007), ErrorOf(() => processes.GetProcRunParam(10998, ref action)));
         }
     }
 }

@@ -120,5 +120,39 @@ namespace VM.PlatformSDKCS.Tests
             Assert.Equal(badFile, ErrorOf(() => solution.CheckPassword(missing, "", ref correct)));
             Assert.Equal(2, correct);
         }
+    
+
+        [Fact]
+        public void SilentExecuteRunsTheSolutionAndLightSaveExSavesIt()
+        {
+            SolutionManager solution = Sdk.mSolutionManager;
+            string path = WriteSolution();
+            solution.SyncLoadSolution(path, "");
+            var results = new List<uint>();
+            int ends = 0;
+            ModuleResultExDataCallBack onResult = r => results.Add(r.nModuleID);
+            SolutionRunEndCallBack onEnd = () => ends++;
+            Sdk.mModuleManager.OnModuleResultCallBack += onResult;
+            solution.OnSolutionRunEndCallBack += onEnd;
+            solution.SetServerReadyEvent();
+            ServerSDKAPI.IMVS_ShieldModuleCbResult(CVmObjectBase.mhandle, 1); // the manager only unshields
+            solution.SilentExecute();
+            solution.ShieldModuleCbResult();
+            solution.SilentExecute(1);
+            solution.SilentExecute();
+            Sdk.mModuleManager.OnModuleResultCallBack -= onResult;
+            solution.OnSolutionRunEndCallBack -= onEnd;
+            Assert.Equal(new uint[] { 1, 3, 4 }, results);
+            Assert.Equal(2, ends);
+            Assert.False(solution.bIsThirdSoftwareRun());
+
+            int takeover = 9;
+            Sdk.mVmInterfaceManager.GetTakeoverStatus(ref takeover);
+            Assert.Equal(0, takeover);
+            Sdk.mProcessManager.SyncAddOneProcess("Added");
+            Sdk.mVmInterfaceManager.LightSaveSolutionEx();
+            Assert.False(solution.IsSolModifyInfo());
+            Assert.Contains(" Added\n", File.ReadAllText(path));
+        }
     }
 }
