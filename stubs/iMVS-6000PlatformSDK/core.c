@@ -141,7 +141,7 @@ API int IMVS_ReleaseDynamicMemory(void *handle, int memType, void *data)
     return IMVS_EC_OK;
 }
 
-/* No FTP here: there is nothing to release. */
+/* FTP is served from a local folder (server.c): there is nothing to release. */
 API int IMVS_FtpDeInit(void *handle)
 {
     return find_handle(handle) != NULL;
