@@ -6,6 +6,8 @@
  * "D:<name>" dynamic parameter, "DR:", "DB:", "DU:<name>|<optional>" dynamic run, binary and UI values,
  * "RL:<source name>|<destination id>|<destination name>" relation, "IO:in"/"IO:out" IO info, "B:<param>"
  * binding. A link's width holds the id of the module at its other end, so that closing that module drops it.
+ * Also the connections and subscriptions of a first layer, parameter copies and defaults, and the calls whose
+ * structs carry nothing the stand-in reads.
  */
 #include <stdlib.h>
 #include <string.h>
@@ -65,6 +67,8 @@ typedef struct
 /* IMVS_UIPARAM_INFO: a UI parameter of an object */
 typedef struct { unsigned nModuleID; char strParamName[STR_LEN]; } UIParamInfo;
 
+API int IMVS_GetFirstLayerModuleTree(void *h, unsigned id, unsigned objectType, ModuleInfoList **tree);
+
 static PtrList *new_list(int n, size_t size)
 {
     PtrList *l = calloc(1, sizeof *l + n * size + 1);
@@ -110,6 +114,18 @@ static PtrList *collect(const char *prefix, size_t size, int (*match)(Module *, 
 static void link_set(Module *m, const char *key, const void *data, int len, unsigned other)
 {
     value_set(&m->links, key, V_BYTES, data, len, 1)->width = (int)other;
+}
+
+/* Renames the link prefix<oldName> of m to prefix<newName>; NULL when there is none. */
+static Value *link_rename(Module *m, const char *prefix, const char *oldName, const char *newName)
+{
+    char key[KEY_LEN];
+    snprintf(key, sizeof key, "%s%s", prefix, oldName);
+    Value *v = value_find(m->links, key);
+    snprintf(key, sizeof key, "%s%s", prefix, newName);
+    if (v)
+        copy_str(v->name, key, STR_LEN);
+    return v;
 }
 
 static int link_remove(Value **list, const char *key)
@@ -218,6 +234,15 @@ API int IMVS_AddOneModule(void *h, AddModule *in, ModuleInfo *out)
     }
     unlock();
     return ret;
+}
+
+/* A module of that type, named as its type. */
+API int IMVS_AddOneModuleWithProcId(void *h, const char *type, unsigned procId)
+{
+    AddModule in = { procId };
+    ModuleInfo out;
+    copy_str(in.strModuleName, type, STR_LEN);
+    return IMVS_AddOneModule(h, &in, &out);
 }
 
 API int IMVS_CloseOneModule(void *h, unsigned id) { return close_module(h, id); }
@@ -346,6 +371,62 @@ API int IMVS_QueryIOBeSubscribed(void *h, unsigned id, const char *io, int type,
     return IMVS_EC_OK;
 }
 
+/* The subscription of input oldName goes on under newName, from the same publisher. */
+API int IMVS_ModifyModuleSubInputName(void *h, unsigned id, const char *oldName, const char *newName)
+{
+    MODULE(h, id);
+    Value *v = link_rename(m, "S:", oldName, newName);
+    if (v) /* zero-padded: the SDK reads the whole field */
+        strncpy(((Subscribe *)v->data)->strSubInput, newName, STR_LEN - 1);
+    unlock();
+    return v ? IMVS_EC_OK : IMVS_EC_NOT_FOUND;
+}
+
+/* Drops the subscriptions of the module's output io. */
+API int IMVS_DeleteIOBeSubscribedByParams(void *h, unsigned id, const char *io)
+{
+    Output o = { id, io ? io : "" };
+    MODULE(h, id);
+    for (Module *s = g.modules; s; s = s->next)
+        for (Value **pv = &s->links; *pv;)
+            if (starts((*pv)->name, "S:") && subscribes_to(s, *pv, &o))
+                value_remove(pv, (*pv)->name);
+            else
+                pv = &(*pv)->next;
+    unlock();
+    return IMVS_EC_OK;
+}
+
+/* The links of the modules that IMVS_GetFirstLayerModuleTree lists for object id, as IMVS_GetMulti* give them. */
+static int first_layer(void *h, unsigned id, unsigned type, const char *prefix, size_t size,
+                       int (*match)(Module *, Value *, const void *), PtrList **out)
+{
+    ModuleInfoList *tree;
+    lock();
+    int ret = IMVS_GetFirstLayerModuleTree(h, id, type, &tree);
+    if (ret == IMVS_EC_OK)
+    {
+        IdList ids = { tree->nNum, malloc((tree->nNum + 1) * sizeof(unsigned)) };
+        for (int i = 0; i < tree->nNum; i++)
+            ids.pnModuleId[i] = tree->pstModuleInfo[i].nModuleID;
+        *out = collect(prefix, size, match, &ids);
+        free(ids.pnModuleId);
+        free(tree);
+    }
+    unlock();
+    return ret;
+}
+
+API int IMVS_GetFirstLayerModuleConnect(void *h, unsigned id, unsigned type, PtrList **out)
+{
+    return first_layer(h, id, type, "C:", sizeof(Connect), touches, out);
+}
+
+API int IMVS_GetFirstLayerModuleSubscribe(void *h, unsigned id, unsigned type, PtrList **out)
+{
+    return first_layer(h, id, type, "S:", sizeof(Subscribe), subscriber_in, out);
+}
+
 /* ---- groups ---- */
 
 API int IMVS_AddGroupSonModule(void *h, GroupInfo *gi)
@@ -455,6 +536,46 @@ API int IMVS_SetParamList(void *h, unsigned id, ParamList *in)
     return IMVS_EC_OK;
 }
 
+/* Only the image source's parameters here, but they are kept as any other's. */
+API int IMVS_SetParamValueForImageSource(void *h, unsigned id, const char *name, const char *value)
+{
+    return IMVS_SetParamValue(h, id, name, value);
+}
+
+/* Replaces the parameters of m by copies of list. */
+static void set_params(Module *m, Value *list)
+{
+    Value *old = m->params, **end = &m->params;
+    m->params = NULL;
+    copy_values(&end, list);
+    value_free_all(&old);
+    set_modified();
+}
+
+/* The target's parameters become the source's; the algorithm copy only between modules of one type. */
+static int copy_params(void *h, unsigned src, unsigned dst, int sameType)
+{
+    MODULE(h, dst);
+    Module *s = find_module(src);
+    int ret = !s ? IMVS_EC_NOT_FOUND : sameType && strcmp(s->type, m->type) != 0 ? IMVS_EC_NOT_SUPPORT : IMVS_EC_OK;
+    if (ret == IMVS_EC_OK)
+        set_params(m, s->params);
+    unlock();
+    return ret;
+}
+
+API int IMVS_CopyModuleParam(void *h, unsigned src, unsigned dst) { return copy_params(h, src, dst, 0); }
+API int IMVS_CopyModuleAlgParam(void *h, unsigned src, unsigned dst) { return copy_params(h, src, dst, 1); }
+
+/* Back to the parameters the module was added (none) or loaded with. */
+API int IMVS_SetDefaultParamList(void *h, unsigned id)
+{
+    MODULE(h, id);
+    set_params(m, m->defaults);
+    unlock();
+    return IMVS_EC_OK;
+}
+
 API int IMVS_GetBinaryLength(void *h, unsigned id, BinaryLength *info, unsigned wait)
 {
     MODULE(h, id);
@@ -476,6 +597,11 @@ API int IMVS_GetBinaryData(void *h, unsigned id, GetBinary *info, unsigned wait)
         memcpy(info->pBinaryData, v->data, v->len);
     unlock();
     return ret;
+}
+
+API int IMVS_GetBinaryDataEx(void *h, unsigned id, GetBinary *info, unsigned wait)
+{
+    return IMVS_GetBinaryData(h, id, info, wait);
 }
 
 API int IMVS_SetBinaryData(void *h, unsigned id, SetBinary *info, unsigned wait)
@@ -533,6 +659,8 @@ static int set_data(void *h, unsigned id, InputData *in, int type)
 
 API int IMVS_SetInputImage(void *h, unsigned id, InputData *in) { return set_data(h, id, in, V_IMAGE); }
 API int IMVS_SetInputBytes(void *h, unsigned id, InputData *in) { return set_data(h, id, in, V_BYTES); }
+/* A point set is kept as a chunk. */
+API int IMVS_SetInputPointset(void *h, unsigned id, InputData *in) { return set_data(h, id, in, V_CHUNK); }
 
 API int IMVS_PF_SetImageData(void *h, InputImage *in)
 {
@@ -560,13 +688,8 @@ API int IMVS_AddDynamicParam(void *h, unsigned id, const char *name)
 
 API int IMVS_ModifyDynamicParam(void *h, unsigned id, const char *oldName, const char *newName)
 {
-    char key[KEY_LEN];
     MODULE(h, id);
-    snprintf(key, sizeof key, "D:%s", oldName);
-    Value *v = value_find(m->links, key);
-    snprintf(key, sizeof key, "D:%s", newName);
-    if (v)
-        copy_str(v->name, key, STR_LEN);
+    Value *v = link_rename(m, "D:", oldName, newName);
     unlock();
     return v ? IMVS_EC_OK : IMVS_EC_NOT_FOUND;
 }
@@ -882,3 +1005,17 @@ API int IMVS_FuzzyQueryUIParamValue(void *h, IdList *ids, const char *name, int 
     unlock();
     return IMVS_EC_OK;
 }
+
+/* ---- calls whose structs are empty in the SDK (no member is read): they only succeed ---- */
+
+static int accepted(void *h)
+{
+    CHECK_HANDLE(h);
+    return IMVS_EC_OK;
+}
+
+API int IMVS_SetGroupIO(void *h, void *list) { return accepted(h); }
+API int IMVS_SetGroupIOReportMode(void *h, void *list) { return accepted(h); }
+API int IMVS_GetGroupIOReportMode(void *h, void *list) { return accepted(h); }
+API int IMVS_PF_SetImageData3D(void *h, void *image) { return accepted(h); }
+API int IMVS_ImportModuleDataEx(void *h, void *data, ModuleInfo *info) { return accepted(h); }

@@ -99,6 +99,7 @@ static void free_module(Module *m)
     value_free_all(&m->uiParams);
     value_free_all(&m->binary);
     value_free_all(&m->links);
+    value_free_all(&m->defaults);
     free_results(m);
     free(m);
 }
@@ -378,6 +379,12 @@ int read_objects(FILE *f, int keepIds, unsigned intoProcId, Process **firstProc,
             else
                 read_value(line, list == 'G' ? &g.settings : &g.uiParams);
         }
+    }
+    for (unsigned i = 0; i < mapped; i++) /* the parameters read are the module's defaults */
+    {
+        Module *m = find_module(map[1][i]);
+        Value **end = &m->defaults;
+        copy_values(&end, m->params);
     }
     free(line);
     return count;

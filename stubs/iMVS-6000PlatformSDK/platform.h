@@ -60,6 +60,7 @@ typedef struct Module
     int enabled;
     unsigned runCount;
     Value *params, *inputs, *uiParams, *binary;
+    Value *defaults;        /* the parameters it was added or loaded with */
     Value *links;           /* connections, subscriptions, dynamic params, relations, IO info, bindings (modules.c) */
     struct Results *results; /* recent results and report flags (results.c) */
     struct Module *next;
@@ -119,6 +120,8 @@ Value *value_find(Value *list, const char *name);
 Value *value_set(Value **list, const char *name, int type, const void *data, int len, int num);
 void value_remove(Value **list, const char *name);
 void value_free_all(Value **list);
+/* Appends copies of the values of list v at *end, which then points past them (results.c). */
+void copy_values(Value ***end, Value *v);
 /* A platform setting (g.settings) as a number; def when it was never set. */
 unsigned setting_get(const char *name, unsigned def);
 void setting_set(const char *name, unsigned value);

@@ -4,6 +4,7 @@
  * was given; images and chunks come as real data. Which results reach the callback follows the report mode
  * (all by default, none, or chosen modules) and each module's callback switch. Also the queries of module
  * states answered from the platform's state, and the notifications of run and solution states.
+ * A module's newest result can be reported again, and the newest results of modules exported as text.
  */
 #include <stdlib.h>
 #include <string.h>
@@ -103,7 +104,7 @@ void free_results(Module *m)
     m->results = NULL;
 }
 
-static void copy_values(Value ***end, Value *v)
+void copy_values(Value ***end, Value *v)
 {
     for (; v; v = v->next)
     {
@@ -197,6 +198,23 @@ static size_t layout(unsigned id, Record *r, ResultList *l, char *body)
     return off;
 }
 
+/* Reports record r of m through the callback when its report mode and callback switch let it; 0 when a handler
+   closed the module. */
+static int report(Module *m, Record *r)
+{
+    struct Results *res = results_of(m);
+    if (!res->stopped && (res->report == 1 || (res->report < 0 && reportAll)))
+    {
+        ResultList l;
+        char *body = calloc(1, layout(m->id, r, NULL, NULL) + 1);
+        layout(m->id, r, &l, body);
+        emit(RESULT_INFO_LIST_EX, &l);
+        free(body);
+        return find_module(l.nModuleID) == m;
+    }
+    return 1;
+}
+
 void report_module_result(Process *p, Module *m)
 {
     struct timespec t0, t1, now;
@@ -217,16 +235,8 @@ void report_module_result(Process *p, Module *m)
     r->time = (float)((t1.tv_sec - t0.tv_sec) * 1e3 + (t1.tv_nsec - t0.tv_nsec) / 1e6);
     r->next = res->history;
     res->history = r;
-    if (!res->stopped && (res->report == 1 || (res->report < 0 && reportAll)))
-    {
-        ResultList l;
-        char *body = calloc(1, layout(m->id, r, NULL, NULL) + 1);
-        layout(m->id, r, &l, body);
-        emit(RESULT_INFO_LIST_EX, &l);
-        free(body);
-        if (find_module(l.nModuleID) != m)
-            return; /* a handler closed the module */
-    }
+    if (!report(m, r))
+        return; /* a handler closed the module */
     unsigned max = setting_get("HistoryNormalMax", HISTORY_NORMAL_MAX), n = 0;
     for (Record **pr = &res->history; *pr; pr = &(*pr)->next)
         if (++n > max)
@@ -244,6 +254,18 @@ static int ctrl_callback(void *h, unsigned id, unsigned status)
     Module *m = find_module(id);
     if (m)
         results_of(m)->stopped = status == 0;
+    unlock();
+    return m ? IMVS_EC_OK : IMVS_EC_NOT_FOUND;
+}
+
+/* The module's newest result is reported again as it was; before its first run there is none. */
+API int IMVS_KeepModuleLastResult(void *h, unsigned id, int unchanged)
+{
+    CHECK_HANDLE(h);
+    lock();
+    Module *m = find_module(id);
+    if (m && results_of(m)->history)
+        report(m, m->results->history);
     unlock();
     return m ? IMVS_EC_OK : IMVS_EC_NOT_FOUND;
 }
@@ -423,31 +445,59 @@ API int IMVS_QueryModuleRunningState(void *h, IdList *ids, ModuleStatusList **ou
     return ret;
 }
 
-/* The module's newest result in the plain text format of platform.c; empty before its first run. */
-API int IMVS_GetModuleExportData(void *h, unsigned id, const char *displayName, unsigned waitTime, ExportData **out)
+/* The newest result of each listed module that has one, as a line "result <id>" and its values in the plain text
+   format of platform.c, in a malloc'ed text; an unknown id fails. */
+static int export_results(void *h, IdList *ids, char **text, size_t *len)
+{
+    int ret = IMVS_EC_OK;
+    CHECK_HANDLE(h);
+    lock();
+    FILE *f = open_memstream(text, len);
+    for (int i = 0; i < ids->nNum; i++)
+    {
+        Module *m = find_module(ids->pnModuleId[i]);
+        if (!m)
+            ret = IMVS_EC_NOT_FOUND;
+        else if (results_of(m)->history)
+        {
+            fprintf(f, "result %u\n", m->id);
+            write_values(f, "R", m->results->history->values);
+        }
+    }
+    fclose(f);
+    unlock();
+    return ret;
+}
+
+/* The export text of the listed modules in one block that IMVS_ReleaseDynamicMemory frees. */
+static int export_data(void *h, IdList *ids, ExportData **out)
 {
     char *text = NULL;
     size_t len = 0;
-    CHECK_HANDLE(h);
     if (!out)
         return IMVS_EC_PARAM;
-    lock();
-    Module *m = find_module(id);
-    if (m && results_of(m)->history)
+    int ret = export_results(h, ids, &text, &len);
+    if (ret == IMVS_EC_OK)
     {
-        FILE *f = open_memstream(&text, &len);
-        write_values(f, "R", m->results->history->values);
-        fclose(f);
+        ExportData *d = malloc(sizeof *d + len);
+        *d = (ExportData){ (unsigned)len, len ? d + 1 : NULL };
+        memcpy(d + 1, text, len);
+        *out = d;
     }
-    unlock();
-    if (!m)
-        return IMVS_EC_NOT_FOUND;
-    ExportData *d = malloc(sizeof *d + len);
-    *d = (ExportData){ (unsigned)len, len ? d + 1 : NULL };
-    memcpy(d + 1, text, len);
     free(text);
-    *out = d;
-    return IMVS_EC_OK;
+    return ret;
+}
+
+/* Empty before the module's first run. */
+API int IMVS_GetModuleExportData(void *h, unsigned id, const char *displayName, unsigned waitTime, ExportData **out)
+{
+    IdList ids = { 1, &id };
+    return export_data(h, &ids, out);
+}
+
+API int IMVS_ExportMultiModuleData(void *h, IdList *ids, unsigned waitTime, ExportData **out)
+{
+    return export_data(h, ids, out);
 }
 
 void emit_continuous_states(void)

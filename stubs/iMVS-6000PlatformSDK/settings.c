@@ -470,6 +470,20 @@ API int IMVS_SetExecuteDelayTime(void *h, unsigned n) { return set_one(h, "Execu
 API int IMVS_SetAutoSaveSolState(void *h, unsigned n) { return set_one(h, "AutoSaveSolState", n); }
 API int IMVS_GetAutoSaveSolState(void *h, unsigned *n) { return get_one(h, "AutoSaveSolState", 0, n); }
 
+/* A module's own count is kept as setting ImageBufferNodeNum.<id>. */
+API int IMVS_PF_SetImageBufferNodeNum(void *h, unsigned moduleId, unsigned n, unsigned callerType)
+{
+    char name[64];
+    CHECK_HANDLE(h);
+    lock();
+    Module *m = find_module(moduleId);
+    snprintf(name, sizeof name, "ImageBufferNodeNum.%u", moduleId);
+    if (m)
+        setting_set(name, n);
+    unlock();
+    return m ? IMVS_EC_OK : IMVS_EC_NOT_FOUND;
+}
+
 API int IMVS_SetHistoryResultMaxNum(void *h, unsigned normalNum, unsigned groupNum)
 {
     set_one(h, "HistoryNormalMax", normalNum);

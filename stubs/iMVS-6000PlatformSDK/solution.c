@@ -568,3 +568,9 @@ API int IMVS_SelfExecuteOneModule(void *handle, unsigned id)
     unlock();
     return ret;
 }
+
+/* The self run returns when it is done. */
+API int IMVS_SyncSelfExecuteOneModule(void *handle, unsigned id)
+{
+    return IMVS_SelfExecuteOneModule(handle, id);
+}

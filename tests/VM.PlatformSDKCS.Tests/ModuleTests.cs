@@ -278,5 +278,85 @@ namespace VM.PlatformSDKCS.Tests
             Modules.SyncSelfRun(id);
             Assert.Single(Modules.QueryModuleHistoryResultData(id, 0, 1));
         }
+
+        [Fact]
+        public void ParametersAreCopiedAndRestoredSubscriptionsRenamedAndResultsReportedAgain()
+        {
+            Sdk.mSolutionManager.SyncLoadSolution(WriteSolution(), "");
+            const uint circle = 1, blob = 2;
+            var registered = new List<ImvsSdkDefine.IMVS_MODULE_INFO>();
+            ModuleRegisterCallBack onRegister = registered.Add;
+            Modules.OnModuleRegisterCallBack += onRegister;
+            Assert.Equal(0, ServerSDKAPI.IMVS_AddOneModule(CVmObjectBase.mhandle, "IMVSCircleFindModu", 10001));
+            Modules.OnModuleRegisterCallBack -= onRegister;
+            uint copy = registered.Single().nModuleID;
+
+            Modules.SetParamValueForImageSource(circle, "Threshold", "9");
+            Modules.CopyModuleAlgParam(circle, copy);
+            Modules.CopyModuleParam(copy, blob);
+            Assert.Equal(unchecked((int)0xE0000004), ErrorOf(() => Modules.CopyModuleAlgParam(circle, blob)));
+            Modules.SetDefaultParamList(circle);
+            Modules.SetDefaultParamList(copy);
+            Func<uint, string> threshold = id => { string text = "none"; Modules.GetParamValue(id, "Threshold", ref text); return text; };
+            Assert.Equal(new[] { "5", "9", "none" }, new[] { circle, blob, copy }.Select(threshold));
+
+            Modules.SubscribeResult(new ImvsSdkDefine.IMVS_SUBSCRIBE_BASIC_INFO { nSubModuleID = blob, strParamName = "InCircle" },
+                new ImvsSdkDefine.IMVS_PUBLISH_BASIC_INFO { nPubModuleID = circle, strParamName = "OutCircle", strIndexContent = "" });
+            Modules.ModifyModuleSubInputName(blob, "InCircle", "InRing");
+            var renamed = Modules.GetMultiModuleSubscribe(Ids(blob)).astSubscribeInfo.Single();
+            Assert.Equal(("InRing", circle), (StringUtil.UTF8GetString(renamed.strSubInput), renamed.nPubModuleID));
+            Modules.DeleteIOBeSubscribedByParams(circle, "OutCircle");
+            Assert.Equal(0, Modules.GetMultiModuleSubscribe(Ids(blob)).nNum);
+
+            var mode = new ImvsSdkDefine.IMVS_GROUP_IO_REPORT_MODE_INFO_LIST();
+            Modules.SetGroupIO(new ImvsSdkDefine.IMVS_GROUP_IO_INFO_LIST());
+            Modules.SetGroupIOReportMode(mode);
+            Modules.GetGroupIOReportMode(ref mode);
+            Modules.SetImageData3D(new ImvsSdkDefine.IMVS_PF_INPUT_IMAGE_3D_INFO());
+            Modules.ImportModuleDataEx(new ImvsSdkDefine.IMVS_IMPORT_MODULE_DATA_INFO());
+            Modules.SetImageBufferNodeNum(circle, 3);
+            Modules.SyncSelfRun(circle);
+            var reported = new List<uint>();
+            ModuleResultExDataCallBack onResult = r => reported.Add(r.nModuleID);
+            Modules.OnModuleResultCallBack += onResult;
+            Modules.KeepModuleLastResult(circle, false);
+            Modules.OnModuleResultCallBack -= onResult;
+            Assert.Equal(new[] { circle }, reported);
+            Assert.Equal("result 1\nvalue R 1 1 0 0 0 05000000 Threshold\n", Encoding.UTF8.GetString(Modules.GetExportMultiModuleData(Ids(circle, copy)).Value.pData));
+        }
+
+        [Fact]
+        public void FirstLayerLinksPointSetsBinaryDataAndSyncSelfRunThroughTheServerApi()
+        {
+            IntPtr handle = CVmObjectBase.mhandle, list = IntPtr.Zero;
+            uint a = Add("IMVSCircleFindModu", "Circle"), b = Add("IMVSBlobFindModu", "Blob");
+            Modules.ConnectOneModule(a, b);
+            Modules.SubscribeResult(new ImvsSdkDefine.IMVS_SUBSCRIBE_BASIC_INFO { nSubModuleID = b, strParamName = "InCircle" },
+                new ImvsSdkDefine.IMVS_PUBLISH_BASIC_INFO { nPubModuleID = a, strParamName = "OutCircle", strIndexContent = "" });
+            Assert.Equal(0, ServerSDKAPI.IMVS_GetFirstLayerModuleConnect(handle, process, 2, ref list));
+            var connect = new ImvsSdkDefine.IMVS_MODULE_CONNECT_INFO_LIST(Marshal.PtrToStructure<ImvsSdkDefine.IMVS_MODULE_CONNECT_INFO_LIST_EX>(list)).astConnectInfo.Single();
+            ServerSDKAPI.IMVS_ReleaseDynamicMemory(handle, ImvsSdkDefine.IMVS_RELEASE_MEMORY_TYPE.RELEASE_MEMORY_STRUCT_MODU_CONNECT_INFO_LIST, list);
+            Assert.Equal(0, ServerSDKAPI.IMVS_GetFirstLayerModuleSubscribe(handle, process, 2, ref list));
+            var subscribe = ((ImvsSdkDefine.IMVS_MODULE_SUBSCRIBE_INFO_LIST)new ImvsSdkDefine.IMVS_MODULE_SUBSCRIBE_INFO_LIST(
+                Marshal.PtrToStructure<ImvsSdkDefine.IMVS_MODULE_SUBSCRIBE_INFO_LIST_Ex>(list)).Clone()).astSubscribeInfo.Single();
+            ServerSDKAPI.IMVS_ReleaseDynamicMemory(handle, ImvsSdkDefine.IMVS_RELEASE_MEMORY_TYPE.RELEASE_MEMORY_STRUCT_MODU_SUBSCRIBE_INFO_LIST, list);
+            Assert.Equal((a, b, b, a), (connect.nPreModuleID, connect.nNextModuleID, subscribe.nSubModuleID, subscribe.nPubModuleID));
+
+            byte[] points = { 1, 2, 3, 4 };
+            GCHandle pin = GCHandle.Alloc(points, GCHandleType.Pinned);
+            var input = new ImvsSdkDefine.IMVS_MODULE_INPUT_DATA_INFO { strParamName = Padded(128, Encoding.UTF8.GetBytes("Points")), nDataLen = 4, pData = pin.AddrOfPinnedObject() };
+            Assert.Equal(0, ServerSDKAPI.IMVS_SetInputPointset(handle, a, ref input));
+            pin.Free();
+            Assert.Equal(0, ServerSDKAPI.IMVS_SyncSelfExecuteOneModule(handle, a));
+            Assert.Equal(points, Modules.QueryModuleHistoryResultData(a, 0, 1).Single().pInfo.Single(e => e.strParamName == "Points").pChunkValue[0].GetData());
+            Assert.Equal(unchecked((int)0xE0000007), ServerSDKAPI.IMVS_SyncSelfExecuteOneModule(handle, 4000));
+
+            Modules.SetBinaryData(a, "Model", new byte[] { 5, 6 });
+            IntPtr buffer = Marshal.AllocHGlobal(8);
+            var binary = new ImvsSdkDefine.IMVS_GET_BINARY_DATA_INFO { strName = Padded(256, Encoding.UTF8.GetBytes("Model")), pBinaryData = buffer, nBinaryDataMallocSize = 8 };
+            Assert.Equal(0, ServerSDKAPI.IMVS_GetBinaryDataEx(handle, a, ref binary, 5));
+            Assert.Equal(new byte[] { 5, 6 }, DorderixExternalCall.Common.ExternalCallHelper.IntPtr2Bytes(buffer, (int)binary.nBinaryLength));
+            Marshal.FreeHGlobal(buffer);
+        }
     }
 }
