@@ -173,6 +173,12 @@ API int IMVS_ExportProcess(void *h, unsigned procId, const char *path, const cha
     return ret;
 }
 
+/* The export is written before any call returns. */
+API int IMVS_SyncExportProcess(void *h, unsigned procId, const char *path, const char *password)
+{
+    return IMVS_ExportProcess(h, procId, path, password);
+}
+
 API int IMVS_ImportProcess(void *h, const char *path, const char *password, unsigned ignoreGlobal, unsigned way)
 {
     Process *p;
@@ -189,6 +195,12 @@ API int IMVS_SyncImportProcess(void *h, const char *path, const char *password, 
         copy_str(info->strProcessName, p->name, sizeof info->strProcessName);
     }
     return ret;
+}
+
+/* IMVS_SYNC_IMPORT_PROCESS_INFO has the layout of IMVS_PROCESS_INFO. */
+API int IMVS_PF_ImportProcess(void *h, const char *path, const char *password, int ignoreGlobal, unsigned way, ProcessInfo *info)
+{
+    return IMVS_SyncImportProcess(h, path, password, ignoreGlobal, way, info);
 }
 
 /* nGroupLevel 3: nGroupId is a group module; the level 2 of older versions is no longer supported. */

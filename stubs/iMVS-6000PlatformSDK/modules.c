@@ -1018,4 +1018,6 @@ API int IMVS_SetGroupIO(void *h, void *list) { return accepted(h); }
 API int IMVS_SetGroupIOReportMode(void *h, void *list) { return accepted(h); }
 API int IMVS_GetGroupIOReportMode(void *h, void *list) { return accepted(h); }
 API int IMVS_PF_SetImageData3D(void *h, void *image) { return accepted(h); }
+API int IMVS_ExportModuleData(void *h, void *list) { return accepted(h); }
+API int IMVS_ImportModuleData(void *h, void *data) { return accepted(h); }
 API int IMVS_ImportModuleDataEx(void *h, void *data, ModuleInfo *info) { return accepted(h); }

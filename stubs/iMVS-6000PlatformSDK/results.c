@@ -500,6 +500,24 @@ API int IMVS_ExportMultiModuleData(void *h, IdList *ids, unsigned waitTime, Expo
     return export_data(h, ids, out);
 }
 
+/* The same text into the caller's buffer; *len tells its length, also when the buffer is too small. */
+API int IMVS_GetDataForExportOperator(void *h, IdList *ids, void *buf, unsigned size, unsigned *len)
+{
+    char *text = NULL;
+    size_t n = 0;
+    int ret = export_results(h, ids, &text, &n);
+    if (ret == IMVS_EC_OK)
+    {
+        *len = (unsigned)n;
+        if (n > size)
+            ret = IMVS_EC_BUFFER_SMALL;
+        else
+            memcpy(buf, text, n);
+    }
+    free(text);
+    return ret;
+}
+
 void emit_continuous_states(void)
 {
     int n = 0;

@@ -4,6 +4,7 @@
  * thread per process, repeating at its interval until stopped) and a module's self run.
  * A solution file starts with "solution <version> <password>", then the solution values and the processes in
  * the plain text format of platform.c.
+ * The client's notice that it has loaded a solution is only taken.
  */
 #include <stdint.h>
 #include <stdlib.h>
@@ -110,6 +111,13 @@ API int IMVS_LoadSolution(void *handle, const char *path, const char *password, 
     emit(LOAD_END, &status);
     emit_solution_info();
     unlock();
+    return IMVS_EC_OK;
+}
+
+/* The client's own load has ended: nothing waits for it here. */
+API int IMVS_NotifyLoadSolutionEnd(void *handle, unsigned clientType, int errorCode)
+{
+    CHECK_HANDLE(handle);
     return IMVS_EC_OK;
 }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -175,6 +176,44 @@ namespace VM.PlatformSDKCS.Tests
             string dir = NewDir();
             File.WriteAllText(Path.Combine(dir, "c.prc"), "");
             Assert.Equal(Path.Combine(dir, "c.prc"), AsUser(() => Collection.OpenImportDialog("Process", "|*.prc", dir), "c.prc|Open"));
+        }
+
+        [Fact]
+        public void ServerApiExportsAProcessSynchronouslyAndImportsItBack()
+        {
+            IntPtr handle = CVmObjectBase.mhandle;
+            uint process = Sdk.mProcessManager.SyncAddOneProcess("Synced").nProcessID;
+            Sdk.mModuleManager.SetParamValue(GlobalTests.AddModule(process, "Blob", "Finder"), "Threshold", "8");
+            string file = Path.Combine(NewDir(), "s.prc");
+            Assert.Equal(0, ServerSDKAPI.IMVS_SyncExportProcess(handle, process, file, "pw"));
+            var info = new ImvsSdkDefine.IMVS_SYNC_IMPORT_PROCESS_INFO();
+            Assert.Equal(0, ServerSDKAPI.IMVS_PF_ImportProcess(handle, file, "pw", false, 2, ref info));
+            Assert.True(process != info.nProcID && "Synced" == info.strProcName);
+            Assert.Equal("8", Param(Assert.Single(Modules(info.nProcID)).nModuleID, "Threshold"));
+            Assert.Equal(unchecked((int)0xE0000008), ServerSDKAPI.IMVS_PF_ImportProcess(handle, file, "other", false, 2, ref info));
+            Assert.Equal(0, ServerSDKAPI.IMVS_NotifyLoadSolutionEnd(handle, 0x10, 0));
+        }
+
+        [Fact]
+        public void ServerApiExportsTheModulesLastResultsIntoTheCallersBuffer()
+        {
+            IntPtr handle = CVmObjectBase.mhandle;
+            uint process = Sdk.mProcessManager.SyncAddOneProcess("Pasted").nProcessID, module = GlobalTests.AddModule(process, "Blob", "Finder");
+            Sdk.mModuleManager.SetParamValue(module, "Threshold", "8");
+            Sdk.mProcessManager.SyncExecuteOnce(process);
+            uint length = 0;
+            string text;
+            using (new ImvsSdkDefine.IMVS_MODULE_ID_LIST { nNum = 1, anModuleId = new[] { module } }.CoverToExList(out var ids))
+            {
+                Assert.Equal(unchecked((int)0xE0000012), ServerSDKAPI.IMVS_GetDataForExportOperator(handle, ref ids, IntPtr.Zero, 0, ref length));
+                IntPtr buffer = Marshal.AllocHGlobal((int)length);
+                Assert.Equal(0, ServerSDKAPI.IMVS_GetDataForExportOperator(handle, ref ids, buffer, length, ref length));
+                text = Marshal.PtrToStringAnsi(buffer, (int)length);
+                Marshal.FreeHGlobal(buffer);
+            }
+            Assert.Equal("result " + module + "\nvalue R 3 1 0 0 0 3800 Threshold\n", text);
+            Assert.Equal(0, ServerSDKAPI.IMVS_ExportModuleData(handle, new ImvsSdkDefine.IMVS_PF_EXPORT_MODULE_DATA_LIST()));
+            Assert.Equal(0, ServerSDKAPI.IMVS_ImportModuleData(handle, new ImvsSdkDefine.IMVS_IMPORT_MODULE_DATA_INPUT()));
         }
     }
 }
