@@ -5,6 +5,7 @@
  * does not run: the solution's runs leave it out and a run of it alone is refused.
  * A solution file starts with "solution <version> <password>", then the solution values and the processes in
  * the plain text format of platform.c.
+ * The client's notice that it has loaded a solution is only taken.
  */
 #include <stdint.h>
 #include <stdlib.h>
@@ -111,6 +112,13 @@ API int IMVS_LoadSolution(void *handle, const char *path, const char *password, 
     emit(LOAD_END, &status);
     emit_solution_info();
     unlock();
+    return IMVS_EC_OK;
+}
+
+/* The client's own load has ended: nothing waits for it here. */
+API int IMVS_NotifyLoadSolutionEnd(void *handle, unsigned clientType, int errorCode)
+{
+    CHECK_HANDLE(handle);
     return IMVS_EC_OK;
 }
 
@@ -670,4 +678,10 @@ API int IMVS_SelfExecuteOneModule(void *handle, unsigned id)
         emit(MODULE_STATUS, &list);
     unlock();
     return ret;
+}
+
+/* The self run returns when it is done. */
+API int IMVS_SyncSelfExecuteOneModule(void *handle, unsigned id)
+{
+    return IMVS_SelfExecuteOneModule(handle, id);
 }
