@@ -6,6 +6,7 @@
  * "D:<name>" dynamic parameter, "DR:", "DB:", "DU:<name>|<optional>" dynamic run, binary and UI values,
  * "RL:<source name>|<destination id>|<destination name>" relation, "IO:in"/"IO:out" IO info, "B:<param>"
  * binding. A link's width holds the id of the module at its other end, so that closing that module drops it.
+ * Links are written and read with their module (platform.c); map_links gives them the ids of an import.
  */
 #include <stdlib.h>
 #include <string.h>
@@ -769,6 +770,46 @@ API int IMVS_GetModuleParamBindingList(void *h, unsigned id, int index, int num,
             memcpy(&out->ast[out->nNum++], v->data, sizeof(Binding));
     unlock();
     return IMVS_EC_OK;
+}
+
+/* ---- links read from a file ---- */
+
+void map_links(Module *m, unsigned map[2][4096], unsigned n)
+{
+    char key[KEY_LEN];
+    for (Value *v = m->links; v; v = v->next)
+    {
+        v->width = (int)map_id(map, n, (unsigned)v->width);
+        if (starts(v->name, "C:"))
+        {
+            Connect *c = (Connect *)v->data;
+            c->nPreModuleID = map_id(map, n, c->nPreModuleID);
+            c->nNextModuleID = map_id(map, n, c->nNextModuleID);
+            snprintf(key, sizeof key, "C:%u", c->nNextModuleID);
+            copy_str(v->name, key, STR_LEN);
+        }
+        else if (starts(v->name, "S:"))
+        {
+            Subscribe *s = (Subscribe *)v->data;
+            s->nSubModuleID = map_id(map, n, s->nSubModuleID);
+            s->nPubModuleID = map_id(map, n, s->nPubModuleID);
+            s->nIndexModuleID = map_id(map, n, s->nIndexModuleID);
+        }
+        else if (starts(v->name, "RL:"))
+        {
+            Relation *r = (Relation *)v->data;
+            r->nDestinID = map_id(map, n, r->nDestinID);
+            r->nSourceID = map_id(map, n, r->nSourceID);
+            relation_key(key, r->strSourceName, r->nDestinID, r->strDestinName);
+            copy_str(v->name, key, STR_LEN);
+        }
+        else if (starts(v->name, "B:"))
+        {
+            Binding *b = (Binding *)v->data;
+            b->nModuleId = map_id(map, n, b->nModuleId);
+            b->nBindModuleId = map_id(map, n, b->nBindModuleId);
+        }
+    }
 }
 
 /* ---- UI parameters ---- */

@@ -4,8 +4,10 @@
  *   process <id> <interval> <name>
  *   module <id> <procId> <groupId> <enabled> <type>|<name>|<displayName>
  *   value <list> <type> <num> <width> <height> <format> <hex data or -> <name>
- * A value belongs to the module or process line before it (list P parameter, I input, U UI parameter,
- * B binary datum), or to the solution when it comes first (list U UI parameter, G setting).
+ * A module line belongs to the process line before it; with none before it, to the process a group is imported
+ * into, or in a solution to none (a global module, procId 0). A value belongs to the module or process line before
+ * it (list P parameter, I input, U UI parameter, B binary datum, L link), or to the solution when it comes first
+ * (list U UI parameter, G setting). Links keep the module ids they name; a reader that gives new ids maps them.
  */
 #include <stdlib.h>
 #include <string.h>
@@ -282,6 +284,7 @@ void write_module(FILE *f, Module *m)
     write_values(f, "I", m->inputs);
     write_values(f, "U", m->uiParams);
     write_values(f, "B", m->binary);
+    write_values(f, "L", m->links);
     for (Module *s = g.modules; s; s = s->next)
         if (s->groupId == m->id)
             write_module(f, s);
@@ -294,6 +297,14 @@ void write_process(FILE *f, Process *p)
     for (Module *m = g.modules; m; m = m->next)
         if (m->procId == p->id && m->groupId == 0)
             write_module(f, m);
+}
+
+unsigned map_id(unsigned map[2][4096], unsigned n, unsigned id)
+{
+    for (unsigned i = 0; i < n; i++)
+        if (map[0][i] == id)
+            return map[1][i];
+    return id;
 }
 
 static void read_value(char *line, Value **list)
@@ -350,10 +361,7 @@ int read_objects(FILE *f, int keepIds, unsigned intoProcId, Process **firstProc,
             *name++ = 0;
             *display++ = 0;
             display[strcspn(display, "\r\n")] = 0;
-            unsigned newGroup = groupId;
-            for (unsigned i = 0; i < mapped; i++)
-                if (map[0][i] == groupId)
-                    newGroup = map[1][i];
+            unsigned newGroup = map_id(map, mapped, groupId);
             unsigned owner = proc ? proc->id : intoProcId ? intoProcId : procId;
             mod = add_module(keepIds ? id : 0, owner, type, name);
             copy_str(mod->displayName, display, STR_LEN);
@@ -372,7 +380,7 @@ int read_objects(FILE *f, int keepIds, unsigned intoProcId, Process **firstProc,
         {
             char list = line[6];
             if (mod)
-                read_value(line, list == 'P' ? &mod->params : list == 'I' ? &mod->inputs : list == 'U' ? &mod->uiParams : &mod->binary);
+                read_value(line, list == 'P' ? &mod->params : list == 'I' ? &mod->inputs : list == 'U' ? &mod->uiParams : list == 'L' ? &mod->links : &mod->binary);
             else if (proc)
                 read_value(line, &proc->uiParams);
             else
@@ -380,5 +388,7 @@ int read_objects(FILE *f, int keepIds, unsigned intoProcId, Process **firstProc,
         }
     }
     free(line);
+    for (unsigned i = 0; i < mapped && !keepIds; i++)
+        map_links(find_module(map[1][i]), map, mapped);
     return count;
 }

@@ -2,8 +2,8 @@
  * Part of the stand-in for the platform's server SDK library: the solution (load, save, close, check, password,
  * version, path, modified flag), the processes and their module lists, and the runs: once, continuous (one
  * thread per process, repeating at its interval until stopped) and a module's self run.
- * A solution file starts with "solution <version> <password>", then the solution values and the processes in
- * the plain text format of platform.c.
+ * A solution file starts with "solution <version> <password>", then the solution values, the global modules (in no
+ * process: their lines come before the first process line) and the processes in the plain text format of platform.c.
  */
 #include <stdint.h>
 #include <stdlib.h>
@@ -125,6 +125,9 @@ API int IMVS_SaveSolution(void *handle, const char *path, const char *password, 
     fprintf(f, "solution %s %s\n", PLATFORM_VERSION, password ? password : "");
     write_values(f, "U", g.uiParams);
     write_values(f, "G", g.settings);
+    for (Module *m = g.modules; m; m = m->next)
+        if (m->procId == 0 && m->groupId == 0)
+            write_module(f, m);
     for (Process *p = g.processes; p; p = p->next)
         write_process(f, p);
     fclose(f);

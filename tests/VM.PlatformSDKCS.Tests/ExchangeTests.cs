@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -109,20 +110,24 @@ namespace VM.PlatformSDKCS.Tests
         public void ExportedProcessImportsBackWithItsModulesUnderIdsAsAsked()
         {
             uint process = Sdk.mProcessManager.SyncAddOneProcess("Exported").nProcessID;
-            uint module = GlobalTests.AddModule(process, "Blob", "Finder");
+            uint module = GlobalTests.AddModule(process, "Blob", "Finder"), source = GlobalTests.AddModule(process, "Camera", "Source");
             Sdk.mModuleManager.SetParamValue(module, "Threshold", "42");
+            Sdk.mModuleManager.SubscribeResult(new ImvsSdkDefine.IMVS_SUBSCRIBE_BASIC_INFO { nSubModuleID = module, strParamName = "InImage" },
+                new ImvsSdkDefine.IMVS_PUBLISH_BASIC_INFO { nPubModuleID = source, strParamName = "OutImage", strIndexContent = "" });
             string file = Path.Combine(NewDir(), "a.prc");
             Collection.SyncExportProcess(process, file, "pw");
             Assert.Equal("4.3.0", Sdk.mProcessManager.GetPrcVersion(file, "pw"));
             ImvsSdkDefine.IMVS_PROCESS_INFO copy = Collection.SyncImportProcess(file, "pw", 0, 0).Value;
             Assert.NotEqual(process, copy.nProcessID);
             Assert.Equal("Exported", copy.strProcessName);
-            ImvsSdkDefine.IMVS_MODULE_INFO copied = Assert.Single(Modules(copy.nProcessID));
+            ImvsSdkDefine.IMVS_MODULE_INFO[] copies = Modules(copy.nProcessID);
+            ImvsSdkDefine.IMVS_MODULE_INFO copied = copies[0];
             Assert.True("Finder" == copied.strDisplayName && module != copied.nModuleID);
             Assert.Equal("42", Param(copied.nModuleID, "Threshold"));
+            Assert.Equal(copies[1].nModuleID, Sdk.mModuleManager.GetMultiModuleSubscribe(ModuleTests.Ids(copied.nModuleID)).astSubscribeInfo.Single().nPubModuleID);
             Assert.NotEqual(copy.nProcessID, Sdk.mProcessManager.SyncImportProcess(file, "pw", false, 2).Value.nProcID);
             Assert.Equal(process, Sdk.mProcessManager.SyncImportProcess(file, "pw", false, 1).Value.nProcID);
-            Assert.Equal(module, Assert.Single(Modules(process)).nModuleID);
+            Assert.Equal(new[] { module, source }, Modules(process).Select(m => m.nModuleID));
         }
 
         [Fact]
@@ -132,6 +137,8 @@ namespace VM.PlatformSDKCS.Tests
             uint group = GlobalTests.AddModule(process, "Group", "Group1"), member = GlobalTests.AddModule(process, "Blob", "Member");
             Sdk.mModuleManager.MoveToGroup(group, member);
             Sdk.mModuleManager.SetParamValue(member, "Threshold", "7");
+            var binding = new ImvsSdkDefine.IMVS_BIND_MODULE_PARAM_INFO { nModuleId = member, strParamName = "Threshold", nBindModuleId = group, strBindParamName = "Area" };
+            Sdk.mModuleManager.SetModuleParamBinding(new ImvsSdkDefine.IMVS_BIND_MODULE_PARAM_INFO_LIST { nNum = 1, astBindModuVarList = new[] { binding } });
             string file = Path.Combine(NewDir(), "g.gro");
             Sdk.mModuleManager.SyncExportGroupModule(group, 3, file, "");
             Assert.Equal("4.3.0", Sdk.mModuleManager.GetGroVersion(file, ""));
@@ -139,6 +146,7 @@ namespace VM.PlatformSDKCS.Tests
             Assert.True(group != copy.nModuleID && target == copy.nProcessID && "Group1" == copy.strDisplayName);
             ImvsSdkDefine.IMVS_MODULE_INFO copiedMember = Assert.Single(Sdk.mProcessManager.GetFirstLayerModuleTree(copy.nModuleID, 1).Value.astNodeInfo);
             Assert.Equal("7", Param(copiedMember.nModuleID, "Threshold"));
+            Assert.Equal(copy.nModuleID, Sdk.mModuleManager.GetModuleParamBindingList(copiedMember.nModuleID, 0, 10).Value.astBindModuVarList[0].nBindModuleId);
             Collection.ImportGroup(target, copy.nModuleID, file, "", 2);
             Assert.Equal(2, Sdk.mProcessManager.GetFirstLayerModuleTree(copy.nModuleID, 1).Value.astNodeInfo.Length);
             Assert.Throws<VmException>(() => Collection.ExportGroup(group, 2, file, ""));

@@ -39,6 +39,14 @@ namespace VM.PlatformSDKCS.Tests
             Assert.Contains(camera, Global.GetModuleListByType(1).Value.astModuleInfo.Select(m => m.nModuleID));
             Assert.DoesNotContain(camera, Global.GetModuleListByType(3).Value.astModuleInfo.Select(m => m.nModuleID));
             Assert.Contains(900u, Global.GetModuleListByType(0).Value.astModuleInfo.Select(m => m.nModuleID));
+
+            Sdk.mModuleManager.AddDynamicParam(900, "Speed");
+            Sdk.mModuleManager.SetDynamicRunParamValue(900, "Speed", "5");
+            string saved = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sol");
+            Sdk.mSolutionManager.SyncSaveSolution(saved, "", IntPtr.Zero, 0);
+            Sdk.mSolutionManager.SyncLoadSolution(saved, "");
+            Assert.Contains(900u, Global.GetAllGlobalModule().Value.astModuleInfo.Select(m => m.nModuleID));
+            Assert.Equal("Speed=5", Sdk.mModuleManager.GetAllDynamicParam(900).Value.astParamInfo.Select(p => p.strParamName + "=" + p.strParamValue).First());
         }
 
         [Fact]

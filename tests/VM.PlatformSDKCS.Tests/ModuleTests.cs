@@ -22,7 +22,7 @@ namespace VM.PlatformSDKCS.Tests
             return Modules.SyncAddOneModule(new ImvsSdkDefine.IMVS_SYNC_ADD_ONE_MODULE_INFO { nProcessID = process, strModuleName = type, strDisplayName = name }).nModuleID;
         }
 
-        private static ImvsSdkDefine.IMVS_MODULE_ID_LIST Ids(params uint[] ids) => new ImvsSdkDefine.IMVS_MODULE_ID_LIST { nNum = ids.Length, anModuleId = ids };
+        internal static ImvsSdkDefine.IMVS_MODULE_ID_LIST Ids(params uint[] ids) => new ImvsSdkDefine.IMVS_MODULE_ID_LIST { nNum = ids.Length, anModuleId = ids };
 
         private static string[] Tree(uint id) => Sdk.mProcessManager.GetFirstLayerModuleTreeEx(id).Value.astNodeInfo.Select(m => m.nModuleID + " " + m.strDisplayName).ToArray();
 

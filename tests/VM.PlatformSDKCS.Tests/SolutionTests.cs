@@ -38,6 +38,7 @@ namespace VM.PlatformSDKCS.Tests
             SolutionManager solution = Sdk.mSolutionManager;
             solution.SyncLoadSolution(WriteSolution(), "");
             Sdk.mProcessManager.SyncAddOneProcess("Added");
+            Sdk.mModuleManager.ConnectOneModule(1, 2);
             Assert.True(solution.IsSolModifyInfo());
             string saved = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".sol");
             solution.SyncSaveSolution(saved, "pw", IntPtr.Zero, 0);
@@ -52,6 +53,7 @@ namespace VM.PlatformSDKCS.Tests
             var modules = solution.GetAllModuleList().Value.astModuleInfo;
             Assert.Equal(new[] { "Circle", "Blob", "Group", "Line" }, modules.Select(m => m.strDisplayName));
             Assert.Equal("IMVSGroup", modules[2].strModuleName);
+            Assert.Equal(1u, Sdk.mModuleManager.GetMultiModuleConnect(ModuleTests.Ids(2)).astConnectInfo.Single().nPreModuleID);
             Assert.Equal(saved, solution.GetSolutionPath(out string password));
             Assert.Equal("pw", password);
             solution.SetSolModifyFlag(1);
