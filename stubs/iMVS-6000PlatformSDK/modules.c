@@ -548,6 +548,34 @@ API int IMVS_PF_SetImageData(void *h, InputImage *in)
 
 /* ---- dynamic parameters, their values and relations ---- */
 
+static void dynamic_key(char *key, const char *kind, const char *name, const char *optional)
+{
+    snprintf(key, KEY_LEN, "%s:%s|%s", kind, name ? name : "", optional ? optional : "");
+}
+
+/* Gives the run, binary and UI values of dynamic parameter name (whatever their optional parameter) to newName,
+   or drops them when newName is NULL. */
+static void move_dynamic_values(Module *m, const char *name, const char *newName)
+{
+    static const char *kinds[] = { "DR", "DB", "DU" };
+    char prefix[KEY_LEN], key[KEY_LEN];
+    for (int k = 0; k < 3; k++)
+    {
+        dynamic_key(prefix, kinds[k], name, NULL);
+        for (Value **pv = &m->links; *pv;)
+            if (!starts((*pv)->name, prefix))
+                pv = &(*pv)->next;
+            else if (!newName)
+                value_remove(pv, (*pv)->name);
+            else
+            {
+                dynamic_key(key, kinds[k], newName, (*pv)->name + strlen(prefix));
+                copy_str((*pv)->name, key, STR_LEN);
+                pv = &(*pv)->next;
+            }
+    }
+}
+
 API int IMVS_AddDynamicParam(void *h, unsigned id, const char *name)
 {
     char key[KEY_LEN];
@@ -567,7 +595,10 @@ API int IMVS_ModifyDynamicParam(void *h, unsigned id, const char *oldName, const
     Value *v = value_find(m->links, key);
     snprintf(key, sizeof key, "D:%s", newName);
     if (v)
+    {
         copy_str(v->name, key, STR_LEN);
+        move_dynamic_values(m, oldName, newName);
+    }
     unlock();
     return v ? IMVS_EC_OK : IMVS_EC_NOT_FOUND;
 }
@@ -578,6 +609,8 @@ API int IMVS_DeleteDynamicParam(void *h, unsigned id, const char *name)
     MODULE(h, id);
     snprintf(key, sizeof key, "D:%s", name);
     int ret = link_remove(&m->links, key);
+    if (ret == IMVS_EC_OK)
+        move_dynamic_values(m, name, NULL);
     unlock();
     return ret;
 }
@@ -600,11 +633,6 @@ API int IMVS_GetAllDynamicParam(void *h, unsigned id, ParamList *out)
         }
     unlock();
     return IMVS_EC_OK;
-}
-
-static void dynamic_key(char *key, const char *kind, const char *name, const char *optional)
-{
-    snprintf(key, KEY_LEN, "%s:%s|%s", kind, name ? name : "", optional ? optional : "");
 }
 
 API int IMVS_SetDynamicRunParamValue(void *h, unsigned id, const char *name, const char *value, const char *optional)

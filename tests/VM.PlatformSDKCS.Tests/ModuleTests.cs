@@ -81,8 +81,8 @@ namespace VM.PlatformSDKCS.Tests
             Assert.Equal(0, Modules.GetModuOutputIOInfo(a).nNum);
 
             Modules.AddDynamicParam(a, "Gain");
+            Modules.SetDynamicRunParamValue(a, "Gain", "3");
             Modules.ModifyDynamicParam(a, "Gain", "Gain2");
-            Modules.SetDynamicRunParamValue(a, "Gain2", "3");
             var dynamic = Modules.GetAllDynamicParam(a).Value;
             Assert.Equal(("Gain2", "3"), dynamic.astParamInfo.Take(dynamic.nNum).Select(p => (p.strParamName, p.strParamValue)).Single());
             Modules.AddDynamicParamRelation(b, "In", a, "Gain2");
@@ -91,6 +91,8 @@ namespace VM.PlatformSDKCS.Tests
             Modules.DeleteDynamicParamRelation(b, "In", a, "Gain2");
             Modules.DeleteDynamicParam(a, "Gain2");
             Assert.Equal(new[] { 0, 0 }, new[] { Modules.GetAllDynamicParam(a).Value.nNum, Modules.GetDynamicParamRelationByKey(a, "Gain2").Value.nNum });
+            Modules.AddDynamicParam(a, "Gain2");
+            Assert.Equal("", Modules.GetAllDynamicParam(a).Value.astParamInfo[0].strParamValue);
 
             var binding = new ImvsSdkDefine.IMVS_BIND_MODULE_PARAM_INFO { nModuleId = a, strParamName = "Threshold", nBindModuleId = b, strBindParamName = "Area" };
             Modules.SetModuleParamBinding(new ImvsSdkDefine.IMVS_BIND_MODULE_PARAM_INFO_LIST { nNum = 1, astBindModuVarList = new[] { binding } });
