@@ -195,6 +195,23 @@ static void set_string(Value **list, const char *key, const char *s)
     value_set(list, key, V_STRING, s ? s : "", s ? (int)strlen(s) + 1 : 1, 1);
 }
 
+/* Sets a parameter from its text: an int, float or double parameter stays one; else it becomes a string. */
+static void set_param(Value **list, const char *key, const char *s)
+{
+    Value *v = value_find(*list, key);
+    int i = s ? (int)strtol(s, NULL, 10) : 0;
+    float f = s ? strtof(s, NULL) : 0;
+    double d = s ? strtod(s, NULL) : 0;
+    if (v && v->type == V_INT)
+        value_set(list, key, V_INT, &i, sizeof i, 1);
+    else if (v && v->type == V_FLOAT)
+        value_set(list, key, V_FLOAT, &f, sizeof f, 1);
+    else if (v && v->type == V_DOUBLE)
+        value_set(list, key, V_DOUBLE, &d, sizeof d, 1);
+    else
+        set_string(list, key, s);
+}
+
 /* The UI parameters of the solution (id 0), a process or a module; NULL when there is no such object. */
 static Value **ui_list(unsigned id)
 {
@@ -419,7 +436,7 @@ API int IMVS_SetModuOutputIOInfo(void *h, unsigned id, IOList *in) { return set_
 API int IMVS_SetParamValue(void *h, unsigned id, const char *name, const char *value)
 {
     MODULE(h, id);
-    set_string(&m->params, name, value);
+    set_param(&m->params, name, value);
     set_modified();
     unlock();
     return IMVS_EC_OK;
@@ -450,7 +467,7 @@ API int IMVS_SetParamList(void *h, unsigned id, ParamList *in)
 {
     MODULE(h, id);
     for (int i = 0; i < in->nNum && i < PARAM_MAX; i++)
-        set_string(&m->params, in->astParamInfo[i].strParamName, in->astParamInfo[i].strParamValue);
+        set_param(&m->params, in->astParamInfo[i].strParamName, in->astParamInfo[i].strParamValue);
     set_modified();
     unlock();
     return IMVS_EC_OK;

@@ -139,6 +139,9 @@ namespace VM.PlatformSDKCS.Tests
             var original = new COriginalModuleResult(Sdk.mModuleManager.QueryModuleOneResult(1).Value);
             Assert.Equal(new[] { 2.5, -1 }, original.astModuleResultInfo.Single().pDoubleValue);
             Assert.Equal(2.5, new OutputItem<double>(original, new[] { "Ratio" }).GetOutputValue());
+            Sdk.mModuleManager.SetParamValue(1, "Ratio", "0.25");
+            Sdk.mProcessManager.SyncExecuteOnce(10001);
+            Assert.Equal(new[] { 0.25 }, new COriginalModuleResult(Sdk.mModuleManager.QueryModuleOneResult(1).Value).astModuleResultInfo.Single().pDoubleValue);
         }
 
         [Fact]
