@@ -7,6 +7,7 @@
  * "RL:<source name>|<destination id>|<destination name>" relation, "IO:in"/"IO:out" IO info, "B:<param>"
  * binding. A link's width holds the id of the module at its other end, so that closing that module drops it.
  * Links are written and read with their module (platform.c); map_links gives them the ids of an import.
+ * Processes have inputs too: those the SDK names %name%.
  */
 #include <stdlib.h>
 #include <string.h>
@@ -17,6 +18,8 @@
 #define MODULE(h, id) CHECK_HANDLE(h); lock(); Module *m = find_module(id); if (!m) { unlock(); return IMVS_EC_NOT_FOUND; }
 /* Locks and finds the UI parameter list of object id as ui; an unknown id fails. */
 #define UI_LIST(h, id) CHECK_HANDLE(h); lock(); Value **ui = ui_list(id); if (!ui) { unlock(); return IMVS_EC_NOT_FOUND; }
+/* Locks and finds the inputs of module or process id as inputs; an unknown id fails. */
+#define INPUTS(h, id) CHECK_HANDLE(h); lock(); Value **inputs = input_list(id); if (!inputs) { unlock(); return IMVS_EC_NOT_FOUND; }
 #define KEY_LEN (3 * STR_LEN)
 enum { REGISTER_MODULE = 4, UPDATE_MODULE = 7, UNREGISTER_MODULE = 8 };
 enum { IO_MAX = 64, PARAM_MAX = 128, RELATION_MAX = 64, BIND_MAX = 128, GROUP_MAX = 4112 };
@@ -218,6 +221,14 @@ static Value **ui_list(unsigned id)
     Process *p = find_process(id);
     Module *m = find_module(id);
     return id == 0 ? &g.uiParams : p ? &p->uiParams : m ? &m->uiParams : NULL;
+}
+
+/* The inputs of a module or a process; NULL when there is no such object. */
+static Value **input_list(unsigned id)
+{
+    Process *p = find_process(id);
+    Module *m = find_module(id);
+    return m ? &m->inputs : p ? &p->inputs : NULL;
 }
 
 /* ---- modules ---- */
@@ -508,9 +519,9 @@ API int IMVS_SetBinaryData(void *h, unsigned id, SetBinary *info, unsigned wait)
 /* Inputs of numbers: each named list of nValueNum elements of 4 bytes. */
 static int set_numbers(void *h, unsigned id, InputList *l, int type)
 {
-    MODULE(h, id);
+    INPUTS(h, id);
     for (int i = 0; i < l->nNum; i++)
-        value_set(&m->inputs, l->pstList[i].strParamName, type, l->pstList[i].pValue, 4 * l->pstList[i].nValueNum, l->pstList[i].nValueNum);
+        value_set(inputs, l->pstList[i].strParamName, type, l->pstList[i].pValue, 4 * l->pstList[i].nValueNum, l->pstList[i].nValueNum);
     unlock();
     return IMVS_EC_OK;
 }
@@ -521,7 +532,7 @@ API int IMVS_SetInputFloat(void *h, unsigned id, InputList *l) { return set_numb
 /* Strings come in blocks of 4096 bytes; they are kept one after the other, each NUL-terminated. */
 API int IMVS_SetInputString(void *h, unsigned id, InputList *l)
 {
-    MODULE(h, id);
+    INPUTS(h, id);
     for (int i = 0; i < l->nNum; i++)
     {
         InputInfo *in = &l->pstList[i];
@@ -534,7 +545,7 @@ API int IMVS_SetInputString(void *h, unsigned id, InputList *l)
             end += n;
             *end++ = 0;
         }
-        value_set(&m->inputs, in->strParamName, V_STRING, all, (int)(end - all), in->nValueNum);
+        value_set(inputs, in->strParamName, V_STRING, all, (int)(end - all), in->nValueNum);
         free(all);
     }
     unlock();
@@ -543,8 +554,8 @@ API int IMVS_SetInputString(void *h, unsigned id, InputList *l)
 
 static int set_data(void *h, unsigned id, InputData *in, int type)
 {
-    MODULE(h, id);
-    value_set(&m->inputs, in->strParamName, type, in->pData, (int)in->nDataLen, 1);
+    INPUTS(h, id);
+    value_set(inputs, in->strParamName, type, in->pData, (int)in->nDataLen, 1);
     unlock();
     return IMVS_EC_OK;
 }

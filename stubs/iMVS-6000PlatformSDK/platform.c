@@ -145,6 +145,7 @@ void delete_process(unsigned id)
             *pp = p->next;
             p->running = 0;
             value_free_all(&p->uiParams);
+            value_free_all(&p->inputs);
             if (p->thread)
                 pthread_detach(p->thread);
             free(p);
@@ -294,6 +295,7 @@ void write_process(FILE *f, Process *p)
 {
     fprintf(f, "process %u %u %s\n", p->id, p->interval, p->name);
     write_values(f, "U", p->uiParams);
+    write_values(f, "I", p->inputs);
     for (Module *m = g.modules; m; m = m->next)
         if (m->procId == p->id && m->groupId == 0)
             write_module(f, m);
@@ -382,7 +384,7 @@ int read_objects(FILE *f, int keepIds, unsigned intoProcId, Process **firstProc,
             if (mod)
                 read_value(line, list == 'P' ? &mod->params : list == 'I' ? &mod->inputs : list == 'U' ? &mod->uiParams : list == 'L' ? &mod->links : &mod->binary);
             else if (proc)
-                read_value(line, &proc->uiParams);
+                read_value(line, list == 'I' ? &proc->inputs : &proc->uiParams);
             else
                 read_value(line, list == 'G' ? &g.settings : &g.uiParams);
         }

@@ -73,7 +73,7 @@ typedef struct Process
     int running;            /* a continuous run is on */
     pthread_t thread;
     unsigned runCount;
-    Value *uiParams;
+    Value *uiParams, *inputs; /* inputs: those the SDK names %name% */
     struct Process *next;
 } Process;
 

@@ -39,11 +39,13 @@ namespace VM.PlatformSDKCS.Tests
             solution.SyncLoadSolution(WriteSolution(), "");
             Sdk.mProcessManager.SyncAddOneProcess("Added");
             Sdk.mModuleManager.ConnectOneModule(1, 2);
+            new CModuleParamBase(10001).SetInputInt("Count", new[] { 7 });
             Assert.True(solution.IsSolModifyInfo());
             string saved = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".sol");
             solution.SyncSaveSolution(saved, "pw", IntPtr.Zero, 0);
             Assert.False(solution.IsSolModifyInfo());
             Assert.Contains("value P 1 1 0 0 0 05000000 Threshold", File.ReadAllText(saved));
+            Assert.Contains("value I 1 1 0 0 0 07000000 %Count%", File.ReadAllText(saved));
             solution.CloseSolution();
             Assert.Equal(unchecked((int)0xE000000B), ErrorOf(() => solution.GetSolutionPath(out string none)));
 
