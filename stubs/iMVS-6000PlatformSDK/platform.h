@@ -124,8 +124,8 @@ unsigned setting_get(const char *name, unsigned def);
 void setting_set(const char *name, unsigned value);
 
 /* Reports the results of a module that has just run, through the callback (results.c); the run code calls it
-   for each enabled module of a process after raising the module's run count. */
-void report_module_result(Process *p, Module *m);
+   for each enabled module of a process after raising the module's run count, with self set for a self run. */
+void report_module_result(Process *p, Module *m, int self);
 void free_results(Module *m);
 /* Notifications (results.c): the continuous run state of every process, and the open solution's path and
    password; the run and solution code send them when these change. */

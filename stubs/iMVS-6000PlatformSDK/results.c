@@ -57,7 +57,7 @@ typedef struct { char strSolutionPath[STR_LEN], strSolutionPassword[STR_LEN]; } 
 /* One run's result of a module. */
 typedef struct Record
 {
-    unsigned procId, cycle, count, inCycle;
+    unsigned procId, cycle, count, inCycle, self;
     float time;
     long long sec;
     int ms;
@@ -137,7 +137,7 @@ static size_t layout(unsigned id, Record *r, ResultList *l, char *body)
     ReservedInfo *reserved = take(body, &off, sizeof(ReservedInfo));
     if (body)
     {
-        *l = (ResultList){ id, r->procId, r->cycle, 1, 0, "", r->time, r->time, r->inCycle, 0, r->count, n, info, reserved };
+        *l = (ResultList){ id, r->procId, r->cycle, 1, 0, "", r->time, r->time, r->inCycle, r->self, r->count, n, info, reserved };
         *reserved = (ReservedInfo){ r->sec, r->ms };
     }
     for (Value *v = r->values; v; v = v->next, i++)
@@ -197,7 +197,7 @@ static size_t layout(unsigned id, Record *r, ResultList *l, char *body)
     return off;
 }
 
-void report_module_result(Process *p, Module *m)
+void report_module_result(Process *p, Module *m, int self)
 {
     struct timespec t0, t1, now;
     clock_gettime(CLOCK_MONOTONIC, &t0);
@@ -210,6 +210,7 @@ void report_module_result(Process *p, Module *m)
     r->cycle = p ? p->runCount : 0;
     r->count = m->runCount;
     r->inCycle = p && p->running;
+    r->self = self != 0;
     clock_gettime(CLOCK_REALTIME, &now);
     r->sec = now.tv_sec;
     r->ms = (int)(now.tv_nsec / 1000000);

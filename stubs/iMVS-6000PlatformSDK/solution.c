@@ -330,9 +330,9 @@ API int IMVS_GetFirstLayerModuleTree(void *handle, unsigned id, unsigned objectT
     return ret;
 }
 
-/* One run of a process: start run, the results of its enabled modules, its work status, stop run.
-   A handler may close the process or a module: both are found again after each callback. */
-static void run_process(Process *p, unsigned workStatus, const char *command)
+/* One run of a process: start run, the results of its enabled modules, its work status, stop run; self for a
+   self run. A handler may close the process or a module: both are found again after each callback. */
+static void run_process(Process *p, unsigned workStatus, const char *command, int self)
 {
     unsigned run = p->id;
     WorkStatus ws = { p->id, workStatus, 1 };
@@ -345,7 +345,7 @@ static void run_process(Process *p, unsigned workStatus, const char *command)
         {
             unsigned id = m->id;
             m->runCount++;
-            report_module_result(p, m);
+            report_module_result(p, m, self);
             p = find_process(run);
             if (!(m = find_module(id)))
                 break;
@@ -371,7 +371,7 @@ static void *run_loop(void *arg)
         Process *p = own_process(id);
         if (p)
         {
-            run_process(p, 1, NULL);
+            run_process(p, 1, NULL, 0);
             p = own_process(id);
             interval = p && p->interval ? p->interval : 1;
         }
@@ -412,7 +412,7 @@ API int IMVS_ExecuteOnce_V30(void *handle, unsigned id, const char *command, int
     Process *p = find_process(id);
     if (p)
     {
-        run_process(p, 0, command);
+        run_process(p, 0, command, 0);
         ret = IMVS_EC_OK;
     }
     unlock();
@@ -497,7 +497,7 @@ API int IMVS_ExecuteOnce(void *handle, void *data)
     for (Process *p = g.processes; p; p = p->next)
     {
         unsigned id = p->id;
-        run_process(p, 0, NULL);
+        run_process(p, 0, NULL, 0);
         if (!(p = find_process(id)))
             break;
     }
@@ -545,8 +545,9 @@ API int IMVS_SetContinousRunInterval(void *handle, unsigned ms)
     return IMVS_EC_OK;
 }
 
-/* A module's self run reports its results and then its status with bIsSelfRun set; a process id runs the
-   process once. A disabled module doesn't run (the SDK then reads its state). */
+/* A module's self run reports its results (bIsSelfExecute set) and then its status with bIsSelfRun set; a process
+   id runs the process once, its results likewise self-executed. A disabled module doesn't run (the SDK then reads
+   its state). */
 API int IMVS_SelfExecuteOneModule(void *handle, unsigned id)
 {
     ModuleStatus st = { id, 1 };
@@ -560,10 +561,10 @@ API int IMVS_SelfExecuteOneModule(void *handle, unsigned id)
     if (m && m->enabled)
     {
         m->runCount++;
-        report_module_result(p, m);
+        report_module_result(p, m, 1);
     }
     else if (!m && p)
-        run_process(p, 0, NULL);
+        run_process(p, 0, NULL, 1);
     else if (!m)
         ret = IMVS_EC_NOT_FOUND;
     if (ret == IMVS_EC_OK && runs)

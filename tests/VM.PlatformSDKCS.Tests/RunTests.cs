@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using Xunit;
 using static VM.PlatformSDKCS.Tests.SolutionTests;
@@ -112,6 +113,7 @@ namespace VM.PlatformSDKCS.Tests
             modules.OnReportModuleStatusCallBack -= onStatus;
             Unsubscribe();
             Assert.Equal(new uint[] { 1, 4, 10001 }, selfRuns);
+            Assert.Equal(new uint[] { 1, 1 }, modules.QueryModuleHistoryResultData(1, 0, 10).Select(r => r.bIsSelfExecute));
             Assert.Equal(new[] { "start 10001", "work 10001 0", "stop 10001" }, seen);
         }
 
