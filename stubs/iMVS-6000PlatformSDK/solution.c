@@ -21,7 +21,7 @@ enum
     REGISTER_PROCESS = 1, REGISTER_MODULE = 4, START_RUN = 12, STOP_RUN = 13, PROCESS_STOP = 14,
     PROCESS_START_CONTINUOUSLY = 15, STOP_CONTINUOUSLY = 16, SAVE_BEGIN = 19, SAVE_END = 20,
     SAVE_PROGRESS = 21, LOAD_BEGIN = 22, LOAD_END = 23, LOAD_PROGRESS = 24, WORK_STATUS = 28, MODULE_STATUS = 64,
-    SOLUTION_RUN_END = 70
+    PROCEDURE_UNREGISTER = 65, CLOSE_SOLUTION = 66, SOLUTION_RUN_END = 70
 };
 
 typedef struct { int nNum; ProcessInfo astProcessInfo[MAX_PROCESS]; } ProcessInfoList;
@@ -144,12 +144,14 @@ API int IMVS_SaveSolution(void *handle, const char *path, const char *password, 
 
 API int IMVS_CloseSolution(void *handle)
 {
+    unsigned status = IMVS_EC_OK;
     CHECK_HANDLE(handle);
     IMVS_StopExecute(handle, 0);
     lock();
     clear_platform();
     g.solutionOpen = g.modified = 0;
     g.solutionPath[0] = g.password[0] = 0;
+    emit(CLOSE_SOLUTION, &status);
     unlock();
     return IMVS_EC_OK;
 }
@@ -259,6 +261,7 @@ API int IMVS_DeleteOneProcess(void *handle, unsigned id)
         lock();
         delete_process(id);
         set_modified();
+        emit(PROCEDURE_UNREGISTER, &id);
         unlock();
     }
     return ret;

@@ -28,6 +28,8 @@ namespace VM.PlatformSDKCS.Tests
             ModuleStartContinuouslyProcessStatusCallBack onStart = info => seen.Add("start " + info.nProcessID);
             ModuleStopRunProcessStatusCallBack onStop = info => seen.Add("stop " + info.nProcessID);
             ModuleContinousRunStatusCallBack onStopped = info => seen.Add("stopped " + info.nProcessID);
+            ProcedureUnRegisterCallBack onProcessGone = info => seen.Add("process unregister");
+            CloseSolutionCallBack onClosed = info => seen.Add("closed");
             CVmObjectBase.OnSolutionInfoCallBack += onInfo;
             CVmObjectBase.OnSetNeedShowSaveNotice += onSaveNotice;
             Sdk.mProcessManager.OnProcessExecuteStatusCallBack += onContinuous;
@@ -37,6 +39,8 @@ namespace VM.PlatformSDKCS.Tests
             Sdk.mProcessManager.OnModuleStartContinuouslyProcessStatusCallBack += onStart;
             Sdk.mProcessManager.OnModuleStopRunProcessStatusCallBack += onStop;
             Sdk.mSolutionManager.OnModuleContinousRunStatusCallBack += onStopped;
+            Sdk.mSolutionManager.OnProcedureUnRegister += onProcessGone;
+            Sdk.mSolutionManager.OnCloseSolutionCallBack += onClosed;
 
             Sdk.mSolutionManager.SyncLoadSolution(WriteSolution("pw"), "pw");
             Sdk.mProcessManager.SyncAddOneProcess("Added");
@@ -47,7 +51,9 @@ namespace VM.PlatformSDKCS.Tests
             Sdk.mProcessManager.StopExecute(10002);
             Sdk.mModuleManager.ClearModuleHistoryResult(1, true);
             Sdk.mModuleManager.ClearModuleHistoryResult(1);
+            Sdk.mProcessManager.DeleteOneProcess(10004);
             Sdk.mSolutionManager.SyncSaveSolution(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".sol"), "new", IntPtr.Zero, 0);
+            Sdk.mSolutionManager.CloseSolution();
 
             CVmObjectBase.OnSolutionInfoCallBack -= onInfo;
             CVmObjectBase.OnSetNeedShowSaveNotice -= onSaveNotice;
@@ -58,8 +64,10 @@ namespace VM.PlatformSDKCS.Tests
             Sdk.mProcessManager.OnModuleStartContinuouslyProcessStatusCallBack -= onStart;
             Sdk.mProcessManager.OnModuleStopRunProcessStatusCallBack -= onStop;
             Sdk.mSolutionManager.OnModuleContinousRunStatusCallBack -= onStopped;
+            Sdk.mSolutionManager.OnProcedureUnRegister -= onProcessGone;
+            Sdk.mSolutionManager.OnCloseSolutionCallBack -= onClosed;
             Assert.Equal(new[] { "solution .sol pw", "save notice", "update 1 Renamed", "unregister 2", "start 10002", "continuous 10001:0,10002:1,10003:0,10004:0",
-                "stop 10002", "stopped 10002", "continuous 10001:0,10002:0,10003:0,10004:0", "cleared 1", "solution .sol new" }, seen);
+                "stop 10002", "stopped 10002", "continuous 10001:0,10002:0,10003:0,10004:0", "cleared 1", "process unregister", "solution .sol new", "closed" }, seen);
         }
     }
 }
