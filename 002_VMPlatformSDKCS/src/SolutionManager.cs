@@ -159,7 +159,7 @@ namespace VM.PlatformSDKCS
                 isReportSilent = false;
             }
 
-            nRetValue = ServerSDKAPI.IMVS_LoadSolution(CVmObjectBase.mhandle, strPath, strPassword, true, isReportSilent);
+            nRetValue = ServerSDKAPI.IMVS_LoadSolution(CVmObjectBase.mhandle, strPath, strPassword, isReportSilent, true);
 
             if (nRetValue != (int)PlatformErrDefine.IMVS_ERR_NONE)
             {

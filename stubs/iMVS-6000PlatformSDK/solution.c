@@ -70,6 +70,8 @@ static int picks(Module *m, unsigned mode, unsigned id)
     return mode == 0 || (mode == 1 && m->procId == id) || (mode == 2 && m->procId == id && !m->groupId) || (mode == 3 && m->groupId == id);
 }
 
+/* The SDK gives its SDK-mode flag as checkSolution: with it, a file without the solution line is refused; without
+   it, such a file is read as solution values and processes. */
 API int IMVS_LoadSolution(void *handle, const char *path, const char *password, int checkSolution, int reportSilenceRun)
 {
     char version[STR_LEN], filePassword[STR_LEN];

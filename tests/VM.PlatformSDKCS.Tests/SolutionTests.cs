@@ -119,7 +119,8 @@ namespace VM.PlatformSDKCS.Tests
             Assert.Equal(badFile, ErrorOf(() => solution.SyncLoadSolution(missing, "")));
             string notASolution = Path.GetTempFileName();
             File.WriteAllText(notASolution, "process 10001 50 Stray\n");
-            Assert.Equal(badFile, ErrorOf(() => solution.LoadSolution(notASolution, "")));
+            solution.LoadSolution(notASolution, "");
+            Assert.Equal("Stray", solution.GetAllProcessList().Value.astProcessInfo[0].strProcessName);
             int correct = 9;
             Assert.Equal(badFile, ErrorOf(() => solution.CheckPassword(missing, "", ref correct)));
             Assert.Equal(2, correct);
