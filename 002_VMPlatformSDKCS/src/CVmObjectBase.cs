@@ -148,12 +148,22 @@ namespace VM.PlatformSDKCS
                 ImvsSdkDefine.IMVS_PLATFORM_BASIC_INFO info = new ImvsSdkDefine.IMVS_PLATFORM_BASIC_INFO();
                 info.nIp = IPAddrConvert.StringToInt(ip[0]);
                 info.nPort = Convert.ToUInt16(ip[1]);
+                if ("1" == ConfigurationHelper.GetConfig("StartServerByExe"))
+                {
+                    info.nHandleType = 1;
+                }
+                if (ConfigurationHelper.GetConfig("ClientType") == "2")
+                {
+                    info.nClientType = 2;
+                }
                 nRet = ServerSDKAPI.IMVS_CreateHandle(ref mhandle, ref info);
+                IsSDK = false;
             }
             else
             {
                 string serverPath = ConfigurationHelper.GetConfig("ServerPath");
                 nRet = ServerSDKAPI.IMVS_PF_CreateHandle(ref mhandle, serverPath ?? "");
+                IsSDK = nRet == 0;
             }
 
             if (nRet == 0)

@@ -54,11 +54,13 @@ namespace VM.PlatformSDKCS.Tests
 
             int waitingTime = 0;
             Assert.Equal(0u, CVmObjectBase.ReconnectServer(null, ref waitingTime));
+            bool sdkMode = CVmObjectBase.GetIsSDKMode();
             sdk.mSolutionManager.LoadSolution(WriteSolution(), "");
             Assert.Equal(0u, CVmObjectBase.ReconnectServer("127.0.0.1:8000", ref waitingTime));
             sdk.mSolutionManager.LoadSolution(WriteSolution(), "");
             sdk.mSolutionManager.OnSolutionLoadEndCallBack -= onLoaded;
             Assert.Equal(2, loaded);
+            Assert.Equal(new[] { true, false }, new[] { sdkMode, CVmObjectBase.GetIsSDKMode() });
         }
     }
 }
