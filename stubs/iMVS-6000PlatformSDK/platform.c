@@ -5,7 +5,7 @@
  *   module <id> <procId> <groupId> <enabled> <type>|<name>|<displayName>
  *   value <list> <type> <num> <width> <height> <format> <hex data or -> <name>
  * A module line belongs to the process line before it; with none before it, to the process a group is imported
- * into, or in a solution to none (a global module, procId 0). A value belongs to the module or process line before
+ * into, or in a solution to none (a global module). A value belongs to the module or process line before
  * it (list P parameter, I input, U UI parameter, B binary datum, L link), or to the solution when it comes first
  * (list U UI parameter, G setting). Links keep the module ids they name; a reader that gives new ids maps them.
  */
@@ -364,7 +364,7 @@ int read_objects(FILE *f, int keepIds, unsigned intoProcId, Process **firstProc,
             *display++ = 0;
             display[strcspn(display, "\r\n")] = 0;
             unsigned newGroup = map_id(map, mapped, groupId);
-            unsigned owner = proc ? proc->id : intoProcId ? intoProcId : procId;
+            unsigned owner = proc ? proc->id : intoProcId;
             mod = add_module(keepIds ? id : 0, owner, type, name);
             copy_str(mod->displayName, display, STR_LEN);
             mod->enabled = enabled;
