@@ -9,6 +9,8 @@
  * binding. A link's width holds the id of the module at its other end, so that closing that module drops it.
  * Also the connections and subscriptions of a first layer, parameter copies and defaults, and the calls whose
  * structs carry nothing the stand-in reads.
+ * Links are written and read with their module (platform.c); map_links gives them the ids of an import.
+ * Processes have inputs too: those the SDK names %name%.
  */
 #include <stdlib.h>
 #include <string.h>
@@ -19,6 +21,8 @@
 #define MODULE(h, id) CHECK_HANDLE(h); lock(); Module *m = find_module(id); if (!m) { unlock(); return IMVS_EC_NOT_FOUND; }
 /* Locks and finds the UI parameter list of object id as ui; an unknown id fails. */
 #define UI_LIST(h, id) CHECK_HANDLE(h); lock(); Value **ui = ui_list(id); if (!ui) { unlock(); return IMVS_EC_NOT_FOUND; }
+/* Locks and finds the inputs of module or process id as inputs; an unknown id fails. */
+#define INPUTS(h, id) CHECK_HANDLE(h); lock(); Value **inputs = input_list(id); if (!inputs) { unlock(); return IMVS_EC_NOT_FOUND; }
 #define KEY_LEN (3 * STR_LEN)
 enum { REGISTER_MODULE = 4, UPDATE_MODULE = 7, UNREGISTER_MODULE = 8 };
 enum { IO_MAX = 64, PARAM_MAX = 128, RELATION_MAX = 64, BIND_MAX = 128, GROUP_MAX = 4112 };
@@ -211,12 +215,37 @@ static void set_string(Value **list, const char *key, const char *s)
     value_set(list, key, V_STRING, s ? s : "", s ? (int)strlen(s) + 1 : 1, 1);
 }
 
+/* Sets a parameter from its text: an int, float or double parameter stays one; else it becomes a string. */
+static void set_param(Value **list, const char *key, const char *s)
+{
+    Value *v = value_find(*list, key);
+    int i = s ? (int)strtol(s, NULL, 10) : 0;
+    float f = s ? strtof(s, NULL) : 0;
+    double d = s ? strtod(s, NULL) : 0;
+    if (v && v->type == V_INT)
+        value_set(list, key, V_INT, &i, sizeof i, 1);
+    else if (v && v->type == V_FLOAT)
+        value_set(list, key, V_FLOAT, &f, sizeof f, 1);
+    else if (v && v->type == V_DOUBLE)
+        value_set(list, key, V_DOUBLE, &d, sizeof d, 1);
+    else
+        set_string(list, key, s);
+}
+
 /* The UI parameters of the solution (id 0), a process or a module; NULL when there is no such object. */
 static Value **ui_list(unsigned id)
 {
     Process *p = find_process(id);
     Module *m = find_module(id);
     return id == 0 ? &g.uiParams : p ? &p->uiParams : m ? &m->uiParams : NULL;
+}
+
+/* The inputs of a module or a process; NULL when there is no such object. */
+static Value **input_list(unsigned id)
+{
+    Process *p = find_process(id);
+    Module *m = find_module(id);
+    return m ? &m->inputs : p ? &p->inputs : NULL;
 }
 
 /* ---- modules ---- */
@@ -500,7 +529,7 @@ API int IMVS_SetModuOutputIOInfo(void *h, unsigned id, IOList *in) { return set_
 API int IMVS_SetParamValue(void *h, unsigned id, const char *name, const char *value)
 {
     MODULE(h, id);
-    set_string(&m->params, name, value);
+    set_param(&m->params, name, value);
     set_modified();
     unlock();
     return IMVS_EC_OK;
@@ -531,7 +560,7 @@ API int IMVS_SetParamList(void *h, unsigned id, ParamList *in)
 {
     MODULE(h, id);
     for (int i = 0; i < in->nNum && i < PARAM_MAX; i++)
-        set_string(&m->params, in->astParamInfo[i].strParamName, in->astParamInfo[i].strParamValue);
+        set_param(&m->params, in->astParamInfo[i].strParamName, in->astParamInfo[i].strParamValue);
     set_modified();
     unlock();
     return IMVS_EC_OK;
@@ -617,9 +646,9 @@ API int IMVS_SetBinaryData(void *h, unsigned id, SetBinary *info, unsigned wait)
 /* Inputs of numbers: each named list of nValueNum elements of 4 bytes. */
 static int set_numbers(void *h, unsigned id, InputList *l, int type)
 {
-    MODULE(h, id);
+    INPUTS(h, id);
     for (int i = 0; i < l->nNum; i++)
-        value_set(&m->inputs, l->pstList[i].strParamName, type, l->pstList[i].pValue, 4 * l->pstList[i].nValueNum, l->pstList[i].nValueNum);
+        value_set(inputs, l->pstList[i].strParamName, type, l->pstList[i].pValue, 4 * l->pstList[i].nValueNum, l->pstList[i].nValueNum);
     unlock();
     return IMVS_EC_OK;
 }
@@ -630,7 +659,7 @@ API int IMVS_SetInputFloat(void *h, unsigned id, InputList *l) { return set_numb
 /* Strings come in blocks of 4096 bytes; they are kept one after the other, each NUL-terminated. */
 API int IMVS_SetInputString(void *h, unsigned id, InputList *l)
 {
-    MODULE(h, id);
+    INPUTS(h, id);
     for (int i = 0; i < l->nNum; i++)
     {
         InputInfo *in = &l->pstList[i];
@@ -643,7 +672,7 @@ API int IMVS_SetInputString(void *h, unsigned id, InputList *l)
             end += n;
             *end++ = 0;
         }
-        value_set(&m->inputs, in->strParamName, V_STRING, all, (int)(end - all), in->nValueNum);
+        value_set(inputs, in->strParamName, V_STRING, all, (int)(end - all), in->nValueNum);
         free(all);
     }
     unlock();
@@ -652,8 +681,8 @@ API int IMVS_SetInputString(void *h, unsigned id, InputList *l)
 
 static int set_data(void *h, unsigned id, InputData *in, int type)
 {
-    MODULE(h, id);
-    value_set(&m->inputs, in->strParamName, type, in->pData, (int)in->nDataLen, 1);
+    INPUTS(h, id);
+    value_set(inputs, in->strParamName, type, in->pData, (int)in->nDataLen, 1);
     unlock();
     return IMVS_EC_OK;
 }
@@ -676,6 +705,34 @@ API int IMVS_PF_SetImageData(void *h, InputImage *in)
 
 /* ---- dynamic parameters, their values and relations ---- */
 
+static void dynamic_key(char *key, const char *kind, const char *name, const char *optional)
+{
+    snprintf(key, KEY_LEN, "%s:%s|%s", kind, name ? name : "", optional ? optional : "");
+}
+
+/* Gives the run, binary and UI values of dynamic parameter name (whatever their optional parameter) to newName,
+   or drops them when newName is NULL. */
+static void move_dynamic_values(Module *m, const char *name, const char *newName)
+{
+    static const char *kinds[] = { "DR", "DB", "DU" };
+    char prefix[KEY_LEN], key[KEY_LEN];
+    for (int k = 0; k < 3; k++)
+    {
+        dynamic_key(prefix, kinds[k], name, NULL);
+        for (Value **pv = &m->links; *pv;)
+            if (!starts((*pv)->name, prefix))
+                pv = &(*pv)->next;
+            else if (!newName)
+                value_remove(pv, (*pv)->name);
+            else
+            {
+                dynamic_key(key, kinds[k], newName, (*pv)->name + strlen(prefix));
+                copy_str((*pv)->name, key, STR_LEN);
+                pv = &(*pv)->next;
+            }
+    }
+}
+
 API int IMVS_AddDynamicParam(void *h, unsigned id, const char *name)
 {
     char key[KEY_LEN];
@@ -691,6 +748,8 @@ API int IMVS_ModifyDynamicParam(void *h, unsigned id, const char *oldName, const
 {
     MODULE(h, id);
     Value *v = link_rename(m, "D:", oldName, newName);
+    if (v)
+        move_dynamic_values(m, oldName, newName);
     unlock();
     return v ? IMVS_EC_OK : IMVS_EC_NOT_FOUND;
 }
@@ -701,6 +760,8 @@ API int IMVS_DeleteDynamicParam(void *h, unsigned id, const char *name)
     MODULE(h, id);
     snprintf(key, sizeof key, "D:%s", name);
     int ret = link_remove(&m->links, key);
+    if (ret == IMVS_EC_OK)
+        move_dynamic_values(m, name, NULL);
     unlock();
     return ret;
 }
@@ -723,11 +784,6 @@ API int IMVS_GetAllDynamicParam(void *h, unsigned id, ParamList *out)
         }
     unlock();
     return IMVS_EC_OK;
-}
-
-static void dynamic_key(char *key, const char *kind, const char *name, const char *optional)
-{
-    snprintf(key, KEY_LEN, "%s:%s|%s", kind, name ? name : "", optional ? optional : "");
 }
 
 API int IMVS_SetDynamicRunParamValue(void *h, unsigned id, const char *name, const char *value, const char *optional)
@@ -917,6 +973,46 @@ API int IMVS_GetModuleParamBindingList(void *h, unsigned id, int index, int num,
             memcpy(&out->ast[out->nNum++], v->data, sizeof(Binding));
     unlock();
     return IMVS_EC_OK;
+}
+
+/* ---- links read from a file ---- */
+
+void map_links(Module *m, unsigned map[2][4096], unsigned n)
+{
+    char key[KEY_LEN];
+    for (Value *v = m->links; v; v = v->next)
+    {
+        v->width = (int)map_id(map, n, (unsigned)v->width);
+        if (starts(v->name, "C:"))
+        {
+            Connect *c = (Connect *)v->data;
+            c->nPreModuleID = map_id(map, n, c->nPreModuleID);
+            c->nNextModuleID = map_id(map, n, c->nNextModuleID);
+            snprintf(key, sizeof key, "C:%u", c->nNextModuleID);
+            copy_str(v->name, key, STR_LEN);
+        }
+        else if (starts(v->name, "S:"))
+        {
+            Subscribe *s = (Subscribe *)v->data;
+            s->nSubModuleID = map_id(map, n, s->nSubModuleID);
+            s->nPubModuleID = map_id(map, n, s->nPubModuleID);
+            s->nIndexModuleID = map_id(map, n, s->nIndexModuleID);
+        }
+        else if (starts(v->name, "RL:"))
+        {
+            Relation *r = (Relation *)v->data;
+            r->nDestinID = map_id(map, n, r->nDestinID);
+            r->nSourceID = map_id(map, n, r->nSourceID);
+            relation_key(key, r->strSourceName, r->nDestinID, r->strDestinName);
+            copy_str(v->name, key, STR_LEN);
+        }
+        else if (starts(v->name, "B:"))
+        {
+            Binding *b = (Binding *)v->data;
+            b->nModuleId = map_id(map, n, b->nModuleId);
+            b->nBindModuleId = map_id(map, n, b->nBindModuleId);
+        }
+    }
 }
 
 /* ---- UI parameters ---- */

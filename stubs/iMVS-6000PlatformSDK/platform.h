@@ -76,7 +76,7 @@ typedef struct Process
     unsigned runCount;
     unsigned stopNGAction, waitTime; /* kept for their getters: modules here never fail, runs end before returning */
     int shielded;           /* it does not run (solution.c) */
-    Value *uiParams;
+    Value *uiParams, *inputs; /* inputs: those the SDK names %name% */
     struct Process *next;
 } Process;
 
@@ -129,8 +129,8 @@ unsigned setting_get(const char *name, unsigned def);
 void setting_set(const char *name, unsigned value);
 
 /* Reports the results of a module that has just run, through the callback (results.c); the run code calls it
-   for each enabled module of a process after raising the module's run count. */
-void report_module_result(Process *p, Module *m);
+   for each enabled module of a process after raising the module's run count, with self set for a self run. */
+void report_module_result(Process *p, Module *m, int self);
 void free_results(Module *m);
 /* Notifications (results.c): the continuous run state of every process, and the open solution's path and
    password; the run and solution code send them when these change. */
@@ -189,8 +189,13 @@ void write_process(FILE *f, Process *p);
 void write_module(FILE *f, Module *m);
 void write_values(FILE *f, const char *list, Value *v);
 /* Reads lines until EOF. Process and module ids are kept when keepIds is set, else new ones are given
-   (the old-to-new map lets members follow their group). Returns the first process or module read. */
+   (the old-to-new map lets members follow their group and links name the new modules). Returns the first
+   process or module read. */
 int read_objects(FILE *f, int keepIds, unsigned intoProcId, Process **firstProc, Module **firstModule);
+/* The new id of module id, given as map[1][i] for map[0][i] (i < n); id itself when it isn't there. */
+unsigned map_id(unsigned map[2][4096], unsigned n, unsigned id);
+/* Gives the module ids that m's links name (modules.c) their new ids by map. */
+void map_links(Module *m, unsigned map[2][4096], unsigned n);
 
 #pragma GCC visibility pop
 

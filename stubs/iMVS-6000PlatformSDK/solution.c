@@ -3,8 +3,8 @@
  * version, path, modified flag), the processes, their module lists and run settings, and the runs: once, continuous
  * (one thread per process, repeating at its interval until stopped) and a module's self run. A shielded process
  * does not run: the solution's runs leave it out and a run of it alone is refused.
- * A solution file starts with "solution <version> <password>", then the solution values and the processes in
- * the plain text format of platform.c.
+ * A solution file starts with "solution <version> <password>", then the solution values, the global modules (in no
+ * process: their lines come before the first process line) and the processes in the plain text format of platform.c.
  * The client's notice that it has loaded a solution is only taken.
  */
 #include <stdint.h>
@@ -23,7 +23,7 @@ enum
     REGISTER_PROCESS = 1, REGISTER_MODULE = 4, START_RUN = 12, STOP_RUN = 13, PROCESS_STOP = 14,
     PROCESS_START_CONTINUOUSLY = 15, STOP_CONTINUOUSLY = 16, SAVE_BEGIN = 19, SAVE_END = 20,
     SAVE_PROGRESS = 21, LOAD_BEGIN = 22, LOAD_END = 23, LOAD_PROGRESS = 24, WORK_STATUS = 28, MODULE_STATUS = 64,
-    SOLUTION_RUN_END = 70
+    PROCEDURE_UNREGISTER = 65, CLOSE_SOLUTION = 66, SOLUTION_RUN_END = 70
 };
 
 typedef struct { int nNum; ProcessInfo astProcessInfo[MAX_PROCESS]; } ProcessInfoList;
@@ -72,6 +72,8 @@ static int picks(Module *m, unsigned mode, unsigned id)
     return mode == 0 || (mode == 1 && m->procId == id) || (mode == 2 && m->procId == id && !m->groupId) || (mode == 3 && m->groupId == id);
 }
 
+/* The SDK gives its SDK-mode flag as checkSolution: with it, a file without the solution line is refused; without
+   it, such a file is read as solution values and processes. */
 API int IMVS_LoadSolution(void *handle, const char *path, const char *password, int checkSolution, int reportSilenceRun)
 {
     char version[STR_LEN], filePassword[STR_LEN];
@@ -134,6 +136,9 @@ API int IMVS_SaveSolution(void *handle, const char *path, const char *password, 
     fprintf(f, "solution %s %s\n", PLATFORM_VERSION, password ? password : "");
     write_values(f, "U", g.uiParams);
     write_values(f, "G", g.settings);
+    for (Module *m = g.modules; m; m = m->next)
+        if (m->procId == 0 && m->groupId == 0)
+            write_module(f, m);
     for (Process *p = g.processes; p; p = p->next)
         write_process(f, p);
     fclose(f);
@@ -150,12 +155,14 @@ API int IMVS_SaveSolution(void *handle, const char *path, const char *password, 
 
 API int IMVS_CloseSolution(void *handle)
 {
+    unsigned status = IMVS_EC_OK;
     CHECK_HANDLE(handle);
     IMVS_StopExecute(handle, 0);
     lock();
     clear_platform();
     g.solutionOpen = g.modified = 0;
     g.solutionPath[0] = g.password[0] = 0;
+    emit(CLOSE_SOLUTION, &status);
     unlock();
     return IMVS_EC_OK;
 }
@@ -265,6 +272,7 @@ API int IMVS_DeleteOneProcess(void *handle, unsigned id)
         lock();
         delete_process(id);
         set_modified();
+        emit(PROCEDURE_UNREGISTER, &id);
         unlock();
     }
     return ret;
@@ -341,9 +349,9 @@ API int IMVS_GetFirstLayerModuleTree(void *handle, unsigned id, unsigned objectT
     return ret;
 }
 
-/* One run of a process: start run, the results of its enabled modules, its work status, stop run.
-   A handler may close the process or a module: both are found again after each callback. */
-static void run_process(Process *p, unsigned workStatus, const char *command)
+/* One run of a process: start run, the results of its enabled modules, its work status, stop run; self for a
+   self run. A handler may close the process or a module: both are found again after each callback. */
+static void run_process(Process *p, unsigned workStatus, const char *command, int self)
 {
     unsigned run = p->id;
     WorkStatus ws = { p->id, workStatus, 1 };
@@ -356,7 +364,7 @@ static void run_process(Process *p, unsigned workStatus, const char *command)
         {
             unsigned id = m->id;
             m->runCount++;
-            report_module_result(p, m);
+            report_module_result(p, m, self);
             p = find_process(run);
             if (!(m = find_module(id)))
                 break;
@@ -382,7 +390,7 @@ static void *run_loop(void *arg)
         Process *p = own_process(id);
         if (p)
         {
-            run_process(p, 1, NULL);
+            run_process(p, 1, NULL, 0);
             p = own_process(id);
             interval = p && p->interval ? p->interval : 1;
         }
@@ -427,7 +435,7 @@ API int IMVS_ExecuteOnce_V30(void *handle, unsigned id, const char *command, int
         ret = IMVS_EC_NOT_SUPPORT;
     else if (p)
     {
-        run_process(p, 0, command);
+        run_process(p, 0, command, 0);
         ret = IMVS_EC_OK;
     }
     unlock();
@@ -594,7 +602,7 @@ API int IMVS_ExecuteOnce(void *handle, void *data)
     {
         unsigned id = p->id;
         if (!p->shielded)
-            run_process(p, 0, NULL);
+            run_process(p, 0, NULL, 0);
         if (!(p = find_process(id)))
             break;
     }
@@ -653,8 +661,9 @@ API int IMVS_SetContinousRunInterval(void *handle, unsigned ms)
     return IMVS_EC_OK;
 }
 
-/* A module's self run reports its results and then its status with bIsSelfRun set; a process id runs the
-   process once. A disabled module doesn't run (the SDK then reads its state). */
+/* A module's self run reports its results (bIsSelfExecute set) and then its status with bIsSelfRun set; a process
+   id runs the process once, its results likewise self-executed. A disabled module doesn't run (the SDK then reads
+   its state). */
 API int IMVS_SelfExecuteOneModule(void *handle, unsigned id)
 {
     ModuleStatus st = { id, 1 };
@@ -668,10 +677,10 @@ API int IMVS_SelfExecuteOneModule(void *handle, unsigned id)
     if (m && m->enabled)
     {
         m->runCount++;
-        report_module_result(p, m);
+        report_module_result(p, m, 1);
     }
     else if (!m && p)
-        run_process(p, 0, NULL);
+        run_process(p, 0, NULL, 1);
     else if (!m)
         ret = IMVS_EC_NOT_FOUND;
     if (ret == IMVS_EC_OK && runs)

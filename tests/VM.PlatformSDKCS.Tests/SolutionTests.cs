@@ -38,11 +38,14 @@ namespace VM.PlatformSDKCS.Tests
             SolutionManager solution = Sdk.mSolutionManager;
             solution.SyncLoadSolution(WriteSolution(), "");
             Sdk.mProcessManager.SyncAddOneProcess("Added");
+            Sdk.mModuleManager.ConnectOneModule(1, 2);
+            new CModuleParamBase(10001).SetInputInt("Count", new[] { 7 });
             Assert.True(solution.IsSolModifyInfo());
             string saved = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".sol");
             solution.SyncSaveSolution(saved, "pw", IntPtr.Zero, 0);
             Assert.False(solution.IsSolModifyInfo());
             Assert.Contains("value P 1 1 0 0 0 05000000 Threshold", File.ReadAllText(saved));
+            Assert.Contains("value I 1 1 0 0 0 07000000 %Count%", File.ReadAllText(saved));
             solution.CloseSolution();
             Assert.Equal(unchecked((int)0xE000000B), ErrorOf(() => solution.GetSolutionPath(out string none)));
 
@@ -52,6 +55,7 @@ namespace VM.PlatformSDKCS.Tests
             var modules = solution.GetAllModuleList().Value.astModuleInfo;
             Assert.Equal(new[] { "Circle", "Blob", "Group", "Line" }, modules.Select(m => m.strDisplayName));
             Assert.Equal("IMVSGroup", modules[2].strModuleName);
+            Assert.Equal(1u, Sdk.mModuleManager.GetMultiModuleConnect(ModuleTests.Ids(2)).astConnectInfo.Single().nPreModuleID);
             Assert.Equal(saved, solution.GetSolutionPath(out string password));
             Assert.Equal("pw", password);
             solution.SetSolModifyFlag(1);
@@ -115,7 +119,8 @@ namespace VM.PlatformSDKCS.Tests
             Assert.Equal(badFile, ErrorOf(() => solution.SyncLoadSolution(missing, "")));
             string notASolution = Path.GetTempFileName();
             File.WriteAllText(notASolution, "process 10001 50 Stray\n");
-            Assert.Equal(badFile, ErrorOf(() => solution.LoadSolution(notASolution, "")));
+            solution.LoadSolution(notASolution, "");
+            Assert.Equal("Stray", solution.GetAllProcessList().Value.astProcessInfo[0].strProcessName);
             int correct = 9;
             Assert.Equal(badFile, ErrorOf(() => solution.CheckPassword(missing, "", ref correct)));
             Assert.Equal(2, correct);
