@@ -5,6 +5,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Xml;
+using Apps.XmlParser.ParamTab;
 using DorderixPcUI.ImageView;
 using VM.ModuleControl.Controls.FeatureMatch;
 using Xunit;
@@ -64,6 +65,26 @@ namespace VM.ModuleControl.Tests
             partial.loadXmlByString("<VM.ModuleControl.SDKFeaturetMatchModelData><SDKSetModelName>M</SDKSetModelName></VM.ModuleControl.SDKFeaturetMatchModelData>", true);
             Assert.Equal(new[] { "ClearCandidate", "M" }, new[] { partial.SDKClearModelData, partial.SDKSetModelName });
             Assert.Throws<XmlException>(() => new SDKModelData().loadXmlByString(data.ToXmlStringWithHead(), true));
+        }
+    }
+
+    /// <summary>
+    /// The HP feature-match model's parameter rules.
+    /// </summary>
+    public class HPModelParameterTests
+    {
+        [Fact]
+        public void PyramidLevelsAndHighThresholdStayInTheirRangesAndRoughCapsFine()
+        {
+            HPFeaturepatMatchDialogData data = new HPFeaturepatMatchDialogData { FinePyramidscale = 5 };
+            data.RoughPyramidscale = 3.74f;
+            data.RoughPyramidscale = 21;
+            data.FinePyramidscale = 0.5f;
+            Assert.Equal(new[] { 3.7f, 3f }, new[] { data.RoughPyramidscale, data.FinePyramidscale });
+            data.HighThreshold = 255;
+            data.HighThreshold = 256;
+            data.HighThreshold = 0;
+            Assert.Equal(255, data.HighThreshold);
         }
     }
 
