@@ -18,9 +18,10 @@ namespace VM.ModuleControl
         public static readonly string num = "0123456789";
         public static readonly string capital = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
         public static readonly string lower = "abcdefghijklmnopqrstuvwxyz";
-        public static readonly string spe = "!\"#$%&'()*+,-./:;<=>?@[\\]^_`{|}~";
+        // ',' is left out: it separates the positions in the filter info OCRFilterUI writes.
+        public static readonly string spe = "!\"#$%&'()*+-./:;<=>?@[\\]^_`{|}~";
         /// <summary>
-        /// Every character the OCR module can read.
+        /// Every character the OCR module can read but ','.
         /// </summary>
         public static readonly string MVBI_OCR_DL_CHAR_TAB = num + capital + lower + spe;
 
