@@ -1,9 +1,8 @@
 /*
  * Part of the stand-in for the platform's server SDK library: modules (add, close, enable, display name,
  * groups, connections, subscriptions, IO info, dynamic parameters and their relations, container relations,
- * parameter bindings),
- * their parameters, inputs and binary data, and the UI parameters of the solution (object id 0), processes
- * and modules. A module's links are named Values: "C:<next id>" connection, "S:<input>" subscription,
+ * parameter bindings), their parameters, inputs and binary data, and the UI parameters of the solution (object
+ * id 0), processes and modules. A module's links are named Values: "C:<next id>" connection, "S:<input>" subscription,
  * "D:<name>" dynamic parameter, "DR:", "DB:", "DU:<name>|<optional>" dynamic run, binary and UI values,
  * "RL:<source name>|<destination id>|<destination name>" relation, "IO:in"/"IO:out" IO info, "B:<param>"
  * binding. A link's width holds the id of the module at its other end, so that closing that module drops it.

@@ -189,8 +189,8 @@ void write_process(FILE *f, Process *p);
 void write_module(FILE *f, Module *m);
 void write_values(FILE *f, const char *list, Value *v);
 /* Reads lines until EOF. Process and module ids are kept when keepIds is set, else new ones are given
-   (the old-to-new map lets members follow their group and links name the new modules). Returns the first
-   process or module read. */
+   (the old-to-new map lets members follow their group and links name the new modules). Gives the first
+   process or module read; returns how many processes and modules were read. */
 int read_objects(FILE *f, int keepIds, unsigned intoProcId, Process **firstProc, Module **firstModule);
 /* The new id of module id, given as map[1][i] for map[0][i] (i < n); id itself when it isn't there. */
 unsigned map_id(unsigned map[2][4096], unsigned n, unsigned id);
