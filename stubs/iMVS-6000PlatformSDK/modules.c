@@ -51,10 +51,9 @@ typedef struct { int nNum; Relation astRelationInfo[RELATION_MAX]; } RelationLis
 typedef struct { unsigned nModuleId; char strParamName[STR_LEN]; unsigned nBindModuleId; char strBindParamName[STR_LEN]; } Binding;
 typedef struct { unsigned nNum; Binding ast[BIND_MAX]; } BindList;
 typedef struct { int nTotalNum, nNum; Binding ast[BIND_MAX]; } GetBindList;
-/* IMVS_GET_BINARY_LENGTH_INFO, IMVS_GET_BINARY_DATA_INFO, IMVS_SET_BINARY_DATA_INFO */
+/* IMVS_GET_BINARY_LENGTH_INFO, IMVS_GET_BINARY_DATA_INFO */
 typedef struct { char strName[STR_LEN]; unsigned nBinaryLength; } BinaryLength;
 typedef struct { char strName[STR_LEN]; void *pBinaryData; unsigned nBinaryDataMallocSize, nBinaryLength; } GetBinary;
-typedef struct { char strName[STR_LEN]; void *pBinaryData; unsigned nBinaryLenth; } SetBinary;
 /* IMVS_INPUT_INT_INFO / IMVS_INPUT_FLOAT_INFO / IMVS_INPUT_STRING_INFO (values of 4096 bytes) and their lists,
    IMVS_MODULE_INPUT_DATA_INFO, IMVS_PF_INPUT_IMAGE_INFO */
 typedef struct { char strParamName[128]; int nValueNum; void *pValue; } InputInfo;

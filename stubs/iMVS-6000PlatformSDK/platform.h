@@ -156,6 +156,8 @@ typedef struct
     unsigned nProcessID;
     char strProcessName[STR_LEN];
 } ProcessInfo;
+/* IMVS_SET_BINARY_DATA_INFO (modules.c, server.c). */
+typedef struct { char strName[STR_LEN]; void *pBinaryData; unsigned nBinaryLenth; } SetBinary;
 /* IMVS_MODULE_ID_LIST_EX. */
 typedef struct
 {

@@ -23,8 +23,6 @@
 /* For the FTP calls: a known handle, and the local path of remote as path. */
 #define FTP_PATH(h, remote, path) char path[PATH_LEN]; if (!find_handle(h)) return done(IMVS_EC_HANDLE); remote_path(path, remote)
 
-/* IMVS_SET_BINARY_DATA_INFO */
-typedef struct { char strName[STR_LEN]; void *pBinaryData; unsigned nBinaryLenth; } SetBinary;
 /* FTP_REMOTE_FILE_LIST_INFO; FTP_REMOTE_FILE_INFO is empty in the SDK, so only the count is given. */
 typedef struct { int FileNum; void *FTPFileInfos; } FileList;
 
