@@ -86,6 +86,19 @@ namespace VM.ModuleControl.Tests
             data.HighThreshold = 0;
             Assert.Equal(255, data.HighThreshold);
         }
+
+        [Fact]
+        public void ChainLengthRematchesOnlyWhileResultFilteringIsOn()
+        {
+            HPFeaturepatMatchDialogData data = new HPFeaturepatMatchDialogData();
+            int matches = 0;
+            data.MatchCommand += () => matches++;
+            data.MinChainLen = 6;
+            Assert.Equal(1, matches);
+            data.ChainFlag = 0;
+            data.MinChainLen = 8;
+            Assert.Equal(1, matches);
+        }
     }
 
     /// <summary>

@@ -307,7 +307,7 @@ namespace Apps.XmlParser.ParamTab
                     NotifyPropertyChanged("MinChainLen");
 
                     //参数变更重新匹配
-                    if (_chainFlag == 0 && !IsMatching)
+                    if (_chainFlag == 1 && !IsMatching)
                     {
                         OnMatchCommand();
                     }
@@ -378,6 +378,7 @@ namespace Apps.XmlParser.ParamTab
             // The copy is filled through its setters, so their range checks apply. A HighThreshold
             // outside 1 to 255 leaves the copy at its default of 20.
             tempData.HighThreshold = tempModel.HighThreshold;
+            tempData.LowThreshold = tempModel.LowThreshold;
             tempData.FixPointX = tempModel.FixPointX;
             tempData.FixPointY = tempModel.FixPointY;
             // Rough is set before fine, which is set in CopyParam. The rough setter may lower
@@ -387,9 +388,8 @@ namespace Apps.XmlParser.ParamTab
             // default mode of 1, the value setters do not start a match on it.
             tempData.PyramidscaleModeSel = tempModel.PyramidscaleModeSel;
             tempData.ThresholdModeSel = tempModel.ThresholdModeSel;
-            // MinChainLen is copied before ChainFlag, while the copy's flag is still 1, so no
-            // match is started.
-            tempData.MinChainLen = tempModel.MinChainLen;
+            // MinChainLen is copied through its field before ChainFlag, so no match is started.
+            tempData._minChainLen = tempModel.MinChainLen;
             tempData.ChainFlag = tempModel.ChainFlag;
             // Derived types copy their extra parameters here, after the rough level is already in
             // place.
