@@ -1,6 +1,6 @@
 /*
- * A RadioButton whose look comes from a default style keyed to its own type, and whose check
- * handlers only set IsChecked.
+ * A RadioButton whose look comes from a default style keyed to its own type, and whose uncheck
+ * handler only sets IsChecked.
  */
 using System.Windows;
 using System.Windows.Controls;
@@ -30,8 +30,8 @@ namespace VM.ModuleControl
         /// <param name="e">Event data for the event.</param>
         protected override void OnChecked(RoutedEventArgs e)
         {
-            // The base handler is not called, so this control does not raise the Checked routed
-            // event itself.
+            // The base handler updates the group siblings and raises the Checked routed event.
+            base.OnChecked(e);
             this.IsChecked = true;
         }
 
@@ -41,7 +41,7 @@ namespace VM.ModuleControl
         /// <param name="e">Event data for the event.</param>
         protected override void OnUnchecked(RoutedEventArgs e)
         {
-            // Likewise, the Unchecked routed event is not raised here.
+            // The base handler is not called, so the Unchecked routed event is not raised here.
             this.IsChecked = false;
         }
     }
