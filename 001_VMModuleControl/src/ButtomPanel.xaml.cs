@@ -55,26 +55,26 @@ namespace VM.ModuleControl
 
         private void Init()
         {
-            // The thread only queues the lookup onto the UI thread, so the waiting and the
-            // subscription both run there.
+            // The thread waits for HookOwner and then queues the lookup onto the UI thread, so the
+            // subscription runs there.
             Thread thread = new Thread(() =>
             {
+                uint timeout = 0;//5秒超时
+                // Checks HookOwner up to 50 times with 100 ms between checks, about 5
+                // seconds, and gives up silently if it is still null.
+                while (this.Dispatcher.Invoke(new Func<object>(() => this.HookOwner)) == null)
+                {
+                    if(timeout == 50)
+                    {
+                        break;
+                    }
+                    Thread.Sleep(100);
+                    timeout++;
+                }
                 this.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     try
                     {
-                        uint timeout = 0;//5秒超时
-                        // Checks HookOwner up to 50 times with 100 ms between checks, about 5
-                        // seconds, and gives up silently if it is still null.
-                        while (this.HookOwner == null)
-                        {
-                            if(timeout == 50)
-                            {
-                                break;
-                            }
-                            Thread.Sleep(100);
-                            timeout++;
-                        }
                         if (this.HookOwner == null)
                             return;
 
@@ -152,7 +152,7 @@ namespace VM.ModuleControl
                 {
                     location = Y * num + X;
 
-                    if (location >= 0 && location < size)
+                    if (X >= 0 && X < writeableBitmap.PixelWidth && location >= 0 && location < size)
                     {
                         gray = ptrSrc[location];
                     }
