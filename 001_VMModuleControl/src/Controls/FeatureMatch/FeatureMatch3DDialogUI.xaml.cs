@@ -111,10 +111,10 @@ namespace VM.ModuleControl.Controls.FeatureMatch
                     imageView.CreateLineE(0, currentY, image.Width, currentY2, "#f76900");
                     Apps.Data.ImageData profileImage = FeaturepatMatch3DDialogDataBaseEx.Image3DToProfileImage(DialogData, DialogData.CurrentImage3D, currentY, currentY2);
                     imageViewBox.ImageDataSource = profileImage;
-                    // IsPofileImage turns false only when a profile image came back without
-                    // ProfilePoints; a null profile image leaves it true. Match_Click and the OK
+                    // IsPofileImage turns false when no profile image came back or it has no
+                    // ProfilePoints. Match_Click and the OK
                     // button both check this flag.
-                    if (profileImage != null && profileImage.ProfilePoints == null)
+                    if (profileImage == null || profileImage.ProfilePoints == null)
                     { DialogData.IsPofileImage = false; }
                     else
                     {
@@ -575,13 +575,13 @@ namespace VM.ModuleControl.Controls.FeatureMatch
             {
                 LogHelper.Info("Delete click.");
                 // Each step uses null-conditionals, so clearing can also run before the controls
-                // or data are ready; it ends by unchecking Arrow so no drawing tool is left armed.
+                // or data are ready; it ends by selecting Arrow so no drawing tool is left armed.
                 DialogData?.Clear();
                 imageView?.PointsData?.Clear();
                 imageViewBox?.UnPrepareRawRoi();
                 imageViewBox?.ROIList?.Clear();
                 imageViewBox?.ClearExternShapes();
-                Arrow.IsChecked = false;
+                Arrow.IsChecked = true;
                 LogHelper.Info("Delete done.");
             }
             catch (Exception ex)
@@ -617,7 +617,8 @@ namespace VM.ModuleControl.Controls.FeatureMatch
                     {
 
                         // Parameters are sent and the dialog closes only when SaveModelData
-                        // succeeds; on failure msg is not shown and the dialog stays open.
+                        // succeeds; on failure SaveModelData has already shown the error, and
+                        // the dialog stays open.
                         DialogData.SendSdkParam();
                         DialogResult = true;
                         LogHelper.Info("Ok button done.");
