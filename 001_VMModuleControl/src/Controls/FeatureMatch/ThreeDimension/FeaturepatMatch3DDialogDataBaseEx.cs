@@ -173,12 +173,12 @@ namespace VM.ModuleControl.Controls.FeatureMatch.ThreeDimension
                     minY = (int)item.y;
                 }
 
-                if (item.x > maxX)
+                if (item.x >= maxX)
                 {
                     maxX = (int)Math.Min(item.x + 1, imageData2D.Width);
                 }
 
-                if (item.y > maxY)
+                if (item.y >= maxY)
                 {
                     maxY = (int)Math.Min(item.y + 1, imageData2D.Height);
                 }
@@ -231,6 +231,7 @@ namespace VM.ModuleControl.Controls.FeatureMatch.ThreeDimension
                     // 使用白色填充矩形区域
                     System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(255, 254, 254, 254));
                     graphics.FillRectangle(brush, rectangle);
+                    brush.Dispose();
 
                     var minX = PointsArrayX.Min();
                     var minY = PointsArrayY.Min();
@@ -244,6 +245,7 @@ namespace VM.ModuleControl.Controls.FeatureMatch.ThreeDimension
                         System.Drawing.SolidBrush pointbrush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(255, 0, 255, 0));
 
                         graphics.FillEllipse(pointbrush, (float)x, (float)y, (float)pointSize, (float)pointSize);
+                        pointbrush.Dispose();
                     }
                 }
                 // The Bitmap is disposed after this using block, so the conversion has to happen
@@ -311,8 +313,8 @@ namespace VM.ModuleControl.Controls.FeatureMatch.ThreeDimension
             int height = (int)depthImage.Height;
             // Undoes offset and scale of the 3D image to get a pixel position; Abs folds negative
             // scales onto positive pixel indices.
-            float x = (float)Math.Abs((data.x - offsetX) / ratioX);
-            float y = (float)Math.Abs((data.y - offsetY) / ratioY);
+            float x = ratioX < 0 ? (float)Math.Abs((data.x - offsetX) / ratioX) : (float)((data.x - offsetX) / ratioX);
+            float y = ratioY < 0 ? (float)Math.Abs((data.y - offsetY) / ratioY) : (float)((data.y - offsetY) / ratioY);
             // Points that fall outside the depth image come back as a default point rather than an
             // error.
             if (x >= 0 && x < width && y >= 0 && y < height)
