@@ -37,10 +37,12 @@ namespace VM.ModuleControl
                 {
                     return null;
                 }
-                IntPtr value = Marshal.UnsafeAddrOfPinnedArrayElement(libData, 0);
-                byte* p = (byte*)value.ToPointer();
                 var offsetPosition = 0;
-                var num = *(int*)(p + offsetPosition);
+                int num;
+                fixed (byte* p = libData)
+                {
+                    num = *(int*)(p + offsetPosition);
+                }
                 offsetPosition = offsetPosition + 4;
 
                 // Rejects a negative count or one that needs more bytes than follow it. This bound
