@@ -210,6 +210,11 @@ namespace VM.ModuleControl
                     {
                         OwnerModule = tempIXmlNode.Owner as IVmModule;
                         OwnerModuleParam = tempIXmlNode.UserStringData;
+
+                        if (this.IsLoaded)
+                        {
+                            GetModuleList();
+                        }
                     }
 
 
@@ -279,8 +284,8 @@ namespace VM.ModuleControl
             {
                 Win_BeforeClosing();
 
-                // Set only after the save returns. From then on SaveModuleList returns early, so a
-                // later close or unload does not write the data again.
+                // Set only after the save returns. Until the next model change, SaveModuleList
+                // returns early, so a later close or unload does not write the same data again.
                 hasSavedUIData = true;
 
             });
@@ -957,6 +962,7 @@ namespace VM.ModuleControl
             // Every add, remove, move or clear marks the list as needing a save, including the
             // adds made while loading.
             needSaveModelData = true;
+            hasSavedUIData = false;
         }
 
 
@@ -1176,12 +1182,13 @@ namespace VM.ModuleControl
                 {
                     var imageData = SelectedModel.modelData.ModelImageData;
 
-                    // When the model has no preview data, the helper is asked to build it. The
-                    // displayed image still comes from the value read before that call, and the
-                    // default image is used when that value was null.
+                    // When the model has no preview data, the helper is asked to build it, and the
+                    // value is read again afterwards. The default image is used when it is still
+                    // null.
                     if (imageData == null)
                     {
                         FeatureMatchHelper.RefreshModelImageData(SelectedModel.modelData);
+                        imageData = SelectedModel.modelData.ModelImageData;
                     }
 
                     if (imageData != null)
@@ -1516,6 +1523,7 @@ namespace VM.ModuleControl
             // Editing in place does not change the collection, so the panel is marked dirty here
             // so the edit is saved on the next close or page save.
             needSaveModelData = true;
+            hasSavedUIData = false;
         }
 
 
