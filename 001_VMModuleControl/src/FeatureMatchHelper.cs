@@ -218,11 +218,11 @@ namespace VM.ModuleControl
                                         {
                                             angle = Math.PI + angle;
                                         }
-                                        if (xDis <= 0 && yDis >= 0)
+                                        else if (xDis <= 0 && yDis >= 0)
                                         {
                                             angle = Math.PI - angle;
                                         }
-                                        if (xDis >= 0 && yDis <= 0)
+                                        else if (xDis >= 0 && yDis < 0)
                                         {
                                             angle = Math.PI * 2 - angle;
                                         }
@@ -378,8 +378,8 @@ namespace VM.ModuleControl
             //创建一个新图像显示刻面(暂不考虑多个ROI都在同一点，目前处理方式将控制一个ROI一个点）
             double minX, minY, maxX, maxY; //ROI构成的所有几何的外包边界矩形
             // The bounds start inverted (min at the image size, max at 0), so the first point
-            // widens them. If every ROI is mask-out, nothing widens them, and the crop degenerates
-            // to zero or negative size.
+            // widens them. If every ROI is mask-out, nothing widens them, and the crop falls back
+            // to the whole image.
             minX = model.CurImageDataA.Width;
             minY = model.CurImageDataA.Height;
             maxX = 0;
@@ -482,6 +482,14 @@ namespace VM.ModuleControl
             minY = Math.Max(minY, 0d);
             maxX = Math.Min(maxX, model.CurImageDataA.Width);
             maxY = Math.Min(maxY, model.CurImageDataA.Height);
+
+            if (minX > maxX || minY > maxY)
+            {
+                minX = 0d;
+                minY = 0d;
+                maxX = model.CurImageDataA.Width;
+                maxY = model.CurImageDataA.Height;
+            }
 
             //整体包围盒子扩大范围
             int tmpWidth = (int)((maxX - minX) * 0.05);
