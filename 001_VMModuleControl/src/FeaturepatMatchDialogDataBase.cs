@@ -330,6 +330,10 @@ namespace VM.ModuleControl
                     PolygonROIPoints = strBuilder.ToString();
                 }
             }
+            else
+            {
+                PolygonROIPoints = null;
+            }
         }
 
         protected override void AfterSaveBaseNode()
