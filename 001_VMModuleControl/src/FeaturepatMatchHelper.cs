@@ -110,6 +110,13 @@ namespace VM.ModuleControl
             minY = Math.Max(minY, 0);
             maxX = Math.Min(maxX, model.CurImageData.Width);
             maxY = Math.Min(maxY, model.CurImageData.Height);
+            if (minX > maxX || minY > maxY)
+            {
+                minX = 0;
+                minY = 0;
+                maxX = model.CurImageData.Width;
+                maxY = model.CurImageData.Height;
+            }
             var rangeWidth = (int)(maxX - minX);
             var rangeHeight = (int)(maxY - minY);
             int newWidth = 0;
@@ -179,10 +186,10 @@ namespace VM.ModuleControl
             {
                 int w1 = (int)((point.x - minX) / rangeWidth * newWidth + 0.5);
                 int h1 = (int)((point.y - minY) / rangeHeight * newHeight + 0.5);
-                // w1 may equal newWidth and h1 may equal newHeight. Writes that would run past the
+                // h1 may equal newHeight. Writes that would run past the
                 // buffer are dropped by SetImagePointGreen, and any other exception is swallowed,
                 // so one bad point does not stop the rest.
-                if (w1 < 0 || h1 < 0 || w1 > newWidth || h1 > newHeight)
+                if (w1 < 0 || h1 < 0 || w1 >= newWidth || h1 > newHeight)
                 {
                     continue;
                 } 
@@ -781,15 +788,15 @@ namespace VM.ModuleControl
                                     // pointing down. At the centre pixel, 0/0 gives NaN, the
                                     // sector test fails and that pixel is left unmarked.
                                     double arctan = Math.Atan(Math.Abs(yh) / Math.Abs(xw));//区间[0， PI/2]
-                                    if (xw <= 0 && yh <= 0)//左上
+                                    if (xw < 0 && yh <= 0)//左上
                                     {
                                         arctan = Math.PI + arctan;
                                     }
-                                    if (xw <= 0 && yh >= 0)//左下
+                                    if (xw <= 0 && yh > 0)//左下
                                     {
                                         arctan = Math.PI - arctan;
                                     }
-                                    if (xw >= 0 && yh <= 0)//右上
+                                    if (xw >= 0 && yh < 0)//右上
                                     {
                                         arctan = 2 * Math.PI - arctan;
                                     }
