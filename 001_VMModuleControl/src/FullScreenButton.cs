@@ -50,6 +50,7 @@ namespace VM.ModuleControl
             fullScreen.SetChild(HookDorderixImageView);
             fullScreen.ShowDialog();
             fullScreen.RemoveChild();
+            fullScreen.Close();
             HookGrid.Children.Add(HookDorderixImageView);
         }
     }
