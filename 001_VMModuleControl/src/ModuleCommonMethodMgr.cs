@@ -407,8 +407,9 @@ namespace VM.ModuleControl
         public string GenerateUniqueText(int num=8)
         {
             // Each character is picked by adding two bytes of a new GUID and taking the sum modulo
-            // 35 as an index into prime, e.g. bytes 10 and 30 give 40 % 35 = 5, which selects '5'.
-            // Byte i pairs with byte num + i, so the default of 8 uses all 16 GUID bytes.
+            // 36 as an index into prime, e.g. bytes 10 and 30 give 40 % 36 = 4, which selects '4'.
+            // Byte i pairs with byte num + i, both wrapping within the 16 GUID bytes, so the
+            // default of 8 uses all 16 GUID bytes.
             string uniqueText = string.Empty;
             string prime = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ";
             char[] uniqueidchars = new char[num];
@@ -416,7 +417,7 @@ namespace VM.ModuleControl
             byte[] id = g.ToByteArray();
             for (int i= 0; i< num; i++)
             {
-                uniqueidchars[i] = prime[(id[i] + id[num + i]) % 35];
+                uniqueidchars[i] = prime[(id[i % id.Length] + id[(num + i) % id.Length]) % prime.Length];
             }
             foreach (char c in uniqueidchars)
             {
