@@ -518,9 +518,8 @@ namespace VM.ModuleControl
                     // copy counts as disabled.
                     stringBuilder.Append(ocrFilerItem.GetMsg(FontFilterEnableCopy?.CurValueA??false, Version)).Append(',');
                 }
-                // Drops the trailing comma; with no positions the length is -1, which throws and
-                // ends in the warning instead of saving.
-                string newValue = stringBuilder.ToString(0, stringBuilder.Length - 1);
+                // Drops the trailing comma; with no positions the result is an empty string.
+                string newValue = stringBuilder.ToString(0, Math.Max(0, stringBuilder.Length - 1));
 
                 int count = 0;
                 if (FontFilterInfo != null)
