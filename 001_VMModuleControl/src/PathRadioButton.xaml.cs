@@ -34,6 +34,8 @@ namespace VM.ModuleControl
 
         protected override void OnChecked(RoutedEventArgs e)
         {
+            base.OnChecked(e);
+
             if (this.HookOwner == null)
             {
                 return;
