@@ -2,7 +2,7 @@
  * Provides a shared progress window and the bindable state it shows. ProgressDialogContext carries
  * the message, percent and progress-bar flag, and raises PropertyChanged only when a value really
  * changes, which feeds the Msg and Percent bindings in the window. ProgressDialogFactory hands out
- * one dialog created on first request. The dialog stays out of the taskbar except while minimised.
+ * one dialog, created on request whenever none is open. The dialog stays out of the taskbar except while minimised.
  * A background thread started at initialisation drops Topmost while a DorderixMessageBox is alive
  * and restores it afterwards, so the message box is not covered; closing the window ends that
  * thread.
@@ -103,12 +103,16 @@ namespace VM.ModuleControl
         //方法
         public static ProgressDialog getDialog()
         {
-            // Creates the factory and its dialog on the first call and returns that same window on
-            // every later call.
+            // Creates the factory on the first call and a dialog whenever none is open, and returns
+            // that same window on every later call until it is closed.
             if(_instance == null)
             {
                 _instance = new ProgressDialogFactory();
+            }
+            if(_instance._dialog == null)
+            {
                 _instance._dialog = new ProgressDialog();
+                _instance._dialog.Closed += (s, e) => { if (_instance._dialog == s) _instance._dialog = null; };
             }
 
             return _instance._dialog;
