@@ -101,6 +101,7 @@ namespace VM.PlatformSDKCS
                         {
                             if (string.IsNullOrWhiteSpace(folder))
                             {
+                                subKey.Close();
                                 return path;
                             }
                             if (Directory.Exists(folder))
