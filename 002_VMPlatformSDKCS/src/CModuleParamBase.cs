@@ -495,6 +495,8 @@ namespace VM.PlatformSDKCS
                 }
                 else
                 {
+                    Marshal.FreeHGlobal(stIntListValue[0].pIntValue);
+                    Marshal.FreeHGlobal(stIntListValue[1].pIntValue);
                     throw new VmException(-536870911);
                 }
 
