@@ -430,6 +430,7 @@ namespace VM.PlatformSDKCS
             if (returncode != 0)
             {
                 VmException pTempVmException = new VmException(returncode);
+                throw pTempVmException;
             }
             #endregion
 
@@ -1059,7 +1060,6 @@ namespace VM.PlatformSDKCS
             catch (Exception ex)
             {
                 LogHelper.Error("delegateOutputCallBackFunc内部抛出异常：" + ex.Message + ", 堆栈信息：" + ex.StackTrace);
-                throw;
             }
         }
         #endregion
