@@ -39,7 +39,7 @@ namespace VM.PlatformSDKCS
 
             //判断字符的合法性
             string strIsDoubleString = "^([-]|[.]|[-.]|[0-9])[0-9]*[.]*[0-9]+$";
-            string strIsIntString = "^([-]|[0-9])[0-9]*$";
+            string strIsIntString = "^[-]?[0-9]+$";
             Regex regularExp = new Regex("(" + strIsDoubleString + ")|(" + strIsIntString + ")");//合法的正负浮点数、正负整数
 
             return regularExp.IsMatch(strNumber);
@@ -73,7 +73,7 @@ namespace VM.PlatformSDKCS
         /// <returns>true 是int类型; false 不是int类型</returns>
         public static bool IsInt(String strValue)
         {
-            Regex sampleRegex = new Regex(@"^[-|+]?[0-9]+$"); //整数
+            Regex sampleRegex = new Regex(@"^[-+]?[0-9]+$"); //整数
 
             return sampleRegex.IsMatch(strValue);
         }
@@ -85,7 +85,7 @@ namespace VM.PlatformSDKCS
         /// <returns>true 是浮点类型; false 不是浮点类型</returns>
         public static bool IsFloat(String strValue)
         {
-            Regex sampleRegex = new Regex(@"^([-|+]?[0-9]+)([.]?[0-9]*)$"); //浮点数
+            Regex sampleRegex = new Regex(@"^([-+]?[0-9]+)([.]?[0-9]*)$"); //浮点数
 
             return sampleRegex.IsMatch(strValue);
 
