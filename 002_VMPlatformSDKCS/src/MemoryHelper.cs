@@ -229,7 +229,7 @@ namespace VM.PlatformSDKCS
 
         public static object ReadFromMemory(long imageDataSize, string fileName, byte[] pBuffer, int startOffset)
         {
-            long mapSize = imageDataSize + imageBufferOffset - startOffset;
+            long mapSize = Math.Max(imageDataSize + imageBufferOffset - startOffset, imageDataSize + startOffset);
             IntPtr hFileMap = OpenFileMapping((long)MapAccess.FileMapRead, false, fileName);
             if (hFileMap == IntPtr.Zero)
             {
@@ -277,11 +277,23 @@ namespace VM.PlatformSDKCS
                     else
                     {
                         IList listobj = (IList)feimfo.GetValue(newObj);
+                        if (listobj == null && feimfo.GetValue(obj) != null && !feimfo.FieldType.IsArray)
+                        {
+                            listobj = (IList)System.Activator.CreateInstance(feimfo.GetValue(obj).GetType());
+                            feimfo.SetValue(newObj, listobj);
+                        }
                         if (listobj != null)
                         {
                             foreach (object itemObj in (IList)feimfo.GetValue(obj))
                             {
-                                listobj.Add(DeepCopyObject(itemObj));
+                                if (itemObj is string || itemObj is Enum || itemObj is decimal || (itemObj != null && itemObj.GetType().IsPrimitive))
+                                {
+                                    listobj.Add(itemObj);
+                                }
+                                else
+                                {
+                                    listobj.Add(DeepCopyObject(itemObj));
+                                }
                             }
                         }
                     }

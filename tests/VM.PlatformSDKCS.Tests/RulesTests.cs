@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Xunit;
 
@@ -69,6 +70,20 @@ namespace VM.PlatformSDKCS.Tests
                 Assert.Equal(0, none.nNum);
                 Assert.Equal(IntPtr.Zero, none.pnModuleId);
             }
+        }
+
+        public class Listed
+        {
+            public List<string> Names = new List<string>();
+            public List<int> Sizes;
+        }
+
+        [Fact]
+        public void DeepCopyKeepsListsOfValuesAndFillsListsTheCopyLacks()
+        {
+            Listed copy = (Listed)MemoryHelper.DeepCopyObject(new Listed { Names = { "a" }, Sizes = new List<int> { 1, 2 } });
+            Assert.Equal(new[] { "a" }, copy.Names);
+            Assert.Equal(new[] { 1, 2 }, copy.Sizes);
         }
     }
 }
