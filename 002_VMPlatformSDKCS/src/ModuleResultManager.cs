@@ -549,12 +549,9 @@ namespace VM.PlatformSDKCS
                     {
                         ImvsSdkDefine.IMVS_MODULE_CHUNK_VALUE_EX[] imageValue = ExternalCallHelper.PtrToStructurs<ImvsSdkDefine.IMVS_MODULE_CHUNK_VALUE_EX>(astModuRes[Index].pImageValue, astModuRes[Index].nValueNum);
 
-                        if (bIsShallowCopy)
+                        if (bIsShallowCopy && (imageValue[0].nUseRealData == 0 || 2 == imageValue[0].nUseRealData))
                         {
-                            if (imageValue[0].nUseRealData == 0 || 2 == imageValue[0].nUseRealData)
-                            {
-                                (resultModuleParam as ImageBaseData).SharedMemObj = new SharedMemoryItemVM(imageValue[0].strValue, nExecuteCount);
-                            }
+                            (resultModuleParam as ImageBaseData).SharedMemObj = new SharedMemoryItemVM(imageValue[0].strValue, nExecuteCount);
                         }
                         else
                         {
