@@ -303,8 +303,13 @@ namespace VM.PlatformSDKCS
         /// 获取错误码对应的错误信息
         /// </summary>
         /// <returns>返回错误信息String</returns>
-        [DllImport(platformSDK_lib)]
-        public static extern string IMVS_GetLastError();
+        public static string IMVS_GetLastError()
+        {
+            return Marshal.PtrToStringAnsi(IMVS_GetLastErrorPtr());
+        }
+
+        [DllImport(platformSDK_lib, EntryPoint = "IMVS_GetLastError")]
+        private static extern IntPtr IMVS_GetLastErrorPtr();
 
         /// <summary>
         /// 添加一个模块

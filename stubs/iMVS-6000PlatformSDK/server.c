@@ -269,10 +269,10 @@ API int IMVS_FtpRemoteFileList(void *h, const char *remote, FileList *info, int 
     return done(ret);
 }
 
-API char *IMVS_GetLastError(void)
+API const char *IMVS_GetLastError(void)
 {
-    /* The caller frees the returned text. */
-    return strdup(IMVS_PF_GetErrorMsg((unsigned)lastError));
+    /* The text stays the library's; the caller only reads it. */
+    return IMVS_PF_GetErrorMsg((unsigned)lastError);
 }
 
 /* ---- files between the Windows client and the platform machine ---- */
