@@ -451,22 +451,35 @@ namespace VM.PlatformSDKCS
                 throw ex;
             }
          
-            uint index = mProcessRunP2PIndex;
-            mProcessRunP2PIndex = mProcessRunP2PIndex + 1;
-            if (mProcessRunP2PIndex >= MaxRunP2PFlagNum)
+            uint index;
+            lock (mProcessRunP2PFlag)
             {
-                mProcessRunP2PIndex = 0;
+                index = mProcessRunP2PIndex;
+                mProcessRunP2PIndex = mProcessRunP2PIndex + 1;
+                if (mProcessRunP2PIndex >= MaxRunP2PFlagNum)
+                {
+                    mProcessRunP2PIndex = 0;
+                }
+                mProcessRunP2PFlag[index] = false;
+                NumOfRunP2PFlag++;
             }
-            mProcessRunP2PFlag[index] = false;
-            NumOfRunP2PFlag++;
-            nRet = ServerSDKAPI.IMVS_ExecuteOnce_V30(CVmObjectBase.mhandle, nProcessID, index.ToString(), true);//the param type of strCommand should be char*. change the u32Index to string
-            if (VmDefine.IMVS_OK != nRet)
+            try
             {
-                VmException ex = new VmException(nRet);
-                throw ex;
+                nRet = ServerSDKAPI.IMVS_ExecuteOnce_V30(CVmObjectBase.mhandle, nProcessID, index.ToString(), true);//the param type of strCommand should be char*. change the u32Index to string
+                if (VmDefine.IMVS_OK != nRet)
+                {
+                    VmException ex = new VmException(nRet);
+                    throw ex;
+                }
+                SyncWaitor.PrecisionWait(mProcessRunP2PFlag, index, nTimeout, bIsRespondToUI);
             }
-            SyncWaitor.PrecisionWait(mProcessRunP2PFlag, index, nTimeout, bIsRespondToUI);
-            NumOfRunP2PFlag--;
+            finally
+            {
+                lock (mProcessRunP2PFlag)
+                {
+                    NumOfRunP2PFlag--;
+                }
+            }
         }
 
 
