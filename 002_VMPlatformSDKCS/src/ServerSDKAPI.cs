@@ -990,6 +990,7 @@ namespace VM.PlatformSDKCS
 
             if (stCameraInfoList.nReserved != null)
             {
+                Array.Resize(ref stCameraInfoList4Inner.nReserved, 4);
                 for (i = 0; i < 4; i++)
                 {
                     stCameraInfoList4Inner.nReserved[i] = stCameraInfoList.nReserved[i];
