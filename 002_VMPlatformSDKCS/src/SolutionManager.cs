@@ -1037,6 +1037,8 @@ namespace VM.PlatformSDKCS
 
             if (nRetValue != (int)PlatformErrDefine.IMVS_ERR_NONE || nActualPathSize <= 0)
             {
+                Marshal.FreeHGlobal(pSolutionPath);
+                Marshal.FreeHGlobal(pStrPassWord);
                 VmException vmException = new VmException(nRetValue);
                 throw vmException;
             }
