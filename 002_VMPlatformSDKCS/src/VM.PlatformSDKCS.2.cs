@@ -202,7 +202,7 @@ namespace VM.PlatformSDKCS
     /// </summary>
 	public struct StringData
 	{
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 4096)]
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 4096)]
 		public String                 strValue;
 	};
 
