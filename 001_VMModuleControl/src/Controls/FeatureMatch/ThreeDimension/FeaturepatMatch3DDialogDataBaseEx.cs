@@ -280,9 +280,9 @@ namespace VM.ModuleControl.Controls.FeatureMatch.ThreeDimension
                     case Apps.Data.MPixelFormat.Mono8:
                         {
                             addr = Y * stride + mono8bitPixelsMemSize * X;
-                            // Out-of-buffer addresses return 0 rather than reading beyond the
-                            // buffer; X past the row width still lands on the next row.
-                            if (addr >= 0 && addr < ptrMaxAddr)
+                            // Columns outside the row and out-of-buffer addresses return 0
+                            // rather than reading another row or beyond the buffer.
+                            if (X >= 0 && X < wb.PixelWidth && addr >= 0 && addr < ptrMaxAddr)
                             {
                                 pixelValue = ptr[addr];
                             }
