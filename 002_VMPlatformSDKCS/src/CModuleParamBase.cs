@@ -72,7 +72,7 @@ namespace VM.PlatformSDKCS
         /// </returns>
         public int GetParamValue(string strName, ref string strValue)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
 
             nRet = ServerSDKAPI.IMVS_GetParamValue(CVmObjectBase.mhandle, ModuleID, strName, ref strValue);
 
@@ -95,7 +95,7 @@ namespace VM.PlatformSDKCS
         /// <returns>函数执行状态（成功：0，失败：错误码）</returns>
         public int SetParamValue(string strName, string strValue)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
 
             nRet = ServerSDKAPI.IMVS_SetParamValue(CVmObjectBase.mhandle, ModuleID, strName, strValue);
 
@@ -112,7 +112,7 @@ namespace VM.PlatformSDKCS
         /// <returns>函数执行状态（成功：0，失败：错误码）</returns>
         public int GetBinaryData(string strName, IntPtr pBinData, UInt32 nMemSize, ref UInt32 nDataLen)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
             ImvsSdkDefine.IMVS_GET_BINARY_LENGTH_INFO stBinaryLengthInfo = new ImvsSdkDefine.IMVS_GET_BINARY_LENGTH_INFO();
             ImvsSdkDefine.IMVS_GET_BINARY_DATA_INFO stBinaryDataInfo = new ImvsSdkDefine.IMVS_GET_BINARY_DATA_INFO();
 
@@ -147,7 +147,7 @@ namespace VM.PlatformSDKCS
         /// <returns>函数执行状态（成功：0，失败：错误码）</returns>
         public int SetBinaryData(string strName, IntPtr pBinData, UInt32 nDataLen)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
 
             ImvsSdkDefine.IMVS_SET_BINARY_DATA_INFO stBinaryDataInfo = new ImvsSdkDefine.IMVS_SET_BINARY_DATA_INFO();
             stBinaryDataInfo.strName = StringUtil.UTF8GetFixLenBytes(strName, 256);
@@ -168,7 +168,7 @@ namespace VM.PlatformSDKCS
             //判断输入参数值是否有效
             if (anIntVal == null || anIntVal.Length == 0)
             {
-                throw new VmException(-536870911);
+                throw new VmException((int)ErrorCode.ERR_INVALID_PARAM);
             }
 
             //初始化输入结构体变量
@@ -234,7 +234,7 @@ namespace VM.PlatformSDKCS
             //判断输入参数值是否有效
             if (anFloatVal == null || anFloatVal.Length == 0)
             {
-                throw new VmException(-536870911);
+                throw new VmException((int)ErrorCode.ERR_INVALID_PARAM);
             }
 
             //初始化输入结构体变量
@@ -299,7 +299,7 @@ namespace VM.PlatformSDKCS
             //判断输入参数值是否有效
             if (astStrData == null || astStrData.Length == 0)
             {
-                throw new VmException(-536870911);
+                throw new VmException((int)ErrorCode.ERR_INVALID_PARAM);
             }
 
             ImvsSdkDefine.IMVS_INPUT_STRING_LIST_INFO stSetStringList = new ImvsSdkDefine.IMVS_INPUT_STRING_LIST_INFO();
@@ -395,7 +395,7 @@ namespace VM.PlatformSDKCS
         {
             if (stImageData == null)
             {
-                throw new VmException(-536870911);
+                throw new VmException((int)ErrorCode.ERR_INVALID_PARAM);
             }
 
             if (stImageData.Width != 0 && stImageData.Height != 0 && stImageData.DataLen != 0)
@@ -497,7 +497,7 @@ namespace VM.PlatformSDKCS
                 {
                     Marshal.FreeHGlobal(stIntListValue[0].pIntValue);
                     Marshal.FreeHGlobal(stIntListValue[1].pIntValue);
-                    throw new VmException(-536870911);
+                    throw new VmException((int)ErrorCode.ERR_INVALID_PARAM);
                 }
 
                 stIntListInfo.pstIntValueList = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ImvsSdkDefine.IMVS_INPUT_INT_INFO)) * stIntListInfo.nNum);
@@ -555,7 +555,7 @@ namespace VM.PlatformSDKCS
             }
             else
             {
-                throw new VmException(-536870911);
+                throw new VmException((int)ErrorCode.ERR_INVALID_PARAM);
             }
         }
     }

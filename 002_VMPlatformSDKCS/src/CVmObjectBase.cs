@@ -332,7 +332,7 @@ namespace VM.PlatformSDKCS
             }
             mhandle = IntPtr.Zero;
 
-            int returncode = -536870657;
+            int returncode = VmError.IMVS_ERR_UNKOWN;
 
             #region 启动
 

@@ -1,7 +1,6 @@
 /*
- * Return codes of the platform SDK. Success is 0; errors use the platform's 0xE00000xx range,
- * the same values the managed code already writes out as numbers (-536870911 bad parameter,
- * -536870910 allocation failure, -536870657 not yet known).
+ * Return codes of the platform SDK. Success is 0; errors use the platform's 0xE00000xx range
+ * (-536870911 bad parameter, -536870910 allocation failure, -536870657 not yet known).
  */
 namespace VM.PlatformSDKCS
 {

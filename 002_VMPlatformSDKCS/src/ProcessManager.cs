@@ -297,7 +297,7 @@ namespace VM.PlatformSDKCS
         {
             mImportProcInfo = new ImvsSdkDefine.IMVS_SYNC_IMPORT_PROCESS_INFO();
 
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
             UInt32 nOverwriteFalg = 1;
             if(bIsOverrideGlobal)
             {
@@ -331,7 +331,7 @@ namespace VM.PlatformSDKCS
         /// <returns></returns>
         public ImvsSdkDefine.IMVS_PROCESS_INFO SyncAddOneProcess(string strDisplayName)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
             ImvsSdkDefine.IMVS_PROCESS_INFO procInfo = new ImvsSdkDefine.IMVS_PROCESS_INFO();
 
           
@@ -352,7 +352,7 @@ namespace VM.PlatformSDKCS
         /// <returns></returns>
         public void DeleteOneProcess(UInt32 nProcessId)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
           
          
             nRet = ServerSDKAPI.IMVS_DeleteOneProcess(CVmObjectBase.mhandle, nProcessId);
@@ -372,7 +372,7 @@ namespace VM.PlatformSDKCS
         /// <returns></returns>
         public void SetProcessName(UInt32 nProcessID, string strProcName)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
            
             nRet = ServerSDKAPI.IMVS_SetProcName(CVmObjectBase.mhandle, nProcessID, strProcName);
             if (VmDefine.IMVS_OK != nRet)
@@ -395,11 +395,11 @@ namespace VM.PlatformSDKCS
         /// 
         public void SyncExecuteOnce(UInt32 nProcessID, string strCommand = null, bool bIsWait = true, bool bIsRespondToUI = true)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
             int nIndex = (int)nProcessID - 10000;
             if (nIndex < 0 || nIndex >= 1000)
             {
-                VmException ex = new VmException(-536870911);
+                VmException ex = new VmException((int)ErrorCode.ERR_INVALID_PARAM);
                 throw ex;
             }
 
@@ -424,7 +424,7 @@ namespace VM.PlatformSDKCS
         /// <param name="nExecuteCount">Specify the number of executions</param>
         public void ExecuteOnceEX(UInt32 nProcessID, string strCommand, ref UInt32 nExecuteCount)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
                                  
             nRet = ServerSDKAPI.IMVS_PF_ExecuteOnceEX_V30(CVmObjectBase.mhandle, nProcessID, strCommand, ref nExecuteCount);
             if (VmDefine.IMVS_OK != nRet)
@@ -443,11 +443,11 @@ namespace VM.PlatformSDKCS
         /// <param name="bIsRespondToUI">等待程序是否要响应消息</param>
         public void SyncExecuteOnceP2P(UInt32 nProcessID, UInt32 nTimeout, Boolean bIsRespondToUI)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
             int nIndex = (int)nProcessID - 10000;
             if (nIndex < 0 || nIndex >= 1000)
             {
-                VmException ex = new VmException(-536870911);
+                VmException ex = new VmException((int)ErrorCode.ERR_INVALID_PARAM);
                 throw ex;
             }
          
@@ -494,11 +494,11 @@ namespace VM.PlatformSDKCS
         /// <param name="bIsRespondToUI">Wait for the process to end, and then return the application to the response message. Otherwise, it will not be stuck in this interface. Otherwise, it can only be judged by callback message</param>
         public void SyncExecuteOnceEX(UInt32 nProcessID, string strCommand, ref UInt32 nExecuteCount, bool bIsWait = true, bool bIsRespondToUI = true)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
             int nIndex = (int)nProcessID - 10000;
             if (nIndex < 0 || nIndex >= 1000)
             {
-                VmException ex = new VmException(-536870911);
+                VmException ex = new VmException((int)ErrorCode.ERR_INVALID_PARAM);
                 throw ex;
             }
               
@@ -526,11 +526,11 @@ namespace VM.PlatformSDKCS
         /// <param name="nProcessID">The ID of the process to be run at once</param>
         public void SyncExecuteOnceGetEx(UInt32 nProcessID)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
             int nIndex = (int)nProcessID - 10000;
             if (nIndex < 0 || nIndex >= 1000)
             {
-                VmException ex = new VmException(-536870911);
+                VmException ex = new VmException((int)ErrorCode.ERR_INVALID_PARAM);
                 throw ex;
             }
 
@@ -550,7 +550,7 @@ namespace VM.PlatformSDKCS
         /// <param name="nProcessID">The ID of one-time run process</param>
         public void ExecuteOnce(UInt32 nProcessID)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
  
             nRet = ServerSDKAPI.IMVS_ExecuteOnce_V30(CVmObjectBase.mhandle, nProcessID, null, false);
             if (VmDefine.IMVS_OK != nRet)
@@ -566,7 +566,7 @@ namespace VM.PlatformSDKCS
         /// <param name="nProcessID">Run process ID continuously</param>
         public void ContinousRunStart(UInt32 nProcessID)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
             nRet = ServerSDKAPI.IMVS_ContinousRunStart_V30(CVmObjectBase.mhandle, nProcessID);
             if (VmDefine.IMVS_OK != nRet)
             {
@@ -595,7 +595,7 @@ namespace VM.PlatformSDKCS
         /// </summary>
         public void StopExecute(UInt32 nProcessID ,UInt32 nWaitTime = 3)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
         
             nRet = ServerSDKAPI.IMVS_StopExecute_V30(CVmObjectBase.mhandle, nProcessID, nWaitTime);
             if (VmDefine.IMVS_OK != nRet)
@@ -612,7 +612,7 @@ namespace VM.PlatformSDKCS
         /// <param name="nMilliSecond">Thread interval (milliseconds)</param>
         public void SetContinousRunInterval(UInt32 nProcessID, UInt32 nMilliSecond)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
           
             nRet = ServerSDKAPI.IMVS_SetContinousRunInterval_V30(CVmObjectBase.mhandle, nProcessID, nMilliSecond);
             if (VmDefine.IMVS_OK != nRet)
@@ -633,7 +633,7 @@ namespace VM.PlatformSDKCS
         /// <param name="nMilliSecond"></param>
         public void GetContinousRunInterval(UInt32 nProcessID, ref UInt32 nMilliSecond)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
           
             nRet = ServerSDKAPI.IMVS_GetProcContinousRunInterval(CVmObjectBase.mhandle, nProcessID, ref nMilliSecond);
             if (VmDefine.IMVS_OK != nRet)
@@ -651,7 +651,7 @@ namespace VM.PlatformSDKCS
         /// <returns>The module information of the process</returns>
         public ImvsSdkDefine.IMVS_MODULE_INFO_LIST? GetModuleListInProcess(UInt32 nProcessID)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
             ImvsSdkDefine.IMVS_MODULE_INFO_LIST moduleIDList = new ImvsSdkDefine.IMVS_MODULE_INFO_LIST();
             IntPtr Ptr = IntPtr.Zero;
 
@@ -704,7 +704,7 @@ namespace VM.PlatformSDKCS
         /// <param name="nRecvWaitTime">UI callback parameter assignment timeout time (Unit: ms, 0xFFFFFFFF infinite wait until UI returns)</param>
         public void SetUIParamValue(UInt32 nObjectID, string strParamName, IntPtr pData, UInt32 nDataLen, UInt32 nRecvWaitTime = 10000)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
            
             nRet = ServerSDKAPI.IMVS_SetUIParamValue(CVmObjectBase.mhandle, nObjectID, strParamName, pData, nDataLen, nRecvWaitTime);
             if (VmDefine.IMVS_OK != nRet)
@@ -724,7 +724,7 @@ namespace VM.PlatformSDKCS
         /// <param name="nBlurDelete">Whether to delete the library's own tag when deleting a single parameter</param>
         public void DeleteUIParamValue(UInt32 nObjectID, string strParamName, UInt32 nBlurDelete = 0)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
           
             nRet = ServerSDKAPI.IMVS_DeleteUIParamValue(CVmObjectBase.mhandle, nObjectID, strParamName, nBlurDelete);
             if (VmDefine.IMVS_OK != nRet)
@@ -741,7 +741,7 @@ namespace VM.PlatformSDKCS
         /// <param name="nObjectID">Object ID</param>
         public void DeleteAllUIParamValue(UInt32 nObjectID)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
           
             nRet = ServerSDKAPI.IMVS_DeleteAllUIParamValue(CVmObjectBase.mhandle, nObjectID);
             if (VmDefine.IMVS_OK != nRet)
@@ -759,7 +759,7 @@ namespace VM.PlatformSDKCS
         /// <returns>The module tree specified</returns>
         public ImvsSdkDefine.IMVS_NODE_TREE_INFO? GetFirstLayerModuleTree(UInt32 nObjectID, UInt32 nObjectType)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
             IntPtr Ptr = IntPtr.Zero;
             ImvsSdkDefine.IMVS_NODE_TREE_INFO tempNodeTreeInfo = new ImvsSdkDefine.IMVS_NODE_TREE_INFO();
 
@@ -796,7 +796,7 @@ namespace VM.PlatformSDKCS
         /// <returns>UI parameter tree</returns>
         public ImvsSdkDefine.IMVS_NODE_TREE_INFO? GetFirstLayerModuleTreeEx(UInt32 nObjectID)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
 
             uint nObjectType = 0;
 
@@ -847,7 +847,7 @@ namespace VM.PlatformSDKCS
         /// </summary>
         public void ReleaseUIParamData()
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
          
             nRet = ServerSDKAPI.IMVS_ReleaseUIParamData(CVmObjectBase.mhandle);
             if (VmDefine.IMVS_OK != nRet)
@@ -865,7 +865,7 @@ namespace VM.PlatformSDKCS
         /// <param name="stReportModuInfoList"></param>
         public void SetReportModuleResult(ImvsSdkDefine.IMVS_REPORT_MODULE_RES_INFO_LIST stReportModuInfoList)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
             IntPtr pReportModuInfoList = new IntPtr(0);
            
             var structReportModuInfoListEx = new ImvsSdkDefine.IMVS_REPORT_MODULE_RES_INFO_LIST_EX();
@@ -916,7 +916,7 @@ namespace VM.PlatformSDKCS
         /// <returns></returns>
         public ImvsSdkDefine.IMVS_REPORT_MODULE_STATUS_INFO_LIST? QueryModuleRunningState(uint[] nModuleId)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
 
             var moduleIdList = new ImvsSdkDefine.IMVS_MODULE_ID_LIST();
             var structReportModuStatusInfoListEx = new ImvsSdkDefine.IMVS_REPORT_MODULE_STATUS_INFO_LIST_EX();
@@ -1017,7 +1017,7 @@ namespace VM.PlatformSDKCS
 
         public void SetProcRunParam(UInt32 nProcessID, UInt32 nStopAction)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
  
             nRet = ServerSDKAPI.IMVS_SetProcRunParam(CVmObjectBase.mhandle, nProcessID, nStopAction);
             if (VmDefine.IMVS_OK != nRet)
@@ -1034,7 +1034,7 @@ namespace VM.PlatformSDKCS
         /// <param name="nStopAction">0-Terminate the function display and clear; 1-Terminate the function, not display, and retain the procedure</param>
         public void GetProcRunParam(UInt32 nProcessID, ref UInt32 nStopAction)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
  
             nRet = ServerSDKAPI.IMVS_GetProcRunParam(CVmObjectBase.mhandle, nProcessID, ref nStopAction);
             if (VmDefine.IMVS_OK != nRet)
@@ -1051,7 +1051,7 @@ namespace VM.PlatformSDKCS
         /// <param name="nShieldFlag">Process shielding status 0-no shielding 1-shielding</param>
         public void ShieldProcess(UInt32 nProcessID, UInt32 nShieldFlag)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
  
             nRet = ServerSDKAPI.IMVS_ShieldProcess(CVmObjectBase.mhandle, nProcessID, nShieldFlag);
             if (VmDefine.IMVS_OK != nRet)
@@ -1069,7 +1069,7 @@ namespace VM.PlatformSDKCS
         /// <param name="nShieldFlag">Process Shield Status 0-No Shielding 1-Shield</param>
         public void GetProcedureShieldGlobalCtrl(UInt32 nProcessID, ref UInt32 nShieldFlag)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
  
             nRet = ServerSDKAPI.IMVS_GetProcedureShieldGlobalCtrl(CVmObjectBase.mhandle, nProcessID, ref nShieldFlag);
             if (VmDefine.IMVS_OK != nRet)
@@ -1086,7 +1086,7 @@ namespace VM.PlatformSDKCS
 		/// <param name="nShieldFlag">处理流程 屏蔽状态 0-无屏蔽 1-屏蔽</param>
         public void GetAllProcedureShieldState(ref UInt32 nShieldFlag)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
  
             nRet = ServerSDKAPI.IMVS_GetAllProcedureShieldState(CVmObjectBase.mhandle, ref nShieldFlag);
             if (VmDefine.IMVS_OK != nRet)
@@ -1104,7 +1104,7 @@ namespace VM.PlatformSDKCS
         /// <param name="nWaitTime">Process waiting time (s)</param>
         public void SetProcedureWaitTime(UInt32 nProcessID, UInt32 nWaitTime)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
  
             nRet = ServerSDKAPI.IMVS_SetProcedureWaitTime(CVmObjectBase.mhandle, nProcessID, nWaitTime);
             if (VmDefine.IMVS_OK != nRet)
@@ -1121,7 +1121,7 @@ namespace VM.PlatformSDKCS
         public UInt32 GetProcedureWaitTime(UInt32 nProcessID)
         {
             UInt32 nWaitTime = 0;
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
  
             nRet = ServerSDKAPI.IMVS_GetProcedureWaitTime(CVmObjectBase.mhandle, nProcessID, ref nWaitTime);
             if (VmDefine.IMVS_OK != nRet)
@@ -1141,7 +1141,7 @@ namespace VM.PlatformSDKCS
 		/// <returns></returns>
         public void SetGroupIO(ImvsSdkDefine.IMVS_PROCEDURE_IO_INFO_LIST stPrcIOInfoList)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
  
             nRet = ServerSDKAPI.IMVS_SetProcedureIO(CVmObjectBase.mhandle, stPrcIOInfoList);
             if (VmDefine.IMVS_OK != nRet)
@@ -1160,7 +1160,7 @@ namespace VM.PlatformSDKCS
         /// <returns></returns>
         public string GetPrcVersion(string strPath, string strPassWord)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
             ImvsSdkDefine.IMVS_FILE_VERSION_INFO stFileVersionInfo = new ImvsSdkDefine.IMVS_FILE_VERSION_INFO();
            
             nRet = ServerSDKAPI.IMVS_GetPrcVersion(CVmObjectBase.mhandle, strPath, strPassWord, ref stFileVersionInfo);
@@ -1201,7 +1201,7 @@ namespace VM.PlatformSDKCS
 		/// <returns></returns>
 		public int AddContainerRelateModule(ref ImvsSdkDefine.IMVS_CONTAINER_RELATE_MODULE_INFO pstRelateModuleInfo)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
       
             nRet = ServerSDKAPI.AddContainerRelateModule(CVmObjectBase.mhandle, ref pstRelateModuleInfo);
 
@@ -1216,7 +1216,7 @@ namespace VM.PlatformSDKCS
         /// <returns></returns>
         public int GetContainerRelateModule(ref ImvsSdkDefine.IMVS_CONTAINER_RELATE_MODULE_INFO pstRelateModuleInfo)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
             nRet = ServerSDKAPI.GetContainerRelateModuleInfo(CVmObjectBase.mhandle, ref pstRelateModuleInfo);
 
             return nRet;
@@ -1231,7 +1231,7 @@ namespace VM.PlatformSDKCS
         /// <returns></returns>
         public int GetContainerModuInfoByRelateModuID(int nModuleID, ref UInt32 nContainerModuleId, ref int nContainerModuleType)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
           
             nRet = ServerSDKAPI.GetContainerModuInfoByRelateModuID(CVmObjectBase.mhandle, nModuleID, ref nContainerModuleId, ref nContainerModuleType);
 

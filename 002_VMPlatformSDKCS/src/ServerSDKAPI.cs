@@ -1675,7 +1675,7 @@ namespace VM.PlatformSDKCS
         /// <returns></returns>
         public static Int32 IMVS_GetDynamicBinaryParamValue(IntPtr handle, UInt32 nObjectId, string strName, ref Byte[] data, ref UInt32 nDataLen, string strOptionalParam)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
             IntPtr pBinaryData = IntPtr.Zero;
             nRet = NativeMethods.IMVS_GetDynamicBinaryParamValue(handle, nObjectId, strName, ref pBinaryData, ref nDataLen, strOptionalParam);
             if (MVAPI_OK == nRet)
@@ -1731,7 +1731,7 @@ namespace VM.PlatformSDKCS
         /// <returns></returns>
         public static Int32 IMVS_GetDynamicUIParamValue(IntPtr handle, UInt32 nObjectId, string strName, ref Byte[] data, ref UInt32 nDataLen, string strOptionalParam)
         {
-            int nRet = -536870657;
+            int nRet = VmError.IMVS_ERR_UNKOWN;
             IntPtr pBinaryData = IntPtr.Zero;
             nRet = NativeMethods.IMVS_GetDynamicUIParamValue(handle, nObjectId, strName, ref pBinaryData, ref nDataLen, strOptionalParam);
 

@@ -146,7 +146,7 @@ namespace VM.PlatformSDKCS
         public void LoadSolution(string strPath, string strPassword)
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             bool isReportSilent;
 
@@ -181,7 +181,7 @@ namespace VM.PlatformSDKCS
         public void SyncLoadSolution(string strPath, string strPassword ,bool isReportSilent = true)
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
             bool bFlag = true;
 
             nSolutionLoadErrorCode = 0;
@@ -229,7 +229,7 @@ namespace VM.PlatformSDKCS
         public void SaveSolution(string strPath, string strPassword, IntPtr pData, UInt32 nDataLen)
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_SaveSolution(CVmObjectBase.mhandle, strPath, strPassword, pData, nDataLen);
 
@@ -253,7 +253,7 @@ namespace VM.PlatformSDKCS
         public void SyncSaveSolution(string strPath, string strPassword, IntPtr pData, UInt32 nDataLen)
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nSolutionSaveErrorCode = 0;
             mWaitSaveSolutionFlag = false;
@@ -289,7 +289,7 @@ namespace VM.PlatformSDKCS
         /// <returns>获得包含所有算法列表结构体,类型为IMVS_PROCESS_INFO_LIST;失败返回null</returns>
         public ImvsSdkDefine.IMVS_PROCESS_INFO_LIST? GetAllProcessList()
         {
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             ImvsSdkDefine.IMVS_PROCESS_INFO_LIST stProcessInfoList = new ImvsSdkDefine.IMVS_PROCESS_INFO_LIST();
 
@@ -332,7 +332,7 @@ namespace VM.PlatformSDKCS
         public void CheckSolution(string strPath, ref UInt32 nHasPwd, ref UInt32 nValidFormat)
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_CheckSolution(strPath, ref nHasPwd, ref nValidFormat);
 
@@ -352,7 +352,7 @@ namespace VM.PlatformSDKCS
         public void CheckPassword(string strPath, string strPassWord, ref int nIsCorrect)
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_CheckPassword(strPath, strPassWord, ref nIsCorrect);
 
@@ -372,7 +372,7 @@ namespace VM.PlatformSDKCS
         public string GetSolutionVersion(string strPath, string strPassWord)
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             ImvsSdkDefine.IMVS_SOLUTION_VERSION_INFO stTargetSolutionInfo = new ImvsSdkDefine.IMVS_SOLUTION_VERSION_INFO();
 
@@ -398,7 +398,7 @@ namespace VM.PlatformSDKCS
         public void ExecuteOnce()
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_ExecuteOnce(CVmObjectBase.mhandle);
 
@@ -416,7 +416,7 @@ namespace VM.PlatformSDKCS
         public void ContinousRunStart()
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_ContinousRunStart(CVmObjectBase.mhandle);
 
@@ -435,7 +435,7 @@ namespace VM.PlatformSDKCS
         public void StopExecute(UInt32 nWaitTime = 3)
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_StopExecute(CVmObjectBase.mhandle, nWaitTime);
 
@@ -453,7 +453,7 @@ namespace VM.PlatformSDKCS
         public void SetcontinousRunInterval(UInt32 nMillSecond)
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_SetContinousRunInterval(CVmObjectBase.mhandle, nMillSecond);
 
@@ -470,7 +470,7 @@ namespace VM.PlatformSDKCS
         public void GlobalScriptExecuteOnce()
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_ExecuteOnce4GlobalScript(CVmObjectBase.mhandle);
 
@@ -487,7 +487,7 @@ namespace VM.PlatformSDKCS
         public void GlobalScriptContinousRunStart()
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_ContinousRunStart4GlobalScript(CVmObjectBase.mhandle);
 
@@ -504,7 +504,7 @@ namespace VM.PlatformSDKCS
         public void GlobalScriptStopExecute()
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_StopExecute4GlobalScript(CVmObjectBase.mhandle);
 
@@ -520,7 +520,7 @@ namespace VM.PlatformSDKCS
         public void StartGlobalScript()
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
             IntPtr pInfoLen = Marshal.AllocHGlobal(2048);
             nRetValue = NativeMethods.IMVS_StartGlobalScript(CVmObjectBase.mhandle, 2048u, pInfoLen);
             if (pInfoLen != IntPtr.Zero)
@@ -541,7 +541,7 @@ namespace VM.PlatformSDKCS
         public void GetDongleAuthority()
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_PF_GetDongleAuthority(CVmObjectBase.mhandle);
 
@@ -558,7 +558,7 @@ namespace VM.PlatformSDKCS
         /// </summary>
         public void CloseSolution()
         {
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_CloseSolution(CVmObjectBase.mhandle);
 
@@ -584,7 +584,7 @@ namespace VM.PlatformSDKCS
         public void SetUIParamValue(UInt32 nObjectID, string strParamName, IntPtr pData, UInt32 nDataLen, UInt32 nRecvWaitTime = 10000)
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_SetUIParamValue(CVmObjectBase.mhandle, nObjectID, strParamName, pData, nDataLen, nRecvWaitTime);
 
@@ -604,7 +604,7 @@ namespace VM.PlatformSDKCS
         public void DeleteUIParamValue(UInt32 nObjectID, string strParamName, UInt32 nBlurDelete = 0)
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_DeleteUIParamValue(CVmObjectBase.mhandle, nObjectID, strParamName, nBlurDelete);
 
@@ -622,7 +622,7 @@ namespace VM.PlatformSDKCS
         public void DeleteAllUIParamValue(UInt32 nObjectID)
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_DeleteAllUIParamValue(CVmObjectBase.mhandle, nObjectID);
 
@@ -639,7 +639,7 @@ namespace VM.PlatformSDKCS
         public void ReleaseUIParamData()
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_ReleaseUIParamData(CVmObjectBase.mhandle);
 
@@ -661,7 +661,7 @@ namespace VM.PlatformSDKCS
         public void SetReportModuleResult(ImvsSdkDefine.IMVS_REPORT_MODULE_RES_INFO_LIST stReportModuInfoList)
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             IntPtr pData = new IntPtr(0);
 
@@ -722,7 +722,7 @@ namespace VM.PlatformSDKCS
         public void SetReportModuleResult_V2(ImvsSdkDefine.IMVS_REPORT_RESULT_TYPE nMode, UInt32 nModuId = 0, bool bIsEnable = false)
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_SetReportModuleResult_V2(CVmObjectBase.mhandle, nMode, nModuId, bIsEnable);
 
@@ -739,7 +739,7 @@ namespace VM.PlatformSDKCS
         public void SetAllReportModuleResult()
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_SetAllReportModuleResult(CVmObjectBase.mhandle);
 
@@ -757,7 +757,7 @@ namespace VM.PlatformSDKCS
         public void SetNoneReportModuleResult()
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_SetNoneReportModuleResult(CVmObjectBase.mhandle);
 
@@ -817,7 +817,7 @@ namespace VM.PlatformSDKCS
         public void SetExecuteDelayTime(UInt32 nDelayTime)
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_SetExecuteDelayTime(CVmObjectBase.mhandle, nDelayTime);
 
@@ -940,7 +940,7 @@ namespace VM.PlatformSDKCS
         public void SetSolModifyFlag(UInt32 nModifyFlag)
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_SetSolModifyFlag(CVmObjectBase.mhandle, nModifyFlag);
 
@@ -1015,7 +1015,7 @@ namespace VM.PlatformSDKCS
         /// <return>返回解决方案路径</return>
         public String GetSolutionPath(out String strPassword)
         {
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
             String strSolPath = "";
             const UInt32 nPathBuffSize = 1024;
             UInt32 nActualPathSize = 0;
@@ -1157,7 +1157,7 @@ namespace VM.PlatformSDKCS
         public int CheckDataEncryptByDongle(byte[] dataByte, ref bool isEncrypted)
         {
 
-            int nRetValue = -536870657;//默认值
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;//默认值
 
             GCHandle dataHandle = GCHandle.Alloc(dataByte, GCHandleType.Pinned);
 
@@ -1174,7 +1174,7 @@ namespace VM.PlatformSDKCS
                 }
                 else
                 {
-                    return -536870911;
+                    return (int)ErrorCode.ERR_INVALID_PARAM;
                 }
             }
             catch (Exception)
@@ -1201,7 +1201,7 @@ namespace VM.PlatformSDKCS
         public int GetEncryptionFromDongle(ref byte[] keyBuff, ref bool bIsContainKey)
         {
 
-            int nRetValue = -536870657;//默认值
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;//默认值
 
             keyBuff = new byte[16];
             GCHandle keyHandle = GCHandle.Alloc(keyBuff, GCHandleType.Pinned);
@@ -1219,7 +1219,7 @@ namespace VM.PlatformSDKCS
                 }
                 else
                 {
-                    return -536870911;
+                    return (int)ErrorCode.ERR_INVALID_PARAM;
                 }
             }
             catch (Exception)
@@ -1246,7 +1246,7 @@ namespace VM.PlatformSDKCS
         /// <param name="dataOut">加密后数据</param> 
         public int DataEncryptByDongle(byte[] dataIn, byte[] keyBuff, ref byte[] dataOut)
         {
-            int nRetValue = -536870657;//默认值
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;//默认值
 
             // 需分配的内存大小
             int nOutDataLen = dataIn.Length + 84;
@@ -1278,7 +1278,7 @@ namespace VM.PlatformSDKCS
                 }
                 else
                 {
-                    return -536870911;
+                    return (int)ErrorCode.ERR_INVALID_PARAM;
                 }
             }
             catch (Exception)
@@ -1312,7 +1312,7 @@ namespace VM.PlatformSDKCS
         /// <exception cref="System.Exception">异常:IMVSSDK错误码</exception>
         public int SetSaveImageModuBigFile(uint nModuleID, string strPath, bool bIsEnableSetBigFile)
         {
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_SetSaveImageModuBigFile(CVmObjectBase.mhandle, nModuleID, strPath, bIsEnableSetBigFile);
 
@@ -1334,7 +1334,7 @@ namespace VM.PlatformSDKCS
         /// <exception cref="System.Exception">异常:IMVSSDK错误码</exception>
         public int GetSaveImageModuBigFile(uint nModuleID, ref string strPath, ref bool bIsEnableSetBigFile)
         {
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_GetSaveImageModuBigFile(CVmObjectBase.mhandle, nModuleID, ref strPath, ref bIsEnableSetBigFile);
 
@@ -1358,7 +1358,7 @@ namespace VM.PlatformSDKCS
         /// <param name="dataOut">解密后数据</param> 
         public int DataDecryptByDongle(byte[] dataIn, byte[] keyBuff, ref byte[] dataOut)
         {
-            int nRetValue = -536870657;//默认值
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;//默认值
 
             // 需分配的内存大小
             int nOutDataLen = dataIn.Length - 84;
@@ -1389,7 +1389,7 @@ namespace VM.PlatformSDKCS
                 }
                 else
                 {
-                    return -536870911;
+                    return (int)ErrorCode.ERR_INVALID_PARAM;
                 }
             }
             catch (Exception)
@@ -1420,7 +1420,7 @@ namespace VM.PlatformSDKCS
         /// <return>返回加密锁型号</return>
         public int GetDongleSeries()
         {
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             int nDongleSeries = 0;
 
@@ -1449,7 +1449,7 @@ namespace VM.PlatformSDKCS
         public void GetHistoryResultMaxNum(ref UInt32 nNormalNum, ref UInt32 nGroupNum)
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_GetHistoryResultMaxNum(CVmObjectBase.mhandle, ref nNormalNum, ref  nGroupNum);
 
@@ -1469,7 +1469,7 @@ namespace VM.PlatformSDKCS
         public void SetHistoryResultMaxNum(UInt32 nNormalNum, UInt32 nGroupNum)
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             nRetValue = ServerSDKAPI.IMVS_SetHistoryResultMaxNum(CVmObjectBase.mhandle, nNormalNum, nGroupNum);
 
@@ -1487,7 +1487,7 @@ namespace VM.PlatformSDKCS
         public int GetModuleIDByFullName(string strFullName, bool bIsIndependentGro, ref UInt32 nModuleId)
         {
             //默认值
-            int nRetValue = -536870657;
+            int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
             // 根据全名获取模块ID
             nRetValue = ServerSDKAPI.IMVS_PF_GetModuleIDByFullName(CVmObjectBase.mhandle, strFullName, bIsIndependentGro, ref nModuleId);

@@ -374,7 +374,7 @@ namespace VM.PlatformSDKCS
 
             if (!bIdInRange)
             {
-                throw new VmException(-536870911);
+                throw new VmException((int)ErrorCode.ERR_INVALID_PARAM);
             }
 
             int retCode = ServerSDKAPI.IMVS_SelfExecuteOneModule(CVmObjectBase.mhandle, nModuleId);
@@ -1100,7 +1100,7 @@ namespace VM.PlatformSDKCS
             retCode = ServerSDKAPI.IMVS_GetUIParamValueByKey(CVmObjectBase.mhandle, nObjectID, strParamName, ref paramValuePtr, ref nParamValueLen, 10000);
             if (retCode != VmError.IMVS_EC_OK)
             {
-                if (retCode == -536870911)
+                if (retCode == (int)ErrorCode.ERR_INVALID_PARAM)
                 {
                     return null;
                 }
@@ -1843,7 +1843,7 @@ namespace VM.PlatformSDKCS
             {
                 if (stLenParamInfo.nBinaryLength <= 0)
                 {
-                    return -536870911;
+                    return (int)ErrorCode.ERR_INVALID_PARAM;
                 }
 
                 ImvsSdkDefine.IMVS_GET_BINARY_DATA_INFO stBinaryParamInfo = new ImvsSdkDefine.IMVS_GET_BINARY_DATA_INFO();
@@ -1871,7 +1871,7 @@ namespace VM.PlatformSDKCS
                     }
                     else
                     {
-                        return -536870911;
+                        return (int)ErrorCode.ERR_INVALID_PARAM;
                     }
                 }
                 catch (Exception)
@@ -1902,7 +1902,7 @@ namespace VM.PlatformSDKCS
                 int nRetCode = VmError.IMVS_ERR_UNKOWN;
                 if (nMallocSize <= 0)
                 {
-                    return -536870911;
+                    return (int)ErrorCode.ERR_INVALID_PARAM;
                 }
 
                 ImvsSdkDefine.IMVS_GET_BINARY_DATA_INFO stBinaryParamInfo = new ImvsSdkDefine.IMVS_GET_BINARY_DATA_INFO();
@@ -1929,7 +1929,7 @@ namespace VM.PlatformSDKCS
                     }
                     else
                     {
-                        return -536870911;
+                        return (int)ErrorCode.ERR_INVALID_PARAM;
                     }
                 }
                 catch (Exception)
@@ -1946,7 +1946,7 @@ namespace VM.PlatformSDKCS
             }
             catch (Exception)
             {
-                return -536870910;
+                return (int)ErrorCode.ERR_MEMORY_ALLOC;
             }
             return VmError.IMVS_EC_OK;
         }
@@ -1961,7 +1961,7 @@ namespace VM.PlatformSDKCS
 
             if (nRetCode != VmError.IMVS_EC_OK)
             {
-                return -536870911;
+                return (int)ErrorCode.ERR_INVALID_PARAM;
             }
             else
             {
@@ -1981,7 +1981,7 @@ namespace VM.PlatformSDKCS
                 nRetCode = ServerSDKAPI.IMVS_GetBinaryData(CVmObjectBase.mhandle, moduleId, ref stBinaryParamInfo, recvTimeOut);
                 if (nRetCode != VmError.IMVS_EC_OK)
                 {
-                    return -536870911;
+                    return (int)ErrorCode.ERR_INVALID_PARAM;
                 }
                 else
                 {
@@ -2007,7 +2007,7 @@ namespace VM.PlatformSDKCS
         {
             if (data == null)
             {
-                return -536870911;
+                return (int)ErrorCode.ERR_INVALID_PARAM;
             }
             IntPtr pPoint = Marshal.AllocHGlobal(data.Length);
             Marshal.Copy(data, 0, pPoint, data.Length);
@@ -2075,7 +2075,7 @@ namespace VM.PlatformSDKCS
             }
             else
             {
-                VmException mex = new VmException(-536870910);//"IDS_INTERFACE_MALLOC_FAILED"  "空间客户端申请内存失败"　<!--REQ ID:SDKCS021-->
+                VmException mex = new VmException((int)ErrorCode.ERR_MEMORY_ALLOC);//"IDS_INTERFACE_MALLOC_FAILED"  "空间客户端申请内存失败"　<!--REQ ID:SDKCS021-->
                 throw mex;
             }
         }
@@ -2191,7 +2191,7 @@ namespace VM.PlatformSDKCS
             }
             if (retCode != VmError.IMVS_EC_OK)
             {
-                if (retCode == -536870911)
+                if (retCode == (int)ErrorCode.ERR_INVALID_PARAM)
                 {
                     return uiParamInfoList;
                 }
@@ -2452,7 +2452,7 @@ namespace VM.PlatformSDKCS
             }
             else
             {
-                VmException mex = new VmException(-536870910);//"IDS_INTERFACE_MALLOC_FAILED"  "空间客户端申请内存失败"　<!--REQ ID:SDKCS021-->
+                VmException mex = new VmException((int)ErrorCode.ERR_MEMORY_ALLOC);//"IDS_INTERFACE_MALLOC_FAILED"  "空间客户端申请内存失败"　<!--REQ ID:SDKCS021-->
                 throw mex;
             }
         }
@@ -2485,7 +2485,7 @@ namespace VM.PlatformSDKCS
             }
             else
             {
-                VmException mex = new VmException(-536870910);//"IDS_INTERFACE_MALLOC_FAILED"  "空间客户端申请内存失败"　<!--REQ ID:SDKCS021-->
+                VmException mex = new VmException((int)ErrorCode.ERR_MEMORY_ALLOC);//"IDS_INTERFACE_MALLOC_FAILED"  "空间客户端申请内存失败"　<!--REQ ID:SDKCS021-->
                 throw mex;
             }
         }
@@ -2740,7 +2740,7 @@ namespace VM.PlatformSDKCS
         {
             if (data == null)
             {
-                return -536870911;
+                return (int)ErrorCode.ERR_INVALID_PARAM;
             }
             int retCode = VmError.IMVS_ERR_UNKOWN;
             IntPtr pPoint = Marshal.AllocHGlobal(data.Length);
@@ -2828,7 +2828,7 @@ namespace VM.PlatformSDKCS
             retCode = ServerSDKAPI.IMVS_GetDynamicUIParamValue(CVmObjectBase.mhandle, nObjectId, strName, ref data, ref nParamValueLen, strOptionalParam);
             if (retCode != VmError.IMVS_EC_OK)
             {
-                if (retCode == -536870911)
+                if (retCode == (int)ErrorCode.ERR_INVALID_PARAM)
                 {
                     return null;
                 }

@@ -25,7 +25,7 @@ namespace VM.PlatformSDKCS
         /// <param name="nDay"></param>
         public void GetBuildVersion(ref uint nYear, ref uint nMonth, ref uint nDay)
         {
-            int errorcode = -536870657;
+            int errorcode = VmError.IMVS_ERR_UNKOWN;
             // The only call here that takes no handle; the date parts come back through the
             // caller's ref variables.
             errorcode = ServerSDKAPI.IMVS_GetBuildVersion(ref nYear, ref nMonth, ref nDay);
@@ -66,7 +66,7 @@ namespace VM.PlatformSDKCS
         /// </summary>
         public ImvsSdkDefine.IMVS_PLATFORM_DETAILED_INFO? GetPlatformDetailedInfo()
         {
-            int errorcode = -536870657;
+            int errorcode = VmError.IMVS_ERR_UNKOWN;
             ImvsSdkDefine.IMVS_PLATFORM_DETAILED_INFO platform_detailed_info =new ImvsSdkDefine.IMVS_PLATFORM_DETAILED_INFO();
             // The struct starts with default values and is filled in place by the native call.
             errorcode = ServerSDKAPI.IMVS_GetPlatformDetailedInfo(CVmObjectBase.mhandle, ref platform_detailed_info);
@@ -151,7 +151,7 @@ namespace VM.PlatformSDKCS
         /// <returns>返回查询结果</returns>
         public ImvsSdkDefine.IMVS_PROCESSOR_INFO? GetProcessOrInfo()
         {
-            int errorcode = -536870657;
+            int errorcode = VmError.IMVS_ERR_UNKOWN;
             ImvsSdkDefine.IMVS_PROCESSOR_INFO processorInfo = new ImvsSdkDefine.IMVS_PROCESSOR_INFO();
             // Filled in place by the native call; only a success code lets the struct reach the
             // caller.
@@ -172,7 +172,7 @@ namespace VM.PlatformSDKCS
         /// <param name="stProcRunPolicyInfo"></param>
         public void SetProcedureRunPolicy(ImvsSdkDefine.IMVS_PROCEDURE_RUN_POLICY stProcRunPolicyInfo)
         {
-            int errorcode = -536870657;
+            int errorcode = VmError.IMVS_ERR_UNKOWN;
             // The policy is passed by value, unlike in the getter, so the native side reads it but
             // cannot change the caller's copy.
             errorcode = ServerSDKAPI.IMVS_SetProcedureRunPolicy(CVmObjectBase.mhandle, stProcRunPolicyInfo);
@@ -227,7 +227,7 @@ namespace VM.PlatformSDKCS
         public uint GetMaxModuleNum()
         {
 
-            int errorcode = -536870657;
+            int errorcode = VmError.IMVS_ERR_UNKOWN;
 
             uint maxModuleNum = 0;          // 单点方案中允许的模块个数
             uint useLicenseSoleCode = 0;    // 已使用的License码
@@ -253,7 +253,7 @@ namespace VM.PlatformSDKCS
         /// <param name="nMaxModuleNum"></param>
         public void SetMaxModuleNum(uint nMaxModuleNum)
         {
-            int errorcode = -536870657;
+            int errorcode = VmError.IMVS_ERR_UNKOWN;
 
             // The native setter writes three values at once, so the current run flag and mode are
             // read first and sent back unchanged, and only the module limit changes. Those two
@@ -276,7 +276,7 @@ namespace VM.PlatformSDKCS
         /// </summary>
         public uint GetSilenceExecuteMode()
         {
-            int errorcode = -536870657;
+            int errorcode = VmError.IMVS_ERR_UNKOWN;
 
             uint maxModuleNum = 0;          // 单点方案中允许的模块个数
             uint useLicenseSoleCode = 0;    // 已使用的License码
@@ -301,7 +301,7 @@ namespace VM.PlatformSDKCS
         /// <param name="slientMode"></param>
         public void SetSlientExecuteMode(uint slientMode)
         {
-            int errorcode = -536870657;
+            int errorcode = VmError.IMVS_ERR_UNKOWN;
 
             // Reads the module limit and run flag first so the write keeps them. slientMode is
             // sent as given, without checking it against the values listed above.
@@ -321,7 +321,7 @@ namespace VM.PlatformSDKCS
         /// </summary>
         public bool GetSlientRunEnable()
         {
-            int errorcode = -536870657;
+            int errorcode = VmError.IMVS_ERR_UNKOWN;
 
             uint maxModuleNum = 0;          // 单点方案中允许的模块个数
             uint useLicenseSoleCode = 0;    // 已使用的License码
@@ -345,7 +345,7 @@ namespace VM.PlatformSDKCS
         /// <param name="silenceRunEnable"></param>
         public void SetSlientRunEnable(bool silenceRunEnable)
         {
-            int errorcode = -536870657;
+            int errorcode = VmError.IMVS_ERR_UNKOWN;
 
             // Keeps the module limit and mode as they are and replaces only the flag.
             uint maxModuleNum = GetMaxModuleNum();
@@ -384,7 +384,7 @@ namespace VM.PlatformSDKCS
         /// <param name="nRecvWaitTime"></param>
         public void LightSaveSolution(uint nRecvWaitTime)
         {
-            int errorcode = -536870657;
+            int errorcode = VmError.IMVS_ERR_UNKOWN;
             // nRecvWaitTime is passed through unchanged; LightSaveSolutionEx uses a separate
             // native entry that takes only the handle.
             errorcode = ServerSDKAPI.IMVS_LightSaveSolution(CVmObjectBase.mhandle, nRecvWaitTime);
@@ -401,7 +401,7 @@ namespace VM.PlatformSDKCS
         /// </summary>
         public void LightSaveSolutionEx()
         {
-            int errorcode = -536870657;
+            int errorcode = VmError.IMVS_ERR_UNKOWN;
             errorcode = ServerSDKAPI.IMVS_LightSaveSolutionEx(CVmObjectBase.mhandle);
 
             if (errorcode != (int)ImvsSdkDefine.IMVS_SDK_ERROR_CODE.IMVS_SDK_SUCCESS)
@@ -416,7 +416,7 @@ namespace VM.PlatformSDKCS
         /// </summary>
         public void DestoryHandle(int nTakeOverType = 0)
         {
-            int errorcode = -536870657;
+            int errorcode = VmError.IMVS_ERR_UNKOWN;
             // nTakeOverType is cast to uint, so a negative value arrives as a large unsigned
             // number; with no argument, 0 is sent.
             errorcode = ServerSDKAPI.IMVS_DestroyHandle(CVmObjectBase.mhandle, (uint)nTakeOverType);
@@ -433,7 +433,7 @@ namespace VM.PlatformSDKCS
         /// </summary>
         public void DestoryThirdHandle()
         {
-            int errorcode = -536870657;
+            int errorcode = VmError.IMVS_ERR_UNKOWN;
             // Uses the IMVS_PF entry rather than IMVS_DestroyHandle, and sends no takeover type.
             errorcode = ServerSDKAPI.IMVS_PF_DestroyHandle(CVmObjectBase.mhandle);
 
@@ -449,7 +449,7 @@ namespace VM.PlatformSDKCS
         /// </summary>
         public void SetModuleResultBuffer(bool bBufferEnable, uint nBufferNum)
         {
-            int errorcode = -536870657;
+            int errorcode = VmError.IMVS_ERR_UNKOWN;
             // Both values are passed through, and nBufferNum is sent even when bBufferEnable is
             // false.
             errorcode = ServerSDKAPI.IMVS_PF_SetModuleResultBuffer(CVmObjectBase.mhandle, bBufferEnable, nBufferNum);
@@ -465,7 +465,7 @@ namespace VM.PlatformSDKCS
         /// </summary>
         public void GetModuleResultBuffer(ref bool bBufferEnable, ref uint nBufferNum)
         {
-            int errorcode = -536870657;
+            int errorcode = VmError.IMVS_ERR_UNKOWN;
             // Results come back through the caller's ref variables. On failure the method throws,
             // so the caller should not rely on what those variables then hold.
             errorcode = ServerSDKAPI.IMVS_PF_GetModuleResultBuffer(CVmObjectBase.mhandle, ref bBufferEnable, ref nBufferNum);
@@ -481,7 +481,7 @@ namespace VM.PlatformSDKCS
         /// </summary>
         public void SetSetProcedureReentrant(bool bReentrantEnable, uint nReentrantNum)
         {
-            int errorcode = -536870657;
+            int errorcode = VmError.IMVS_ERR_UNKOWN;
             // Both values are passed through, and nReentrantNum is sent even when bReentrantEnable
             // is false.
             errorcode = ServerSDKAPI.IMVS_SetProcedureReentrant(CVmObjectBase.mhandle, bReentrantEnable, nReentrantNum);
@@ -497,7 +497,7 @@ namespace VM.PlatformSDKCS
         /// </summary>
         public void GetSetProcedureReentrant(ref bool bReentrantEnable, ref uint nReentrantNum)
         {
-            int errorcode = -536870657;
+            int errorcode = VmError.IMVS_ERR_UNKOWN;
             // As in GetModuleResultBuffer, the values arrive through ref variables and failure
             // throws.
             errorcode = ServerSDKAPI.IMVS_GetProcedureReentrant(CVmObjectBase.mhandle, ref bReentrantEnable, ref nReentrantNum);
@@ -514,7 +514,7 @@ namespace VM.PlatformSDKCS
         /// </summary>
         public void SetFileSuffixVerify(bool bVerifyEnable = true)
         {
-            int errorcode = -536870657;
+            int errorcode = VmError.IMVS_ERR_UNKOWN;
             // bVerifyEnable defaults to true, so a call with no argument turns the check on.
             errorcode = ServerSDKAPI.IMVS_PF_SetFileSuffixVerify(CVmObjectBase.mhandle, bVerifyEnable);
             if (errorcode != (int)ImvsSdkDefine.IMVS_SDK_ERROR_CODE.IMVS_SDK_SUCCESS)
