@@ -22,7 +22,7 @@ namespace VM.ModuleControl
             this.ShowInTaskbar = false;
             this.Topmost = true;
 
-            this.KeyDown += ModifyPrice_KeyDown;
+            this.KeyDown += FullScreen_KeyDown;
 
             this.PreviewMouseDoubleClick += FullScreen_PreviewMouseDoubleClick;
 
@@ -43,7 +43,7 @@ namespace VM.ModuleControl
         }
 
 
-        private void ModifyPrice_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+        private void FullScreen_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
             if (e.Key == System.Windows.Input.Key.Escape)
             {
