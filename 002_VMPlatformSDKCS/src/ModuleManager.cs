@@ -1124,7 +1124,7 @@ namespace VM.PlatformSDKCS
             retCode=ServerSDKAPI.IMVS_ReleaseDynamicMemory(CVmObjectBase.mhandle, ImvsSdkDefine.IMVS_RELEASE_MEMORY_TYPE.RELEASE_MEMORY_BASE_ARRAY, paramValuePtr);
             if (retCode != VmError.IMVS_EC_OK)
             {
-                //"IDS_INTERFACE_FREE_MEMORY_FAILED"  "空间客户端释放内存失败"　<!--REQ ID:SDKCS020-->           
+                //"IDS_INTERFACE_FREE_MEMORY_FAILED"  "空间客户端释放内存失败"
                 VmException mex = new VmException(retCode);
                 throw mex;
             }
@@ -1189,7 +1189,7 @@ namespace VM.PlatformSDKCS
 
                         if (retCode != VmError.IMVS_EC_OK)
                         {
-                            //"IDS_INTERFACE_FREE_MEMORY_FAILED"  "空间客户端释放内存失败"　<!--REQ ID:SDKCS020-->           
+                            //"IDS_INTERFACE_FREE_MEMORY_FAILED"  "空间客户端释放内存失败"
                             VmException mex = new VmException(retCode);
                             throw mex;
                         }
@@ -2075,7 +2075,7 @@ namespace VM.PlatformSDKCS
             }
             else
             {
-                VmException mex = new VmException((int)ErrorCode.ERR_MEMORY_ALLOC);//"IDS_INTERFACE_MALLOC_FAILED"  "空间客户端申请内存失败"　<!--REQ ID:SDKCS021-->
+                VmException mex = new VmException((int)ErrorCode.ERR_MEMORY_ALLOC);//"IDS_INTERFACE_MALLOC_FAILED"  "空间客户端申请内存失败"
                 throw mex;
             }
         }
@@ -2112,7 +2112,7 @@ namespace VM.PlatformSDKCS
                 retCode = ServerSDKAPI.IMVS_ReleaseDynamicMemory(CVmObjectBase.mhandle, ImvsSdkDefine.IMVS_RELEASE_MEMORY_TYPE.RELEASE_MEMORY_STRUCT_NODE_TREE_INFO, strValuePtr);
                 if (retCode != VmError.IMVS_EC_OK)
                 {
-                    //"IDS_INTERFACE_FREE_MEMORY_FAILED"  "空间客户端释放内存失败"　<!--REQ ID:SDKCS020-->           
+                    //"IDS_INTERFACE_FREE_MEMORY_FAILED"  "空间客户端释放内存失败"
                     VmException mex = new VmException(retCode);
                     throw mex;
                 }
@@ -2153,7 +2153,7 @@ namespace VM.PlatformSDKCS
                 retCode = ServerSDKAPI.IMVS_ReleaseDynamicMemory(CVmObjectBase.mhandle, ImvsSdkDefine.IMVS_RELEASE_MEMORY_TYPE.RELEASE_MEMORY_STRUCT_NODE_TREE_INFO, strValuePtr);
                 if (retCode != VmError.IMVS_EC_OK)
                 {
-                    //"IDS_INTERFACE_FREE_MEMORY_FAILED"  "空间客户端释放内存失败"　<!--REQ ID:SDKCS020-->           
+                    //"IDS_INTERFACE_FREE_MEMORY_FAILED"  "空间客户端释放内存失败"
                     VmException mex = new VmException(retCode);
                     throw mex;
                 }
@@ -2209,7 +2209,7 @@ namespace VM.PlatformSDKCS
                 retCode = ServerSDKAPI.IMVS_ReleaseDynamicMemory(CVmObjectBase.mhandle, ImvsSdkDefine.IMVS_RELEASE_MEMORY_TYPE.RELEASE_MEMORY_STRUCT_UI_PARAM_INFO_LIST, strValuePtr);
                 if (retCode != VmError.IMVS_EC_OK)
                 {
-                    //"IDS_INTERFACE_FREE_MEMORY_FAILED"  "空间客户端释放内存失败"　<!--REQ ID:SDKCS020-->           
+                    //"IDS_INTERFACE_FREE_MEMORY_FAILED"  "空间客户端释放内存失败"
                     VmException mex = new VmException(retCode);
                     throw mex;
                 }
@@ -2452,7 +2452,7 @@ namespace VM.PlatformSDKCS
             }
             else
             {
-                VmException mex = new VmException((int)ErrorCode.ERR_MEMORY_ALLOC);//"IDS_INTERFACE_MALLOC_FAILED"  "空间客户端申请内存失败"　<!--REQ ID:SDKCS021-->
+                VmException mex = new VmException((int)ErrorCode.ERR_MEMORY_ALLOC);//"IDS_INTERFACE_MALLOC_FAILED"  "空间客户端申请内存失败"
                 throw mex;
             }
         }
@@ -2485,7 +2485,7 @@ namespace VM.PlatformSDKCS
             }
             else
             {
-                VmException mex = new VmException((int)ErrorCode.ERR_MEMORY_ALLOC);//"IDS_INTERFACE_MALLOC_FAILED"  "空间客户端申请内存失败"　<!--REQ ID:SDKCS021-->
+                VmException mex = new VmException((int)ErrorCode.ERR_MEMORY_ALLOC);//"IDS_INTERFACE_MALLOC_FAILED"  "空间客户端申请内存失败"
                 throw mex;
             }
         }
