@@ -410,7 +410,7 @@ namespace VM.PlatformSDKCS
                 if (!(needrun && (processes != null && processes.Length != 0)))
                 {
                     // 避免多进程同时启动globalscript导致文件争用，登录后，启动globalscript，获得vstool的信息
-                    IntPtr funPath = Marshal.AllocHGlobal((int)2048);
+                    IntPtr funPath = Marshal.AllocHGlobal(2048);
                     returncode = ServerSDKAPI.IMVS_StartGlobalScript(mhandle, 2048, funPath);
                     Marshal.FreeHGlobal(funPath);
 

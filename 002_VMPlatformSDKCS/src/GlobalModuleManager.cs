@@ -321,7 +321,7 @@ namespace VM.PlatformSDKCS
             {
                 Marshal.FreeHGlobal(cookie);
                 cookie = IntPtr.Zero;
-                cookie = Marshal.AllocHGlobal((int)(nLegth));
+                cookie = Marshal.AllocHGlobal(nLegth);
 
                 retError = NativeMethods.IMVS_GetParamValue4GlobalScript(CVmObjectBase.mhandle, reqParamters, (uint) nLegth, cookie, ref nLegth);
                 if (retError == (int)(ImvsSdkDefine.IMVS_SDK_ERR_CODE.IMVS_SDK_SUCCESS))

@@ -20,7 +20,7 @@ namespace VM.PlatformSDKCS
         /// <summary>
         /// Wait for P2P flag
         /// </summary>
-        private bool[] mProcessRunP2PFlag = new bool[1024]; //Max run 1000 processes, so use pnRunP2P_ Index is index value（ 100610001）Sent to the control P2P mode operation; the control returns a message Indicates program data Command number, access mProcessRunP2PFlag索引
+        private bool[] mProcessRunP2PFlag = new bool[MaxRunP2PFlagNum]; //Max run 1000 processes, so use pnRunP2P_ Index is index value（ 100610001）Sent to the control P2P mode operation; the control returns a message Indicates program data Command number, access mProcessRunP2PFlag索引
         /// <summary>
         /// mProcessRunP2PFlag[]另一index，Dispatched by SDK
         /// </summary>

@@ -106,7 +106,7 @@ namespace VM.PlatformSDKCS
             }
             // Parses two characters at every even index, so "0aFF" becomes 0x0A, 0xFF. On any
             // false return, bytes is left as it was.
-            bytes = Enumerable.Range(0, strByte.Length).Where(x => x % 2 == 0).Select(x => (byte)Convert.ToByte(strByte.Substring(x, 2), 16)).ToArray();
+            bytes = Enumerable.Range(0, strByte.Length).Where(x => x % 2 == 0).Select(x => Convert.ToByte(strByte.Substring(x, 2), 16)).ToArray();
             return true;
         }
 
