@@ -180,15 +180,15 @@ namespace VM.PlatformSDKCS
         /// <returns></returns>
         private static uint GetMaxModuleNum()
         {
-            uint n = 0, n1 = 0;
-            bool autoUpdate = false;
-            uint time = 0;
-            int nRet = ServerSDKAPI.IMVS_GetAdvancedParam(mhandle, ref n, ref n1, ref autoUpdate, ref time);
+            uint maxProcessNum = 0, maxModuleNum = 0;
+            bool silenceRunEnable = false;
+            uint silenceMode = 0;
+            int nRet = ServerSDKAPI.IMVS_GetAdvancedParam(mhandle, ref maxProcessNum, ref maxModuleNum, ref silenceRunEnable, ref silenceMode);
             if (nRet == 0)
             {
-                return n1 + 16; // 最大数量从config服务获取，因为服务端不知道gatherserver增加的模块，需要再加上16个梯子模块
+                return maxModuleNum + 16; // 最大数量从config服务获取，因为服务端不知道gatherserver增加的模块，需要再加上16个梯子模块
             }
-            return (uint)4112;
+            return 4112;
         }
 
         /// <summary>
@@ -338,12 +338,12 @@ namespace VM.PlatformSDKCS
 
             if (IntPtr.Zero == mhandle)
             {
-                ImvsSdkDefine.IMVS_PLATFORM_BASIC_INFO undefine = new ImvsSdkDefine.IMVS_PLATFORM_BASIC_INFO();
-                string strLocalPort = ConfigurationHelper.GetConfig("StartServerByExe");
+                ImvsSdkDefine.IMVS_PLATFORM_BASIC_INFO basicInfo = new ImvsSdkDefine.IMVS_PLATFORM_BASIC_INFO();
+                string strStartServerByExe = ConfigurationHelper.GetConfig("StartServerByExe");
                 string strAddress = ConfigurationHelper.GetConfig("ServerSetting");
                 string serverPath = ConfigurationHelper.GetConfig("ServerPath");
                 string clienttype = ConfigurationHelper.GetConfig("ClientType");
-                string slave = ConfigurationHelper.GetConfig("IsRunBackground");
+                string runBackground = ConfigurationHelper.GetConfig("IsRunBackground");
                 string autoload = ConfigurationHelper.GetConfig("IsAutoLoadPath");
 
                 if (strAddress != null)
@@ -355,23 +355,23 @@ namespace VM.PlatformSDKCS
                     {
                         throw new System.Exception("SDK: Address is invalid.");
                     }
-                    undefine.nIp = IPAddrConvert.StringToInt(ip[0]);
-                    undefine.nPort = Convert.ToUInt16(ip[1]);
-                    if ("1" == strLocalPort)
+                    basicInfo.nIp = IPAddrConvert.StringToInt(ip[0]);
+                    basicInfo.nPort = Convert.ToUInt16(ip[1]);
+                    if ("1" == strStartServerByExe)
                     {
-                        undefine.nHandleType = 1;//原生
+                        basicInfo.nHandleType = 1;//原生
                     }
                     else
                     {
-                        undefine.nHandleType = 0;//更换数据类型的
+                        basicInfo.nHandleType = 0;//更换数据类型的
                     }
 
                     if (clienttype == "2")
                     {
-                        undefine.nClientType = 2;
+                        basicInfo.nClientType = 2;
                     }
 
-                    returncode = ServerSDKAPI.IMVS_CreateHandle(ref mhandle, ref undefine);
+                    returncode = ServerSDKAPI.IMVS_CreateHandle(ref mhandle, ref basicInfo);
                     if (returncode != 0)
                     {
                         VmException pTempVmException = new VmException(returncode);
@@ -404,15 +404,15 @@ namespace VM.PlatformSDKCS
                     IsSDK = true;
                 }
 
-                bool needrun = (slave == "1") || (autoload == "True");
+                bool needrun = (runBackground == "1") || (autoload == "True");
                 Process[] processes = Process.GetProcessesByName(GlobalScriptExeName);
                 // 如果是后台运行或者自动加载工程，且全局脚本正在运行，则无需启动新的全局脚本
                 if (!(needrun && (processes != null && processes.Length != 0)))
                 {
                     // 避免多进程同时启动globalscript导致文件争用，登录后，启动globalscript，获得vstool的信息
-                    IntPtr funPath = Marshal.AllocHGlobal(2048);
-                    returncode = ServerSDKAPI.IMVS_StartGlobalScript(mhandle, 2048, funPath);
-                    Marshal.FreeHGlobal(funPath);
+                    IntPtr pTransData = Marshal.AllocHGlobal(2048);
+                    returncode = ServerSDKAPI.IMVS_StartGlobalScript(mhandle, 2048, pTransData);
+                    Marshal.FreeHGlobal(pTransData);
 
                     //判断是否已启动
                     if (returncode != 0 && returncode != -536870899)

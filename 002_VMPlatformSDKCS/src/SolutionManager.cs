@@ -148,18 +148,18 @@ namespace VM.PlatformSDKCS
             //默认值
             int nRetValue = VmError.IMVS_ERR_UNKOWN;
 
-            bool isReportSilent;
+            bool bCheckSolFlag;
 
             if (CVmObjectBase.GetIsSDKMode())
             {
-                isReportSilent = true;
+                bCheckSolFlag = true;
             }
             else
             {
-                isReportSilent = false;
+                bCheckSolFlag = false;
             }
 
-            nRetValue = ServerSDKAPI.IMVS_LoadSolution(CVmObjectBase.mhandle, strPath, strPassword, isReportSilent, true);
+            nRetValue = ServerSDKAPI.IMVS_LoadSolution(CVmObjectBase.mhandle, strPath, strPassword, bCheckSolFlag, true);
 
             if (nRetValue != (int)PlatformErrDefine.IMVS_ERR_NONE)
             {
@@ -182,21 +182,21 @@ namespace VM.PlatformSDKCS
         {
             //默认值
             int nRetValue = VmError.IMVS_ERR_UNKOWN;
-            bool bFlag = true;
+            bool bCheckSolFlag = true;
 
             nSolutionLoadErrorCode = 0;
             mWaitLoadSolutionFlag = false;
 
             if (CVmObjectBase.GetIsSDKMode())
             {
-                bFlag = true;
+                bCheckSolFlag = true;
             }
             else
             {
-                bFlag = false;
+                bCheckSolFlag = false;
             }
 
-            nRetValue = ServerSDKAPI.IMVS_LoadSolution(CVmObjectBase.mhandle, strPath, strPassword, bFlag, isReportSilent);
+            nRetValue = ServerSDKAPI.IMVS_LoadSolution(CVmObjectBase.mhandle, strPath, strPassword, bCheckSolFlag, isReportSilent);
 
             if (nRetValue != (int)PlatformErrDefine.IMVS_ERR_NONE)
             {
