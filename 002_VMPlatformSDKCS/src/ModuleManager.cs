@@ -245,7 +245,7 @@ namespace VM.PlatformSDKCS
         public void SubscribeResult(ImvsSdkDefine.IMVS_SUBSCRIBE_BASIC_INFO stSubInfo, ImvsSdkDefine.IMVS_PUBLISH_BASIC_INFO stPubInfo)
         {
             int retCode = VmError.IMVS_ERR_UNKOWN;
-            IntPtr subInfoPtr = GetSubscribeResult(stSubInfo, stPubInfo);
+            IntPtr subInfoPtr = AllocSubscribeInfo(stSubInfo, stPubInfo);
             retCode = ServerSDKAPI.IMVS_SubscribeResultEx(CVmObjectBase.mhandle, subInfoPtr);
             if (IntPtr.Zero != subInfoPtr)
             {
@@ -268,7 +268,7 @@ namespace VM.PlatformSDKCS
         public void UnSubscribeResult(ImvsSdkDefine.IMVS_SUBSCRIBE_BASIC_INFO stSubInfo, ImvsSdkDefine.IMVS_PUBLISH_BASIC_INFO stPubInfo)
         {
             int retCode = VmError.IMVS_ERR_UNKOWN;
-            IntPtr subInfoPtr = GetSubscribeResult(stSubInfo, stPubInfo);
+            IntPtr subInfoPtr = AllocSubscribeInfo(stSubInfo, stPubInfo);
             retCode = ServerSDKAPI.IMVS_UnSubscribeResultEx(CVmObjectBase.mhandle, subInfoPtr);
             if (IntPtr.Zero != subInfoPtr)
             {
@@ -288,7 +288,7 @@ namespace VM.PlatformSDKCS
         /// <param name="stSubInfo"></param>
         /// <param name="stPubInfo"></param>
         /// <returns></returns>
-        private static IntPtr GetSubscribeResult(ImvsSdkDefine.IMVS_SUBSCRIBE_BASIC_INFO stSubInfo, ImvsSdkDefine.IMVS_PUBLISH_BASIC_INFO stPubInfo)
+        private static IntPtr AllocSubscribeInfo(ImvsSdkDefine.IMVS_SUBSCRIBE_BASIC_INFO stSubInfo, ImvsSdkDefine.IMVS_PUBLISH_BASIC_INFO stPubInfo)
         {
             ImvsSdkDefine.IMVS_SUBSCRIBE_INFO stSubscribeInfo = new ImvsSdkDefine.IMVS_SUBSCRIBE_INFO();
             stSubscribeInfo.nSubModuleID = stSubInfo.nSubModuleID;
