@@ -138,7 +138,7 @@ namespace Apps.XmlParser.ParamTab
 
                 // The value is rounded to one decimal, and only values from 1 to 20 that differ
                 // from the stored value are accepted. Anything else is dropped without notice.
-                if ((float)Math.Round(_RoughPyramidScale, 1) != tempValue && tempValue >= 1 && tempValue <= 20)
+                if ((float)Math.Round(_RoughPyramidScale, 1) != tempValue && tempValue >= ModuleDefine.MIN_ROUGH_PYRAMID_SCALE && tempValue <= ModuleDefine.MAX_ROUGH_PYRAMID_SCALE)
                 {
 
                     _RoughPyramidScale = tempValue;
@@ -177,7 +177,7 @@ namespace Apps.XmlParser.ParamTab
 
                 // Only the lower bound of 1 is checked here. The upper limit comes only from the
                 // rough setter lowering this value.
-                if ((float)Math.Round(_FinePyramidScale, 1) != tempValue && tempValue >= 1)
+                if ((float)Math.Round(_FinePyramidScale, 1) != tempValue && tempValue >= ModuleDefine.MIN_FINE_PYRAMID_SCALE)
                 {
                     _FinePyramidScale = tempValue;
 
@@ -249,7 +249,7 @@ namespace Apps.XmlParser.ParamTab
             }
             set
             {
-                if (_HighThreshold != value && value >= 1 && value <= 255)
+                if (_HighThreshold != value && value >= ModuleDefine.MIN_HIGH_THRESHOLD && value <= ModuleDefine.MAX_HIGH_THRESHOLD)
                 {
                     _HighThreshold = value;
                     NotifyPropertyChanged("HighThreshold");
