@@ -43,13 +43,13 @@ namespace VM.ModuleControl
 
         public object HookOwner
         {
-            get { return (object)this.GetValue(HookOwnerProperty); }
+            get { return this.GetValue(HookOwnerProperty); }
             set { this.SetValue(HookOwnerProperty, value); }
         }
 
         public object RightContent
         {
-            get { return (object)this.GetValue(RightContentProperty); }
+            get { return this.GetValue(RightContentProperty); }
             set { this.SetValue(RightContentProperty, value); }
         }
 

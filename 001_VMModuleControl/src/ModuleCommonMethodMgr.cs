@@ -439,7 +439,7 @@ namespace VM.ModuleControl
             try
             {
                 List<byte> msgbytes = new List<byte>();
-                msgbytes.AddRange(BitConverter.GetBytes((int)1));
+                msgbytes.AddRange(BitConverter.GetBytes(1));
                 Marshal.StructureToPtr(box, ptr, false);
                 Marshal.Copy(ptr, reslutbuffer, 0, ModuleDefine.RECT_ROI_SIZE);
                 msgbytes.AddRange(reslutbuffer);

@@ -88,7 +88,7 @@ namespace VM.ModuleControl
         {
             get
             {
-                return (object)GetValue(RightContentProperty);
+                return GetValue(RightContentProperty);
             }
             set
             {
