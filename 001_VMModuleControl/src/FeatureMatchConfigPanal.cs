@@ -42,7 +42,7 @@ namespace VM.ModuleControl
         public static readonly DependencyProperty ParentNodeProperty =
         DependencyProperty.Register("ParentNode", typeof(object), typeof(FeatureMatchConfigPanal),
         new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.AffectsMeasure,
-        new PropertyChangedCallback(TotalPropertyChanged)));
+        new PropertyChangedCallback(OnParentNodeChanged)));
 
         #region INotifyPropertyChanged
         // Define the event.
@@ -97,7 +97,7 @@ namespace VM.ModuleControl
         /// </summary>
         /// <param name="d"></param>
         /// <param name="e"></param>
-        private static void TotalPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void OnParentNodeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             // Only when a previous node existed, and only in SDK mode, is the current list saved
             // before switching. Any save exception is swallowed so the rebind below still runs.

@@ -127,33 +127,33 @@ namespace VM.ModuleControl
             double DEFAULT_RATIO = 0.7083333333333334;
             // Aspect ratio of the model bounds, height over width. A zero-width range gives
             // infinity or NaN here, and the preview size below is then undefined.
-            double DEFAULT_RATIO2 = rangeHeight * 1.0d / rangeWidth;
+            double rangeRatio = rangeHeight * 1.0d / rangeWidth;
             if (isMarkFind)
             {
-                if (DEFAULT_RATIO2 <= DEFAULT_RATIO)
+                if (rangeRatio <= DEFAULT_RATIO)
                 {
                     newWidth = 336;
-                    newHeight = (int)(newWidth * DEFAULT_RATIO2 + 0.5);
+                    newHeight = (int)(newWidth * rangeRatio + 0.5);
                 }
                 else
                 {
                     newHeight = 238;
-                    newWidth = (int)(newHeight / DEFAULT_RATIO2 + 0.5);
+                    newWidth = (int)(newHeight / rangeRatio + 0.5);
                 }
             }
             else
             {
                 // Other modules fit the longer side to 98 pixels. For example, bounds of 200x100
                 // give ratio 0.5, so newWidth 98 and newHeight (int)(49)+1 = 50.
-                if (DEFAULT_RATIO2 <= 1d)
+                if (rangeRatio <= 1d)
                 {
                     newWidth = 98;
-                    newHeight = (int)(newWidth * DEFAULT_RATIO2) + 1;
+                    newHeight = (int)(newWidth * rangeRatio) + 1;
                 }
                 else
                 {
                     newHeight = 98;
-                    newWidth = (int)(newHeight / DEFAULT_RATIO2) + 1;
+                    newWidth = (int)(newHeight / rangeRatio) + 1;
                 }
             }
 

@@ -230,9 +230,9 @@ namespace VM.ModuleControl
             {
                 // A drop arriving outside a managed drag removes the dropped item from the
                 // collection when it is there; otherwise Remove returns false and nothing changes.
-                OCRFilerItem todo = e.Data.GetData(typeof(OCRFilerItem)) as OCRFilerItem;
+                OCRFilerItem droppedItem = e.Data.GetData(typeof(OCRFilerItem)) as OCRFilerItem;
                 if (
-                    (this.listView.ItemsSource as ObservableCollection<OCRFilerItem>).Remove(todo))
+                    (this.listView.ItemsSource as ObservableCollection<OCRFilerItem>).Remove(droppedItem))
                     return;
             }
         }
