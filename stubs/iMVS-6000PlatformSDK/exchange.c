@@ -19,13 +19,13 @@ enum
 typedef struct
 {
     unsigned nProcessId;
-    char strProcessName[256];
+    char strProcessName[STR_LEN];
     int nErrorCode;
 } IMPORT_PROCESS_END_INFO;
 
 typedef struct
 {
-    char strCurrentVesionInfo[256];
+    char strCurrentVesionInfo[STR_LEN];
 } FILE_VERSION_INFO;
 
 static int none;

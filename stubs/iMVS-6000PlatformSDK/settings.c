@@ -14,11 +14,11 @@
 typedef struct
 {
     unsigned nModuleId;
-    char strParamName[256];
+    char strParamName[STR_LEN];
     int eVarType, eIndexType;
-    char strIndexConstant[256];
+    char strIndexConstant[STR_LEN];
     int nBoundModuleId;
-    char byParamName[256];
+    char byParamName[STR_LEN];
     int eGlobalVarType;
 } BIND_INFO;
 
@@ -37,13 +37,13 @@ typedef struct
 typedef struct
 {
     unsigned nIsAutoLoad;
-    char strSolutionPath[256];
+    char strSolutionPath[STR_LEN];
 } AUTO_LOAD_SOLUTION_INFO;
 
 typedef struct
 {
     unsigned nProcessID, nModuleID;
-    char strParamName[256];
+    char strParamName[STR_LEN];
 } CUSTOM_SUBSCRIBE_INFO;
 
 typedef struct
@@ -54,7 +54,7 @@ typedef struct
 
 typedef struct
 {
-    char strVersion[256];
+    char strVersion[STR_LEN];
     unsigned nProcessNum, nModuleNum;
 } PLATFORM_DETAILED_INFO;
 
@@ -104,7 +104,7 @@ API int IMVS_GetAllGlobalModule(void *h, ModuleInfoList **list)
 static int find_bind(unsigned moduleId, const char *paramName)
 {
     for (int i = 0; i < bindCount; i++)
-        if (binds[i].nModuleId == moduleId && strncmp(binds[i].strParamName, paramName, 256) == 0)
+        if (binds[i].nModuleId == moduleId && strncmp(binds[i].strParamName, paramName, STR_LEN) == 0)
             return i;
     return -1;
 }
