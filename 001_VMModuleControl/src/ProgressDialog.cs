@@ -2,7 +2,8 @@
  * Provides a shared progress window and the bindable state it shows. ProgressDialogContext carries
  * the message, percent and progress-bar flag, and raises PropertyChanged only when a value really
  * changes, which feeds the Msg and Percent bindings in the window. ProgressDialogFactory hands out
- * one dialog, created on request whenever none is open. The dialog stays out of the taskbar except while minimised.
+ * one dialog, created on request whenever none is open. The dialog stays out of the taskbar
+ * except while minimised.
  * A background thread started at initialisation drops Topmost while a DorderixMessageBox is alive
  * and restores it afterwards, so the message box is not covered; closing the window ends that
  * thread.
