@@ -2627,8 +2627,14 @@ namespace VM.PlatformSDKCS
             }
            
            
-                if ((int)ImageModeEnum.IMVS_MODULE_IMAGE_MODE_RANGE == resultModuleParam.ImageMode)
+                if (pointImgKeyName != "")
                 {
+                    // The mode's image is read into RangeImageData; an origin or point-cloud image
+                    // of ImageBaseData3D moves to its own member after the loop.
+                    if (isOptimizeImage)
+                        (resultModuleParam as ImageBaseData3D_V2).RangeImageData = new RangeImageBaseData_V2 { IntensityImageData = new ImageBaseData_V2() };
+                    else
+                        (resultModuleParam as ImageBaseData3D).RangeImageData = new RangeImageBaseData { IntensityImageData = new ImageBaseData() };
                     for (int i = 0; i < stModuleResult.nResultNum; i++)
                     {
                         switch (stModuleResult.pInfo[i].nParamType)
@@ -2803,6 +2809,18 @@ namespace VM.PlatformSDKCS
 
 
                         }
+                    }
+                    ImageBaseData3D data3D = resultModuleParam as ImageBaseData3D;
+                    if (null != data3D && (int)ImageModeEnum.IMVS_MODULE_IMAGE_MODE_ORIGIN == data3D.ImageMode)
+                    {
+                        RangeImageBaseData origin = data3D.RangeImageData;
+                        data3D.OriginImageData = new ImageBaseData { ImageData = origin.ImageData, DataLen = origin.DataLen, Width = origin.Width, Height = origin.Height, Pixelformat = origin.Pixelformat };
+                        data3D.RangeImageData = null;
+                    }
+                    else if (null != data3D && (int)ImageModeEnum.IMVS_MODULE_IMAGE_MODE_POINTCLOUD == data3D.ImageMode)
+                    {
+                        data3D.PointCloudImageData = data3D.RangeImageData;
+                        data3D.RangeImageData = null;
                     }
                 }
          

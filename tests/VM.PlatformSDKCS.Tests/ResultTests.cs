@@ -123,6 +123,48 @@ namespace VM.PlatformSDKCS.Tests
             Assert.Same(circle.Center, new OutputItem<PointF>(typed, new[] { "Center" }).GetOutputValue());
         }
 
+        /// <summary>A caller's 3D image type: the result dispatch knows it by its data type.</summary>
+        public class Image3D : ImageBaseData3D, IBaseData
+        {
+            public IMVS_MODULE_BASE_DATA_TYPE BaseDataType => IMVS_MODULE_BASE_DATA_TYPE.IMVS_BASE_TYPE_IMAGE3D_DATA;
+            public byte[] GetDataForMVDConvert() { return null; }
+            public void SetDataForMVDConvert(byte[] inputCommon) { }
+        }
+
+        public class Image3DResult : CModuleResultBase
+        {
+            public ImageBaseData3D ImageData3D { get; set; } = new Image3D();
+        }
+
+        [Fact]
+        public void A3DResultFillsTheImageOfItsMode()
+        {
+            uint scan = Add("IMVS3DScanModu", "Scan");
+            var param = new CModuleParamBase(scan);
+            foreach (string prefix in new[] { "Range", "Origin", "PointCloud" })
+            {
+                var image = new ImageBaseData { ImageData = Pixels, DataLen = 4, Width = 2, Height = prefix.Length };
+                param.SetInputImage(new InputImageData(image, new ImageName { DataName = prefix + "Image", WidthName = prefix + "Width", HeightName = prefix + "Height", PixelFormatName = prefix + "PixelFormat" }));
+            }
+            param.SetInputInt("Xoffset", new[] { 5 });
+            foreach (int mode in new[] { 1, 2, 4 })
+            {
+                param.SetInputInt("ImageMode", new[] { mode });
+                Sdk.mProcessManager.SyncExecuteOnce(process);
+                ImvsSdkDefine.IMVS_MODULE_RESULT_INFO_LIST_EX native = Sdk.mModuleManager.QueryModuleOneResult(scan).Value;
+                CModuleResultBase typed = new Image3DResult();
+                Sdk.mModuleResultManager.SetModuleResult(ref native, ref typed);
+                var result = (ImageBaseData3D)((Image3DResult)typed).ImageData3D;
+                Assert.Equal(mode, result.ImageMode);
+                ImageBaseData_Base filled = mode == 1 ? result.RangeImageData : mode == 2 ? (ImageBaseData_Base)result.OriginImageData : result.PointCloudImageData;
+                Assert.Equal(new[] { 2, new[] { 5, 6, 10 }[mode / 2] }, new[] { filled.Width, filled.Height });
+                Assert.Equal(new[] { mode == 1, mode == 2, mode == 4 }, new[] { result.RangeImageData != null, result.OriginImageData != null, result.PointCloudImageData != null });
+                RangeImageBaseData range = mode == 1 ? result.RangeImageData : result.PointCloudImageData;
+                Assert.Equal(Pixels, mode == 2 ? result.OriginImageData.ImageData : range.ImageData);
+                Assert.Equal(mode == 2 ? 0 : 5, range?.Xoffset ?? 0);
+            }
+        }
+
         [Fact]
         public void DoubleResultsAreCopiedAsIntsAndFloatsAre()
         {
