@@ -79,6 +79,14 @@ namespace VM.ModuleControl
         {
             DefaultStyleKeyProperty.OverrideMetadata(typeof(ModuleLayout), new FrameworkPropertyMetadata(typeof(ModuleLayout)));
         }
+
+        /// <summary>
+        /// Each layout gets its own ItemsData; the metadata default is one collection shared by all.
+        /// </summary>
+        public ModuleLayout()
+        {
+            SetValue(ItemsDataProperty, new ObservableCollection<object>());
+        }
         public object LeftButtomContent
         {
             get { return GetValue(LeftButtomContentProperty); }
