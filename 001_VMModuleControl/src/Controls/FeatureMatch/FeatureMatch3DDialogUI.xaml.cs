@@ -230,8 +230,8 @@ namespace VM.ModuleControl.Controls.FeatureMatch
         }
 
         /// <summary>
-        /// Detaches the image-control handlers added in Loaded. The DialogData.PropertyChanged and
-        /// UpdateRealRoiEvent subscriptions stay attached.
+        /// Detaches the handlers added in Loaded, the DialogData ones included, so a closed dialog
+        /// neither stays alive through the module data nor redraws on its changes.
         /// </summary>
         private void FeatureMatch3DDialogUI_Unloaded(object sender, RoutedEventArgs e)
         {
@@ -240,6 +240,8 @@ namespace VM.ModuleControl.Controls.FeatureMatch
             imageViewBox.RoiDeleteEvent -= OnDeleteRoiChanged;
             imageViewBox.MouseMove -= ImageViewBox_MouseMove;
             imageViewBox.RoiSelectedEvent -= ImageViewBox_RoiSelectedEvent;
+            DialogData.PropertyChanged -= DialogData_PropertyChanged;
+            DialogData.UpdateRealRoiEvent -= UpdateRealRoi;
         }
 
         /// <summary>
