@@ -141,23 +141,24 @@ namespace VM.PlatformSDKCS.Tests
         {
             uint scan = Add("IMVS3DScanModu", "Scan");
             var param = new CModuleParamBase(scan);
-            foreach (string prefix in new[] { "Range", "Origin", "PointCloud" })
+            var prefixes = new Dictionary<int, string> { { 1, "Range" }, { 2, "Origin" }, { 4, "PointCloud" } };
+            foreach (string prefix in prefixes.Values)
             {
                 var image = new ImageBaseData { ImageData = Pixels, DataLen = 4, Width = 2, Height = prefix.Length };
                 param.SetInputImage(new InputImageData(image, new ImageName { DataName = prefix + "Image", WidthName = prefix + "Width", HeightName = prefix + "Height", PixelFormatName = prefix + "PixelFormat" }));
             }
             param.SetInputInt("Xoffset", new[] { 5 });
-            foreach (int mode in new[] { 1, 2, 4 })
+            foreach (int mode in prefixes.Keys)
             {
                 param.SetInputInt("ImageMode", new[] { mode });
                 Sdk.mProcessManager.SyncExecuteOnce(process);
                 ImvsSdkDefine.IMVS_MODULE_RESULT_INFO_LIST_EX native = Sdk.mModuleManager.QueryModuleOneResult(scan).Value;
                 CModuleResultBase typed = new Image3DResult();
                 Sdk.mModuleResultManager.SetModuleResult(ref native, ref typed);
-                var result = (ImageBaseData3D)((Image3DResult)typed).ImageData3D;
+                ImageBaseData3D result = ((Image3DResult)typed).ImageData3D;
                 Assert.Equal(mode, result.ImageMode);
                 ImageBaseData_Base filled = mode == 1 ? result.RangeImageData : mode == 2 ? (ImageBaseData_Base)result.OriginImageData : result.PointCloudImageData;
-                Assert.Equal(new[] { 2, new[] { 5, 6, 10 }[mode / 2] }, new[] { filled.Width, filled.Height });
+                Assert.Equal(new[] { 2, prefixes[mode].Length }, new[] { filled.Width, filled.Height });
                 Assert.Equal(new[] { mode == 1, mode == 2, mode == 4 }, new[] { result.RangeImageData != null, result.OriginImageData != null, result.PointCloudImageData != null });
                 RangeImageBaseData range = mode == 1 ? result.RangeImageData : result.PointCloudImageData;
                 Assert.Equal(Pixels, mode == 2 ? result.OriginImageData.ImageData : range.ImageData);
